@@ -1,0 +1,530 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Holds the player's currencies, owned ships and spinners, skill and trooper levels and lifetime
+/// counters, and raises a change event on every write so UI can refresh.
+/// </summary>
+public class PlayerInfo : MonoBehaviour
+{
+	public static PlayerInfo Ins
+	{
+		get;
+		private set;
+	}
+
+	/// <summary>
+	/// Creates the singleton on first call under PCore's transform; later calls return the same
+	/// instance.
+	/// </summary>
+	public static PlayerInfo Ready()
+	{
+		if (PlayerInfo.Ins == null)
+		{
+			GameObject gameObject = new GameObject("PlayerInfo");
+			gameObject.transform.SetParent(PCore.ins.tn);
+			PlayerInfo.Ins = gameObject.AddComponent<PlayerInfo>();
+		}
+		return PlayerInfo.Ins;
+	}
+
+	private void OnDestroy()
+	{
+		// Only clears the static slot if it still points here, so a newer instance is not wiped by
+		// an older one being destroyed.
+		if (PlayerInfo.Ins == this)
+		{
+			PlayerInfo.Ins = null;
+		}
+		this.RevEvent();
+	}
+
+	/// <summary>
+	/// Sets Star without raising ActionPlusStar, for loading; the property setter raises it on
+	/// increases.
+	/// </summary>
+	public void SetStar(SInt v)
+	{
+		this.mStar = v;
+		PUtil.Toss(this.onChangedStar, new object[0]);
+	}
+
+	[Header("업그레이드")]
+	public int shipIndex;
+
+	public int spinnerIndex;
+
+	public List<int> hasShipIndex;
+
+	public List<int> hasSpinnerIndex;
+
+	public SInt Star
+	{
+		get
+		{
+			return this.mStar;
+		}
+		set
+		{
+			// ActionPlusStar gets only the gained amount, e.g. 3 to 7 tosses 4; decreases raise
+			// only onChangedStar.
+			if ((int)value > (int)this.mStar)
+			{
+				PUtil.Toss(this.ActionPlusStar, (int)(value - this.mStar));
+			}
+			this.mStar = value;
+			PUtil.Toss(this.onChangedStar, new object[0]);
+		}
+	}
+
+	public BigInt piece
+	{
+		get
+		{
+			return this.mPiece;
+		}
+	}
+
+	public BigInt Gold
+	{
+		get
+		{
+			return this.mGold;
+		}
+	}
+
+	public void SetPiece(BigInt g)
+	{
+		this.mPiece = g;
+		PUtil.Toss(this.onChangedShipPiece, new object[0]);
+	}
+
+	public void SetGold(BigInt g)
+	{
+		this.mGold = g;
+		PUtil.Toss(this.onChangedGold, new object[0]);
+	}
+
+	public void PlusPiece(BigInt g)
+	{
+		this.mPiece += g;
+		PUtil.Toss(this.onChangedShipPiece, new object[0]);
+	}
+
+	/// <summary>
+	/// Positive amounts raise onPlusGold plus onChangedGold, negative ones only onChangedGold, and
+	/// zero raises nothing.
+	/// </summary>
+	public void PlusGold(BigInt g)
+	{
+		if (g > (BigInt)0)
+		{
+			this.mGold += g;
+			PUtil.Toss(this.onPlusGold, g);
+			PUtil.Toss(this.onChangedGold, new object[0]);
+		}
+		else if (g < (BigInt)0)
+		{
+			this.mGold += g;
+			PUtil.Toss(this.onChangedGold, new object[0]);
+		}
+	}
+
+	public void SetJewel(SInt v)
+	{
+		this.mJewl = v;
+		PUtil.Toss(this.onChangedJewl, new object[0]);
+	}
+
+	public SInt Jewel
+	{
+		get
+		{
+			return this.mJewl;
+		}
+		set
+		{
+			// Same rule as Star: ActionPlusJewel gets the gained difference and is skipped when
+			// the value drops or stays.
+			if ((int)value > (int)this.mJewl)
+			{
+				PUtil.Toss(this.ActionPlusJewel, (int)(value - this.mJewl));
+			}
+			this.mJewl = value;
+			PUtil.Toss(this.onChangedJewl, new object[0]);
+		}
+	}
+
+	public int spinSpeedIndex
+	{
+		get
+		{
+			return this.mSpinSpeedIndex;
+		}
+		set
+		{
+			this.mSpinSpeedIndex = value;
+			PUtil.Toss(this.onChangedSpinSpeedIndex, new object[0]);
+		}
+	}
+
+	/// <summary>
+	/// Loads every field from the kit with defaults for a fresh save, then hooks the monster and
+	/// meteor events.
+	/// </summary>
+	public void Init(PSaveKit kit)
+	{
+		this.SetGold(new BigInt(kit.GetString(ManagedSaveKey.gold, "0")));
+		this.SetJewel(new SInt(kit.GetInt(ManagedSaveKey.jewel, 0)));
+		this.SetStar(new SInt(kit.GetInt(ManagedSaveKey.star, 0)));
+		this.SetPiece(new BigInt(kit.GetString(ManagedSaveKey.shipPiece, "0")));
+		this.inboundCount = (SInt)kit.GetInt(ManagedSaveKey.inboundCount, 0);
+		this.spinSpeedIndex = kit.GetInt(ManagedSaveKey.curSpinSpeedIndex, 1);
+		this.troopers = kit.GetObject<Dictionary<int, int>>(ManagedSaveKey.dicTroopers, new Dictionary<int, int>());
+		this.skillUsedTime = kit.GetObject<Dictionary<int, DateTime>>(ManagedSaveKey.dicUsedTime, new Dictionary<int, DateTime>());
+		this.skillLevel = kit.GetObject<Dictionary<int, int>>(ManagedSaveKey.dicSkillLevel, new Dictionary<int, int>());
+		// A missing start time defaults to now, so a new save starts total playtime at zero.
+		this.dateTimeGameStarted = DateTime.Parse(kit.GetString(ManagedSaveKey.gameStartDateTime, PRealDate.Time.ToString()));
+		this.monsterKillCount = new SInt(kit.GetInt(ManagedSaveKey.monsterKillCount, 0));
+		this.meteorGetCount = new SInt(kit.GetInt(ManagedSaveKey.meteorGetCount, 0));
+		this.finishedTutorial = kit.GetBool(ManagedSaveKey.finishedTutorial, false);
+		this.timeMacine = (SInt)kit.GetInt(ManagedSaveKey.timeMachine, 0);
+		this.shipIndex = kit.GetInt(ManagedSaveKey.shipIndex, 1);
+		this.spinnerIndex = kit.GetInt(ManagedSaveKey.spinnerIndex, 1);
+		this.hasShipIndex = kit.GetObject<List<int>>(ManagedSaveKey.hasShipIndex, new List<int>());
+		this.hasSpinnerIndex = kit.GetObject<List<int>>(ManagedSaveKey.hasSpinnerIndex, new List<int>());
+		// The ship and spinner lists always end up holding index 1, matching the default shipIndex
+		// and spinnerIndex of 1.
+		if (this.hasShipIndex.Count == 0)
+		{
+			this.hasShipIndex.Add(1);
+		}
+		if (this.hasSpinnerIndex.Count == 0)
+		{
+			this.hasSpinnerIndex.Add(1);
+		}
+		// Must run after the counters are set, since the handlers increment monsterKillCount and
+		// meteorGetCount.
+		this.AddEvent();
+	}
+
+	/// <summary>
+	/// With inboud true, gold, spin speed, troopers and skills are written as fresh values while
+	/// pieces, jewels, stars, counters and ownership are kept.
+	/// </summary>
+	public void Save(PSaveKit kit, bool inboud)
+	{
+		if (inboud)
+		{
+			kit.SetString(ManagedSaveKey.gold, "0");
+			kit.SetInt(ManagedSaveKey.curSpinSpeedIndex, 1);
+			kit.SetObject<Dictionary<int, int>>(ManagedSaveKey.dicTroopers, new Dictionary<int, int>());
+			kit.SetObject<Dictionary<int, DateTime>>(ManagedSaveKey.dicUsedTime, new Dictionary<int, DateTime>());
+			kit.SetObject<Dictionary<int, int>>(ManagedSaveKey.dicSkillLevel, new Dictionary<int, int>());
+		}
+		else
+		{
+			kit.SetString(ManagedSaveKey.gold, this.Gold.ToString());
+			kit.SetInt(ManagedSaveKey.curSpinSpeedIndex, this.spinSpeedIndex);
+			kit.SetObject<Dictionary<int, int>>(ManagedSaveKey.dicTroopers, this.troopers);
+			kit.SetObject<Dictionary<int, DateTime>>(ManagedSaveKey.dicUsedTime, this.skillUsedTime);
+			kit.SetObject<Dictionary<int, int>>(ManagedSaveKey.dicSkillLevel, this.skillLevel);
+		}
+		kit.SetString(ManagedSaveKey.shipPiece, this.piece.ToString());
+		kit.SetInt(ManagedSaveKey.jewel, (int)this.Jewel);
+		kit.SetInt(ManagedSaveKey.star, (int)this.Star);
+		kit.SetInt(ManagedSaveKey.inboundCount, (int)this.inboundCount);
+		kit.SetInt(ManagedSaveKey.monsterKillCount, (int)this.monsterKillCount);
+		kit.SetInt(ManagedSaveKey.meteorGetCount, (int)this.meteorGetCount);
+		kit.SetBool(ManagedSaveKey.finishedTutorial, this.finishedTutorial);
+		kit.SetInt(ManagedSaveKey.timeMachine, (int)this.timeMacine);
+		kit.SetInt(ManagedSaveKey.shipIndex, this.shipIndex);
+		kit.SetInt(ManagedSaveKey.spinnerIndex, this.spinnerIndex);
+		kit.SetObject<List<int>>(ManagedSaveKey.hasShipIndex, this.hasShipIndex);
+		kit.SetObject<List<int>>(ManagedSaveKey.hasSpinnerIndex, this.hasSpinnerIndex);
+		kit.SetString(ManagedSaveKey.gameStartDateTime, this.dateTimeGameStarted.ToString());
+	}
+
+	private void AddEvent()
+	{
+		// Unhooks first so calling Init twice never adds the handlers twice.
+		this.RevEvent();
+		if (!this.activeEvent)
+		{
+			this.activeEvent = true;
+			Monster.ins.onDead = (Action)Delegate.Combine(Monster.ins.onDead, new Action(this.OnDeadMonster));
+			Meteor.ins.onTouchedMeteor = (Action)Delegate.Combine(Meteor.ins.onTouchedMeteor, new Action(this.OnTouchedMeteor));
+		}
+	}
+
+	private void RevEvent()
+	{
+		if (this.activeEvent)
+		{
+			this.activeEvent = false;
+			// The null checks let teardown run after Monster or Meteor is already gone.
+			if (Monster.ins != null)
+			{
+				Monster.ins.onDead = (Action)Delegate.Remove(Monster.ins.onDead, new Action(this.OnDeadMonster));
+			}
+			if (Meteor.ins != null)
+			{
+				Meteor.ins.onTouchedMeteor = (Action)Delegate.Remove(Meteor.ins.onTouchedMeteor, new Action(this.OnTouchedMeteor));
+			}
+		}
+	}
+
+	private void OnDeadMonster()
+	{
+		this.monsterKillCount = new SInt((int)this.monsterKillCount + 1);
+	}
+
+	private void OnTouchedMeteor()
+	{
+		this.meteorGetCount = new SInt((int)this.meteorGetCount + 1);
+	}
+
+	public SInt monsterKillCount
+	{
+		get
+		{
+			return this.mMonsterKillCount;
+		}
+		set
+		{
+			this.mMonsterKillCount = value;
+			PUtil.Toss(this.onChangedMonsterKill, new object[0]);
+		}
+	}
+
+	public SInt meteorGetCount
+	{
+		get
+		{
+			return this.mStarGetCount;
+		}
+		set
+		{
+			this.mStarGetCount = value;
+			PUtil.Toss(this.onChangedStarGetCount, new object[0]);
+		}
+	}
+
+	public SInt inboundCount
+	{
+		get
+		{
+			return this.mInboundCount;
+		}
+		set
+		{
+			this.mInboundCount = value;
+			PUtil.Toss(this.onChangedInboundCount, new object[0]);
+		}
+	}
+
+	/// <summary>
+	/// Counts only "fighter" skills and reads levels through GameLevel, not the skillLevel
+	/// dictionary.
+	/// </summary>
+	public bool AllSkillMaster()
+	{
+		int num = 0;
+		int num2 = 0;
+		foreach (KeyValuePair<int, InfoSkill> keyValuePair in DicSkill.dicData)
+		{
+			if (keyValuePair.Value.Category.Equals("fighter"))
+			{
+				num++;
+				int maxLevel = keyValuePair.Value.maxLevel;
+				int num3 = GameLevel.SkillLevel(keyValuePair.Value.index);
+				if (num3 >= maxLevel)
+				{
+					num2++;
+				}
+			}
+		}
+		return num2 >= num;
+	}
+
+	private List<int> GetAllSkill()
+	{
+		List<int> list = new List<int>();
+		foreach (KeyValuePair<int, InfoSkill> keyValuePair in DicSkill.dicData)
+		{
+			if (keyValuePair.Value.Category.Equals("fighter"))
+			{
+				list.Add(keyValuePair.Value.index);
+			}
+		}
+		return list;
+	}
+
+	/// <summary>
+	/// Counts every skill with level above 0, whatever its category, and compares with the number
+	/// of "fighter" skills.
+	/// </summary>
+	public bool HasSkillAll()
+	{
+		List<int> allSkill = this.GetAllSkill();
+		int num = 0;
+		foreach (KeyValuePair<int, int> keyValuePair in this.skillLevel)
+		{
+			if (keyValuePair.Value > 0)
+			{
+				num++;
+			}
+		}
+		return num == allSkill.Count;
+	}
+
+	/// <summary>
+	/// Throws if the skill is already owned, since Dictionary.Add rejects duplicate keys; the
+	/// cooldown clock starts now.
+	/// </summary>
+	public void AddSkill(int index)
+	{
+		this.skillUsedTime.Add(index, PRealDate.Time);
+		this.skillLevel.Add(index, 1);
+		PUtil.Toss(this.onBuySkill, new object[0]);
+	}
+
+	public void UpgradeSkill(int index, int level)
+	{
+		this.skillLevel[index] = level;
+		PUtil.Toss(this.onUpgradeSkill, new object[0]);
+	}
+
+	public bool HasTrooper(int index)
+	{
+		return this.troopers.ContainsKey(index);
+	}
+
+	/// <summary>
+	/// Throws KeyNotFoundException for a trooper not owned; check HasTrooper first.
+	/// </summary>
+	public int GetTrooperLevel(int index)
+	{
+		return this.troopers[index];
+	}
+
+	public void SetTrooperLevel(int index, int lv)
+	{
+		this.troopers[index] = lv;
+		PUtil.Toss(this.onUpgradeTrooper, new object[0]);
+	}
+
+	/// <summary>
+	/// Throws on a trooper already owned; new troopers start at level 1.
+	/// </summary>
+	public void AddTrooper(int index)
+	{
+		this.troopers.Add(index, 1);
+		PUtil.Toss(this.onBuyTrooer, new object[0]);
+	}
+
+	/// <summary>
+	/// Counts troopers at or above the level, so level 3 counts levels 3, 4 and up.
+	/// </summary>
+	public int GetTrooperCountOfLevel(int level)
+	{
+		int num = 0;
+		foreach (KeyValuePair<int, int> keyValuePair in this.troopers)
+		{
+			if (keyValuePair.Value >= level)
+			{
+				num++;
+			}
+		}
+		return num;
+	}
+
+	/// <summary>
+	/// Measured from the first start time, so it includes time the app was closed.
+	/// </summary>
+	public TimeSpan totalPlaytime
+	{
+		get
+		{
+			return PRealDate.Time - this.dateTimeGameStarted;
+		}
+	}
+
+	/// <summary>
+	/// Returns zero when the stored string is missing or unparsable, as the parse error is
+	/// swallowed.
+	/// </summary>
+	public static TimeSpan GetTotalPlayTime(PSaveKit kit)
+	{
+		TimeSpan result = default(TimeSpan);
+		try
+		{
+			result = TimeSpan.Parse(kit.GetString(ManagedSaveKey.totalPlaytime, string.Empty));
+		}
+		catch
+		{
+		}
+		return result;
+	}
+
+	public bool finishedTutorial;
+
+	private bool activeEvent;
+
+	public Action onChangedShipPiece;
+
+	public Action onChangedGold;
+
+	public Action onChangedStar;
+
+	public Action onChangedJewl;
+
+	public Action<BigInt> onPlusGold;
+
+	public Action<int> ActionPlusJewel;
+
+	public Action<int> ActionPlusStar;
+
+	private BigInt mPiece;
+
+	private BigInt mGold;
+
+	private SInt mJewl;
+
+	private SInt mStar;
+
+	public SInt timeMacine;
+
+	public Action onChangedSpinSpeedIndex;
+
+	private int mSpinSpeedIndex;
+
+	public Dictionary<int, int> troopers;
+
+	public Action onChangedMonsterKill;
+
+	public Action onChangedStarGetCount;
+
+	public Action onChangedInboundCount;
+
+	private SInt mMonsterKillCount = new SInt(0);
+
+	private SInt mStarGetCount = new SInt(0);
+
+	private SInt mInboundCount;
+
+	public Action onBuySkill;
+
+	public Action onUpgradeSkill;
+
+	public Dictionary<int, DateTime> skillUsedTime;
+
+	public Dictionary<int, int> skillLevel;
+
+	public Action onBuyTrooer;
+
+	public Action onUpgradeTrooper;
+
+	public DateTime dateTimeGameStarted;
+}
