@@ -124,8 +124,8 @@ public class Controller : MonoBehaviour {
     /// </summary>
     private bool isSpinRight(Vector3 start, Vector3 end, Vector3 ship) {
         Dir firstDir = Dir.Down;
-        PointArea VerticalArea = PointArea.Down;
-        PointArea HorizontalArea = PointArea.Down;
+        Dir VerticalArea = Dir.Down;
+        Dir HorizontalArea = Dir.Down;
 
         float x = Mathf.Abs(start.x - end.x);
         float y = Mathf.Abs(start.y - end.y);
@@ -146,32 +146,32 @@ public class Controller : MonoBehaviour {
                 firstDir = Dir.Down;
         }
         if (end.x < ship.x)
-            HorizontalArea = PointArea.Left;
+            HorizontalArea = Dir.Left;
         else
-            HorizontalArea = PointArea.Right;
+            HorizontalArea = Dir.Right;
 
         if (end.y < ship.y)
-            VerticalArea = PointArea.Down;
+            VerticalArea = Dir.Down;
         else
-            VerticalArea = PointArea.Up;
+            VerticalArea = Dir.Up;
 
         if (firstDir == Dir.Up) {
-            if (HorizontalArea == PointArea.Right)
+            if (HorizontalArea == Dir.Right)
                 return true;
             return false;
         }
         else if (firstDir == Dir.Down) {
-            if (HorizontalArea == PointArea.Right)
+            if (HorizontalArea == Dir.Right)
                 return false;
             return true;
         }
         else if (firstDir == Dir.Left) {
-            if (VerticalArea == PointArea.Down)
+            if (VerticalArea == Dir.Down)
                 return true;
             return false;
         }
         else if (firstDir == Dir.Right) {
-            if (VerticalArea == PointArea.Down)
+            if (VerticalArea == Dir.Down)
                 return false;
             return true;
         }

@@ -89,7 +89,7 @@ public class CopyCatShip : MonoBehaviour {
 
 	void InitMissilePool() {
 		mMissilePool = MissilePool.Get();
-		mMissilePool.Load(ResMissile, initialInstanceCount: 50, bufferMaxCount: 10);
+		mMissilePool.Load(ResMissile, 50, 10);
 	}
 
 	void OnFire() {

@@ -305,7 +305,7 @@ public class GameCore : MonoBehaviour
 	// 탁구채
 	public void BuyPingpongBreak(System.Action<ResultBox> onFinish)
 	{
-		InfoShop info = DicShop.Data((int)InfoShop.SHOP.PINGPONGBREAK);
+		InfoShop info = DicShop.Data(Const.INDEX_SHOP_PINGPONG);
 		ResultBox rbox = new ResultBox();
 
 		int cost = (int)info.cost;
@@ -532,35 +532,11 @@ public class GameCore : MonoBehaviour
 
 	void UpdateValueByStar(int index)
 	{
-		switch((ShopFixedIndex)index)
+		switch(index)
 		{
 			// 데미지
-			case ShopFixedIndex.attackUp:
+			case Const.STAR_SKILL_FIGHTER_ATK_UP:
 				Ship.ins.CalcDamage();
-				break;
-
-			// 스핀 공속
-			case ShopFixedIndex.atkSpdUp:
-				break;
-
-			// 재화획득
-			case ShopFixedIndex.goldAcquisition:
-				break;
-
-			// 재사용
-			case ShopFixedIndex.skillSpdUp:
-				break;
-				
-			// 전투력
-			case ShopFixedIndex.combatUp:
-				break;
-
-			// 피버
-			case ShopFixedIndex.feverUpgrade:
-				break;
-
-			// 몬스터
-			case ShopFixedIndex.monster:
 				break;
 
 			default:
@@ -1051,7 +1027,7 @@ public class GameCore : MonoBehaviour
 	// 5.
 	public BigInt CalDmgBombing(int level)
 	{
-		InfoSkill skill = DicSkill.Data((int)InfoSkill.SKILL.BOMBING);
+		InfoSkill skill = DicSkill.Data(Const.INDEX_SKILL_BOMB);
 
 		// Skill multiplier on ship damage, then star bonus in percent; 1000 with bombingAtkUp 20
 		// gives 1200.

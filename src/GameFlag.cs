@@ -79,12 +79,12 @@ public class GameFlag : MonoBehaviour
     {
         // Replaces the list with the stored one, or an empty list when nothing is stored under
         // this key.
-        savedFlags = kit.GetObject<List<string>>(EPR.SavedFlag, new List<string>());
+        savedFlags = kit.GetObject<List<string>>(DataKey.Falg_Saved, new List<string>());
     }
 
     void SaveSavedFlag(PSaveKit kit)
     {
-        kit.SetObject(EPR.SavedFlag, savedFlags);
+        kit.SetObject(DataKey.Falg_Saved, savedFlags);
     }
 
     public bool HasSavedFlag(string key)

@@ -115,7 +115,7 @@ public class ItemJemAutoSpin : MonoBehaviour {
 
             // Saved at once after a gem purchase so the spent gems and the started auto-spin are
             // stored together.
-            SaveManager.ins.Save(savePrevStage: false, useLoading: false);
+            SaveManager.ins.Save();
 
             StartCooldown();
 
@@ -173,7 +173,7 @@ public class ItemJemAutoSpin : MonoBehaviour {
     /// </summary>
     void ProcessRemain() {
 
-        if (!AdTimer.ins.IsReady(AdType.Timer_Auto_Spin)) {
+        if (!AdTimer.ins.IsReady(Const.INDEX_SHOP_AD_AUTOSPIN)) {
 
             lbTime.gameObject.SetActive(true);
 
@@ -181,7 +181,7 @@ public class ItemJemAutoSpin : MonoBehaviour {
 
             PRemainTime.Active(
                 lbTime.gameObject,
-                AdTimer.ins.EndTime(AdType.Timer_Auto_Spin),
+                AdTimer.ins.EndTime(Const.INDEX_SHOP_AD_AUTOSPIN),
                 OnUpdateRemainTime,
                 OnCooldownFinish
             );

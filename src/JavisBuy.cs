@@ -167,7 +167,7 @@ public class JavisBuy : MonoBehaviour
     /// with a false deferred flag, because the stored callbacks and item would otherwise be
     /// overwritten.
     /// </summary>
-    public void Buy_SpecialShopItem(int index, System.Action<PResult, bool> onFinish, System.Action onDeffered)
+    public void Buy_SpecialShopItem(int index, System.Action<PResult, bool> onFinish, System.Action onDeffered = null)
     {
         if (PUnityInApp.ins.isBuying)
         {

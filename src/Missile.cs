@@ -38,13 +38,13 @@ public abstract class Missile : MonoBehaviour
 	private void MakePtcPlayer()
 	{
 		// Hit particle players are created lazily, once per missile, and reused afterwards.
-		GameObject ptc = ETCHolder.Ins.InstantiateRes(ResPtcHit.gameObject);
+		GameObject ptc = PUtil.InstanceGameObject(ResPtcHit.gameObject);
 		mPtcNormalHit = ptc.GetComponent<PPtcPlayer>();
 	}
 
 	private void MakePtcCriticalHit()
 	{
-		GameObject ptc = ETCHolder.Ins.InstantiateRes(ResPtcCirticalHit.gameObject);
+		GameObject ptc = PUtil.InstanceGameObject(ResPtcCirticalHit.gameObject);
 		mPtcCriticalHit = ptc.GetComponent<PPtcPlayer>();
 	}
 

@@ -370,10 +370,10 @@ public class Monster : MonoBehaviour {
 	public void Init (PSaveKit saveKit) {
 		InitAnimBlasterDamage();
 
-		monsterIndexForNomal = saveKit.GetInt((int)SaveKey.MonsterIndex, 1);
-		monsterIndexForBossFail = saveKit.GetInt((int)SaveKey.MonsterBossFail, 1);
-		bossFail = saveKit.GetBool((int)SaveKey.MonsterBossFailed, false);
-		lastestIndex = saveKit.GetInt((int)SaveKey.MonsterLastest, 1);
+		monsterIndexForNomal = saveKit.GetInt((int)DataKey.MonsterIndex, 1);
+		monsterIndexForBossFail = saveKit.GetInt((int)DataKey.MonsterIndexBossFail, 1);
+		bossFail = saveKit.GetBool((int)DataKey.MonsterBossFail, false);
+		lastestIndex = saveKit.GetInt((int)DataKey.MonsterLastestIndex, 1);
 
 		// Guards against zero or negative saved indices; stages start at 1.
 		if (monsterIndexForNomal <= 0) {
@@ -401,15 +401,15 @@ public class Monster : MonoBehaviour {
 	public void Save(PSaveKit saveKit, bool inbound) {
 		if (inbound) {
 			// An inbound save writes starting values, discarding current progress.
-			saveKit.SetInt((int)SaveKey.MonsterIndex, 1);
-			saveKit.SetInt((int)SaveKey.MonsterBossFail, 1);
-			saveKit.SetBool((int)SaveKey.MonsterBossFailed, false);
-			saveKit.SetInt((int)SaveKey.MonsterLastest, 1);
+			saveKit.SetInt((int)DataKey.MonsterIndex, 1);
+			saveKit.SetInt((int)DataKey.MonsterIndexBossFail, 1);
+			saveKit.SetBool((int)DataKey.MonsterBossFail, false);
+			saveKit.SetInt((int)DataKey.MonsterLastestIndex, 1);
 		} else {
-			saveKit.SetInt((int)SaveKey.MonsterIndex, monsterIndexForNomal);
-			saveKit.SetInt((int)SaveKey.MonsterBossFail, monsterIndexForBossFail);
-			saveKit.SetBool((int)SaveKey.MonsterBossFailed, bossFail);
-			saveKit.SetInt((int)SaveKey.MonsterLastest, lastestIndex);
+			saveKit.SetInt((int)DataKey.MonsterIndex, monsterIndexForNomal);
+			saveKit.SetInt((int)DataKey.MonsterIndexBossFail, monsterIndexForBossFail);
+			saveKit.SetBool((int)DataKey.MonsterBossFail, bossFail);
+			saveKit.SetInt((int)DataKey.MonsterLastestIndex, lastestIndex);
 		}
 	}
 

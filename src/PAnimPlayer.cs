@@ -45,7 +45,7 @@ public class PAnimPlayer : MonoBehaviour {
 		return best;
 	}
 
-	public void Play(PAnimGroup group, System.Action onFinish)
+	public void Play(PAnimGroup group, System.Action onFinish = null)
 	{
 		StartCoroutine(PlayRoutine(group, onFinish));		
 	}

@@ -45,7 +45,7 @@ public class PSaveKit
         else
             dataBox[key] = value;
     }
-    public void SetObject(int key, System.Object t)
+    public void SetObject<T>(int key, T t)
     {
         if (dataBox.ContainsKey(key) == false)
             dataBox.Add(key, t);

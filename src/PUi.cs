@@ -94,7 +94,7 @@ public class PUi : MonoBehaviour {
 	static GameObject		mResBackBlind	= null;
 	static GameObject		mResFrontBlind	= null;
 
-	public void BackBlindOn(Transform parent, System.Action onTouch)
+	public void BackBlindOn(Transform parent, System.Action onTouch = null)
 	{
 		// Includes inactive children so a blind hidden earlier is reused instead of duplicated.
 		PUiBackBlind blind = parent.GetComponentInChildren<PUiBackBlind>(true);

@@ -78,7 +78,7 @@ public class PUtil
         tn.localScale = Vector3.one;
     }
 
-    public static void Toss(Action o)
+    public static void Toss(Action o, params object[] _)
     {
         if (o != null)
             o();

@@ -175,25 +175,25 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	public void Init(PSaveKit kit)
 	{
-		this.SetGold(new BigInt(kit.GetString(ManagedSaveKey.gold, "0")));
-		this.SetJewel(new SInt(kit.GetInt(ManagedSaveKey.jewel, 0)));
-		this.SetStar(new SInt(kit.GetInt(ManagedSaveKey.star, 0)));
-		this.SetPiece(new BigInt(kit.GetString(ManagedSaveKey.shipPiece, "0")));
-		this.inboundCount = (SInt)kit.GetInt(ManagedSaveKey.inboundCount, 0);
-		this.spinSpeedIndex = kit.GetInt(ManagedSaveKey.curSpinSpeedIndex, 1);
-		this.troopers = kit.GetObject<Dictionary<int, int>>(ManagedSaveKey.dicTroopers, new Dictionary<int, int>());
-		this.skillUsedTime = kit.GetObject<Dictionary<int, DateTime>>(ManagedSaveKey.dicUsedTime, new Dictionary<int, DateTime>());
-		this.skillLevel = kit.GetObject<Dictionary<int, int>>(ManagedSaveKey.dicSkillLevel, new Dictionary<int, int>());
+		this.SetGold(new BigInt(kit.GetString(DataKey.PlayerCoin, "0")));
+		this.SetJewel(new SInt(kit.GetInt(DataKey.PlayerJewl, 0)));
+		this.SetStar(new SInt(kit.GetInt(DataKey.PlayerStar, 0)));
+		this.SetPiece(new BigInt(kit.GetString(DataKey.PlayerShipPiece, "0")));
+		this.inboundCount = (SInt)kit.GetInt(DataKey.InboundCount, 0);
+		this.spinSpeedIndex = kit.GetInt(DataKey.SpinSpeedIndex, 1);
+		this.troopers = kit.GetObject<Dictionary<int, int>>(DataKey.Trooper, new Dictionary<int, int>());
+		this.skillUsedTime = kit.GetObject<Dictionary<int, DateTime>>(DataKey.SkillUsedTime, new Dictionary<int, DateTime>());
+		this.skillLevel = kit.GetObject<Dictionary<int, int>>(DataKey.SkillLevel, new Dictionary<int, int>());
 		// A missing start time defaults to now, so a new save starts total playtime at zero.
-		this.dateTimeGameStarted = DateTime.Parse(kit.GetString(ManagedSaveKey.gameStartDateTime, PRealDate.Time.ToString()));
-		this.monsterKillCount = new SInt(kit.GetInt(ManagedSaveKey.monsterKillCount, 0));
-		this.meteorGetCount = new SInt(kit.GetInt(ManagedSaveKey.meteorGetCount, 0));
-		this.finishedTutorial = kit.GetBool(ManagedSaveKey.finishedTutorial, false);
-		this.timeMacine = (SInt)kit.GetInt(ManagedSaveKey.timeMachine, 0);
-		this.shipIndex = kit.GetInt(ManagedSaveKey.shipIndex, 1);
-		this.spinnerIndex = kit.GetInt(ManagedSaveKey.spinnerIndex, 1);
-		this.hasShipIndex = kit.GetObject<List<int>>(ManagedSaveKey.hasShipIndex, new List<int>());
-		this.hasSpinnerIndex = kit.GetObject<List<int>>(ManagedSaveKey.hasSpinnerIndex, new List<int>());
+		this.dateTimeGameStarted = DateTime.Parse(kit.GetString(DataKey.DateTimeGameStarted, PRealDate.Time.ToString()));
+		this.monsterKillCount = new SInt(kit.GetInt(DataKey.PlayerMonsterKillCount, 0));
+		this.meteorGetCount = new SInt(kit.GetInt(DataKey.PlayerStarGetCount, 0));
+		this.finishedTutorial = kit.GetBool(DataKey.Tutorial_Finish, false);
+		this.timeMacine = (SInt)kit.GetInt(DataKey.TIME_MACINE, 0);
+		this.shipIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, 1);
+		this.spinnerIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, 1);
+		this.hasShipIndex = kit.GetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, new List<int>());
+		this.hasSpinnerIndex = kit.GetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SPINNER_INDEX, new List<int>());
 		// The ship and spinner lists always end up holding index 1, matching the default shipIndex
 		// and spinnerIndex of 1.
 		if (this.hasShipIndex.Count == 0)
@@ -217,33 +217,33 @@ public class PlayerInfo : MonoBehaviour
 	{
 		if (inboud)
 		{
-			kit.SetString(ManagedSaveKey.gold, "0");
-			kit.SetInt(ManagedSaveKey.curSpinSpeedIndex, 1);
-			kit.SetObject<Dictionary<int, int>>(ManagedSaveKey.dicTroopers, new Dictionary<int, int>());
-			kit.SetObject<Dictionary<int, DateTime>>(ManagedSaveKey.dicUsedTime, new Dictionary<int, DateTime>());
-			kit.SetObject<Dictionary<int, int>>(ManagedSaveKey.dicSkillLevel, new Dictionary<int, int>());
+			kit.SetString(DataKey.PlayerCoin, "0");
+			kit.SetInt(DataKey.SpinSpeedIndex, 1);
+			kit.SetObject<Dictionary<int, int>>(DataKey.Trooper, new Dictionary<int, int>());
+			kit.SetObject<Dictionary<int, DateTime>>(DataKey.SkillUsedTime, new Dictionary<int, DateTime>());
+			kit.SetObject<Dictionary<int, int>>(DataKey.SkillLevel, new Dictionary<int, int>());
 		}
 		else
 		{
-			kit.SetString(ManagedSaveKey.gold, this.Gold.ToString());
-			kit.SetInt(ManagedSaveKey.curSpinSpeedIndex, this.spinSpeedIndex);
-			kit.SetObject<Dictionary<int, int>>(ManagedSaveKey.dicTroopers, this.troopers);
-			kit.SetObject<Dictionary<int, DateTime>>(ManagedSaveKey.dicUsedTime, this.skillUsedTime);
-			kit.SetObject<Dictionary<int, int>>(ManagedSaveKey.dicSkillLevel, this.skillLevel);
+			kit.SetString(DataKey.PlayerCoin, this.Gold.ToString());
+			kit.SetInt(DataKey.SpinSpeedIndex, this.spinSpeedIndex);
+			kit.SetObject<Dictionary<int, int>>(DataKey.Trooper, this.troopers);
+			kit.SetObject<Dictionary<int, DateTime>>(DataKey.SkillUsedTime, this.skillUsedTime);
+			kit.SetObject<Dictionary<int, int>>(DataKey.SkillLevel, this.skillLevel);
 		}
-		kit.SetString(ManagedSaveKey.shipPiece, this.piece.ToString());
-		kit.SetInt(ManagedSaveKey.jewel, (int)this.Jewel);
-		kit.SetInt(ManagedSaveKey.star, (int)this.Star);
-		kit.SetInt(ManagedSaveKey.inboundCount, (int)this.inboundCount);
-		kit.SetInt(ManagedSaveKey.monsterKillCount, (int)this.monsterKillCount);
-		kit.SetInt(ManagedSaveKey.meteorGetCount, (int)this.meteorGetCount);
-		kit.SetBool(ManagedSaveKey.finishedTutorial, this.finishedTutorial);
-		kit.SetInt(ManagedSaveKey.timeMachine, (int)this.timeMacine);
-		kit.SetInt(ManagedSaveKey.shipIndex, this.shipIndex);
-		kit.SetInt(ManagedSaveKey.spinnerIndex, this.spinnerIndex);
-		kit.SetObject<List<int>>(ManagedSaveKey.hasShipIndex, this.hasShipIndex);
-		kit.SetObject<List<int>>(ManagedSaveKey.hasSpinnerIndex, this.hasSpinnerIndex);
-		kit.SetString(ManagedSaveKey.gameStartDateTime, this.dateTimeGameStarted.ToString());
+		kit.SetString(DataKey.PlayerShipPiece, this.piece.ToString());
+		kit.SetInt(DataKey.PlayerJewl, (int)this.Jewel);
+		kit.SetInt(DataKey.PlayerStar, (int)this.Star);
+		kit.SetInt(DataKey.InboundCount, (int)this.inboundCount);
+		kit.SetInt(DataKey.PlayerMonsterKillCount, (int)this.monsterKillCount);
+		kit.SetInt(DataKey.PlayerStarGetCount, (int)this.meteorGetCount);
+		kit.SetBool(DataKey.Tutorial_Finish, this.finishedTutorial);
+		kit.SetInt(DataKey.TIME_MACINE, (int)this.timeMacine);
+		kit.SetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, this.shipIndex);
+		kit.SetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, this.spinnerIndex);
+		kit.SetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, this.hasShipIndex);
+		kit.SetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SPINNER_INDEX, this.hasSpinnerIndex);
+		kit.SetString(DataKey.DateTimeGameStarted, this.dateTimeGameStarted.ToString());
 	}
 
 	private void AddEvent()
@@ -460,7 +460,7 @@ public class PlayerInfo : MonoBehaviour
 		TimeSpan result = default(TimeSpan);
 		try
 		{
-			result = TimeSpan.Parse(kit.GetString(ManagedSaveKey.totalPlaytime, string.Empty));
+			result = TimeSpan.Parse(kit.GetString(DataKey.SAVEMANAGER_DATETIME, string.Empty));
 		}
 		catch
 		{

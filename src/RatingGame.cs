@@ -33,12 +33,12 @@ public class RatingGame : MonoBehaviour
 	public void Init(PSaveKit kit)
 	{
 		Monster.ins.onChanged = (Action)Delegate.Combine(Monster.ins.onChanged, new Action(this.OnChangedMonster));
-		this.mRatingCount = kit.GetInt(ManagedSaveKey.ratingCount, 0);
+		this.mRatingCount = kit.GetInt(DataKey.RATING_COUNT, 0);
 	}
 
 	public void Save(PSaveKit kit, bool inbound)
 	{
-		kit.SetInt(ManagedSaveKey.ratingCount, this.mRatingCount);
+		kit.SetInt(DataKey.RATING_COUNT, this.mRatingCount);
 	}
 
 	private void OnChangedMonster()

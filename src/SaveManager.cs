@@ -70,8 +70,8 @@ public class SaveManager : MonoBehaviour
 		psaveKit.Load(data);
 		int level = UserLevel.GetLevel(psaveKit);
 		this.mSaveKit.LoadFromPlayerPrefs(GmSocial.PlayerId);
-		string @string = psaveKit.GetString(ManagedSaveKey.totalPlaytime, string.Empty);
-		string string2 = this.mSaveKit.GetString(ManagedSaveKey.totalPlaytime, string.Empty);
+		string @string = psaveKit.GetString(DataKey.SAVEMANAGER_DATETIME, string.Empty);
+		string string2 = this.mSaveKit.GetString(DataKey.SAVEMANAGER_DATETIME, string.Empty);
 		if (@string.Equals(string.Empty) && string2.Equals(string.Empty))
 		{
 			this.mSaveKit = psaveKit;
@@ -150,7 +150,7 @@ public class SaveManager : MonoBehaviour
 		GameFlag.ins.Save(this.mSaveKit, inbound);
 		AutoSpin70.ins.Save(this.mSaveKit, inbound);
 		SocialRankObserver.Ins.Save(this.mSaveKit);
-		this.mSaveKit.SetString(ManagedSaveKey.totalPlaytime, PlayerInfo.Ins.totalPlaytime.ToString());
+		this.mSaveKit.SetString(DataKey.SAVEMANAGER_DATETIME, PlayerInfo.Ins.totalPlaytime.ToString());
 		if (LoginHelper.ModeCached == LoginMode.GUEST)
 		{
 			this.mSaveKit.SaveToPlayerPrefs("guestwoemdo2dfa");
@@ -173,7 +173,7 @@ public class SaveManager : MonoBehaviour
 		}
 	}
 
-	public void Save(bool inbound, bool onlyLocal, Action<PResult> onSave)
+	public void Save(bool inbound = false, bool onlyLocal = false, Action<PResult> onSave = null)
 	{
 		this.Save(false, inbound, onlyLocal, onSave);
 	}

@@ -122,19 +122,19 @@ public class Ship : MonoBehaviour
 			// index 1 with no increase.
 			if (keepAtk)
 			{
-				saveKit.SetInt(ManagedSaveKey.spinAtkIndex, this.spinAtkIndex);
-				saveKit.SetInt(ManagedSaveKey.idleTimeIncrease4, this.spinAtkIncrease);
+				saveKit.SetInt(DataKey.SpinAtkIndex, this.spinAtkIndex);
+				saveKit.SetInt(DataKey.SpinAtkIncrease, this.spinAtkIncrease);
 			}
 			else
 			{
-				saveKit.SetInt(ManagedSaveKey.spinAtkIndex, 1);
-				saveKit.SetInt(ManagedSaveKey.idleTimeIncrease4, 0);
+				saveKit.SetInt(DataKey.SpinAtkIndex, 1);
+				saveKit.SetInt(DataKey.SpinAtkIncrease, 0);
 			}
 		}
 		else
 		{
-			saveKit.SetInt(ManagedSaveKey.spinAtkIndex, this.spinAtkIndex);
-			saveKit.SetInt(ManagedSaveKey.idleTimeIncrease4, this.spinAtkIncrease);
+			saveKit.SetInt(DataKey.SpinAtkIndex, this.spinAtkIndex);
+			saveKit.SetInt(DataKey.SpinAtkIncrease, this.spinAtkIncrease);
 		}
 	}
 
@@ -148,8 +148,8 @@ public class Ship : MonoBehaviour
 		this._missilePool01.Load(this.resMissile01, 50, 10);
 		this._missilePool02 = MissilePool.Get();
 		this._missilePool02.Load(this.resMissile02, 50, 10);
-		this.spinAtkIndex = saveKit.GetInt(ManagedSaveKey.spinAtkIndex, 1);
-		this.spinAtkIncrease = saveKit.GetInt(ManagedSaveKey.idleTimeIncrease4, 0);
+		this.spinAtkIndex = saveKit.GetInt(DataKey.SpinAtkIndex, 1);
+		this.spinAtkIncrease = saveKit.GetInt(DataKey.SpinAtkIncrease, 0);
 		this.spinObject.onOneSpin = (Action)Delegate.Combine(this.spinObject.onOneSpin, new Action(this.OnOneSpin));
 		this.spinObject.Init(PlayerInfo.Ins.spinSpeedIndex);
 		this.SetBlade(shipIndex, spinnerIndex);

@@ -37,7 +37,7 @@ public class Skill_AutoJewl : Skill {
 		}
 	}
 	
-	public override void Active(Action onFinish)
+	public override void Active(Action onFinish = null)
 	{
 		StartCoroutine(ActiveRoutine(onFinish));
 	}

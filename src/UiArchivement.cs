@@ -250,7 +250,7 @@ public class UiArchivement : MonoBehaviour, PAwake
 
 		if ( rbox.isSuccess)
 		{
-			string strRewardName = mInfo.rewardType.ToName();
+			string strRewardName = GameDesc.ToName(mInfo.rewardType);
 			string strMsg = null;
 
 			// Gold rewards are BigInt and need game display formatting; other types show the plain

@@ -59,7 +59,7 @@ public class UiBreakPingPong : MonoBehaviour, PAwake
 
 	public void UpdateRemainTime()
 	{
-		lbRemain.text = BreakPingPongStick.ins.remainTime.ToDisplayTimeAuto();
+		lbRemain.text = PUtil.ToDisplayTimeAuto(BreakPingPongStick.ins.remainTime);
 	}
 
 	//------------------------------------------

@@ -7,7 +7,6 @@ using UnityEngine;
 /// ends.
 /// </summary>
 public class UiMissionComplete : MonoBehaviour, PAwake {
-    public PAnimHelper animHelper;
     public Animator anim;
     public static UiMissionComplete ins { get; private set; }
 
@@ -47,7 +46,7 @@ public class UiMissionComplete : MonoBehaviour, PAwake {
     IEnumerator BringInRoutine() {
         anim.SetTrigger("in");
         yield return new WaitForSeconds(
-            animHelper.Time("in"));
+            PUtil.GetAnimationLength(anim, "in"));
 
         this.gameObject.SetActive(false);
     }

@@ -30,7 +30,7 @@ public class UiMsg : MonoBehaviour, PAwake {
     /// Only one callback is kept; opening a new message before the last closes replaces the earlier
     /// one.
     /// </summary>
-    public void BringIn(string msg, System.Action<ResultBox> onFinish, EMessageType messageType) {
+    public void BringIn(string msg, System.Action<ResultBox> onFinish = null, EMessageType messageType = EMessageType.JustYes) {
         PUi.ins.PlayAudioUiOpen();
         gameObject.SetActive(true);
         mOnFinish = onFinish;

@@ -155,7 +155,7 @@ public class UiToastMessage : MonoBehaviour, PAwake
             // code.
             case MessageType.StarReward_Bombing:
                 {
-                    int skillNameCode = DicSkill.Data(SkillType.bombing).nameCode;
+                    int skillNameCode = DicSkill.Data(Const.INDEX_SKILL_BOMB).nameCode;
                     string skillName = DicLng.Data(skillNameCode);
 
                     msg = string.Format(Msg.STAR_REWARD_SKILL, skillName);
@@ -164,7 +164,7 @@ public class UiToastMessage : MonoBehaviour, PAwake
 
             case MessageType.StarReward_CopyCat:
                 {
-                    int skillNameCode = DicSkill.Data(SkillType.copyCat).nameCode;
+                    int skillNameCode = DicSkill.Data(Const.INDEX_SKILL_HERO_COPY).nameCode;
                     string skillName = DicLng.Data(skillNameCode);
 
                     msg = string.Format(Msg.STAR_REWARD_SKILL, skillName);
@@ -173,7 +173,7 @@ public class UiToastMessage : MonoBehaviour, PAwake
 
             case MessageType.StarReward_Auto:
                 {
-                    int skillNameCode = DicSkill.Data(SkillType.auto).nameCode;
+                    int skillNameCode = DicSkill.Data(Const.INDEX_SKILL_AUTO_GOLD).nameCode;
                     string skillName = DicLng.Data(skillNameCode);
 
                     msg = string.Format(Msg.STAR_REWARD_SKILL, skillName);
@@ -182,7 +182,7 @@ public class UiToastMessage : MonoBehaviour, PAwake
 
             case MessageType.StarReward_Homming:
                 {
-                    int skillNameCode = DicSkill.Data(SkillType.hommingMissile).nameCode;
+                    int skillNameCode = DicSkill.Data(Const.INDEX_SKILL_HOMING).nameCode;
                     string skillName = DicLng.Data(skillNameCode);
 
                     msg = string.Format(Msg.STAR_REWARD_SKILL, skillName);

@@ -37,15 +37,15 @@ public class UserLevel : UnityEngine.MonoBehaviour
     public void Init(PSaveKit kit)
     {
         // A new save starts at level 1 with 0 experience.
-        level = kit.GetInt(PBaseKor.AppPrefs_Level, 1);
-        this.SetExp(new BigInt(kit.GetString(PBaseKor.AppPrefs_Exp, "0")));
+        level = kit.GetInt(DataKey.Level, 1);
+        this.SetExp(new BigInt(kit.GetString(DataKey.Exp, "0")));
 
         SetLevel(level);
     }
 
     public static int GetLevel(PSaveKit kit)
     {
-        int level = kit.GetInt(PBaseKor.AppPrefs_Level, 1);
+        int level = kit.GetInt(DataKey.Level, 1);
         return level;
     }
 
@@ -55,8 +55,8 @@ public class UserLevel : UnityEngine.MonoBehaviour
         if (inbound)
             mExp = new BigInt(0);
 
-        kit.SetInt(PBaseKor.AppPrefs_Level, level);
-        kit.SetString(PBaseKor.AppPrefs_Exp, mExp.ToString() );
+        kit.SetInt(DataKey.Level, level);
+        kit.SetString(DataKey.Exp, mExp.ToString() );
     }
 
     public void SetLevel(int level)

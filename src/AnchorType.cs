@@ -1,0 +1,6 @@
+public enum AnchorType {
+    Left,
+    Right,
+    RightTop,
+    RightBottom,
+}

@@ -1,0 +1,7 @@
+public enum CostType {
+    Null,
+    Jewel,
+    Gold,
+    Star,
+    Cash,
+}

@@ -1,0 +1,5 @@
+public enum DamagedType {
+    NormalHit,
+    CriticalHit,
+    Defence,
+}

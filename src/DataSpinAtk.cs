@@ -1,0 +1,4 @@
+public class DataSpinAtk {
+    public int index;
+    public int increase;
+}

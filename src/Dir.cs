@@ -1,0 +1,6 @@
+public enum Dir {
+    Up,
+    Down,
+    Left,
+    Right,
+}

@@ -1,0 +1,6 @@
+public enum DisplayType {
+    Gold,
+    Star,
+    Jewl,
+    Piece,
+}

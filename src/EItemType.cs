@@ -1,0 +1,17 @@
+public enum EItemType {
+    WeaponAtk,
+    WeaponSpeed,
+    SKill,
+    Inbound,
+    Shop,
+    Trooper,
+    TrooperSkill,
+    TrooperSkillDetail,
+    Star,
+    Meteor,
+    Gacha,
+    PieceDrop_Piece,
+    PieceDrop_Persent,
+    ShipUpgrade,
+    SpinnerUpgrade,
+}

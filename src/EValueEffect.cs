@@ -1,0 +1,6 @@
+public enum EValueEffect {
+    Null,
+    Multi,
+    Persent,
+    Rotate,
+}

@@ -1,0 +1,3 @@
+public static class FailCode {
+    public const int NONE = 0;
+}

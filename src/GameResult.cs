@@ -1,0 +1,8 @@
+public enum GameResult {
+    Success,
+    Fail,
+    Try,
+    Yes,
+    No,
+    Cancel,
+}

@@ -1,0 +1,7 @@
+public enum GoodsType {
+    Null,
+    Star,
+    AutoSpin70,
+    PinpongBreak,
+    TimeMachine,
+}

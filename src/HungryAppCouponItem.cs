@@ -1,0 +1,4 @@
+public class HungryAppCouponItem {
+    public string ItemCode;
+    public int ItemCount;
+}

@@ -1,0 +1,5 @@
+public enum LocationEnum {
+    Null,
+    FeverInfo,
+    UpgradeScrollOut,
+}

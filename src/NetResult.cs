@@ -1,0 +1,5 @@
+public class NetResult {
+    public bool Result;
+    public string Text;
+    public string ErrorMessage;
+}

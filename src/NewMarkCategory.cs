@@ -1,0 +1,6 @@
+public enum NewMarkCategory {
+    Ship,
+    Trooper,
+    Star,
+    Shop,
+}

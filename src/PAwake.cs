@@ -1,0 +1,3 @@
+public interface PAwake {
+    void PAwake();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface PGroupEvent {
+    void Init(GameObject item, Category category);
+    void Selected(GameObject item, Category category);
+}

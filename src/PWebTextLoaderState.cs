@@ -1,0 +1,5 @@
+public enum PWebTextLoaderState {
+    Success,
+    FailBadUrl,
+    FailTimeOut,
+}

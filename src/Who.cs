@@ -1,0 +1,8 @@
+public enum Who {
+    Player,
+    Trooper,
+    Blaster,
+    Bombing,
+    Copycat,
+    FeverMissile,
+}

@@ -1,0 +1,56 @@
+// Stand-in for the Unity engine (UnityEngine.WWW, WWWForm): a real HTTP request, made at once (blocking).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+
+namespace UnityEngine
+{
+	public class WWWForm
+	{
+		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
+	}
+
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		// HttpClient honours the http_proxy variable, which points the game's URLs at the local server.
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+
+		public WWW(string url) : this(url, null) { }
+		public WWW(string url, WWWForm form)
+		{
+			this.url = url;
+			responseHeaders = new Dictionary<string, string>();
+			try
+			{
+				var request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
+				if (form != null) request.Content = new FormUrlEncodedContent(form.fields);
+				using var response = client.Send(request);
+				responseHeaders["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
+				foreach (var h in response.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+				foreach (var h in response.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+				using var body = new MemoryStream();
+				response.Content.ReadAsStream().CopyTo(body);
+				bytes = body.ToArray();
+				text = System.Text.Encoding.UTF8.GetString(bytes);
+				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+			}
+			catch (Exception e)
+			{
+				error = e.Message;
+				text = "";
+				bytes = new byte[0];
+			}
+		}
+
+		public string url { get; }
+		public bool isDone => true;
+		public string error { get; }
+		public string text { get; }
+		public byte[] bytes { get; }
+		public Dictionary<string, string> responseHeaders { get; }
+		public override bool keepWaiting => false;
+		public void Dispose() { }
+	}
+}
