@@ -1,0 +1,100 @@
+// Test harness: runs the game the way host/ does (same scenes, prefabs and frame loop) on a fresh data folder.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    static Play()
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        EngineHost.BuildScene = Scenes.Build;
+        EngineHost.LoadAsset = Prefabs.Load;
+    }
+
+    /// <summary>A clean engine on a new, empty data folder (no save, no PlayerPrefs).</summary>
+    public static void Fresh()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        EngineHost.DataPath = dir;
+        Relaunch();
+    }
+
+    /// <summary>Ends every object, as when the app is closed, keeping the data folder.</summary>
+    public static void Relaunch()
+    {
+        EngineHost.Reset();
+        EngineHost.QuitRequested = false;
+    }
+
+    public static void Title()
+    {
+        SceneManager.LoadScene("Title");
+        EngineHost.Step();
+    }
+
+    public static void Wait(float seconds) => EngineHost.Run(seconds);
+
+    /// <summary>Waits until the condition holds, at most the given game time.</summary>
+    public static bool Until(Func<bool> done, float seconds = 30)
+    {
+        for (float t = 0; t < seconds; t += EngineHost.FrameStep)
+        {
+            if (done()) return true;
+            EngineHost.Step();
+        }
+        return done();
+    }
+
+    /// <summary>The first active behaviour of type T, or null.</summary>
+    public static T Find<T>() where T : class =>
+        EngineHost.Roots.Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<T>()).FirstOrDefault();
+
+    /// <summary>Calls a button handler by name on the first active T, as its NGUI button does, then runs a frame.</summary>
+    public static void Press<T>(string method) where T : class
+    {
+        var target = Find<T>();
+        Assert.True(target != null, "no active " + typeof(T).Name);
+        typeof(T).GetMethod(method, BindingFlags.Public | BindingFlags.Instance).Invoke(target, null);
+        EngineHost.Step();
+    }
+
+    public static void Tap(float x, float y)
+    {
+        EngineHost.SetTouches(new Touch(TouchPhase.Ended, new Vector3(x, y)));
+        EngineHost.SetMouse(true, new Vector3(x, y)); EngineHost.Step();
+        EngineHost.SetMouse(false, new Vector3(x, y)); EngineHost.Step();
+    }
+
+    public static void Drag(float x1, float y1, float x2, float y2)
+    {
+        var from = new Vector3(x1, y1); var to = new Vector3(x2, y2);
+        int n = (int)Math.Round(0.3f / EngineHost.FrameStep);
+        for (int i = 0; i <= n; i++) { EngineHost.SetMouse(true, from + (to - from) * ((float)i / n)); EngineHost.Step(); }
+        EngineHost.SetMouse(false, to); EngineHost.Step();
+    }
+
+    /// <summary>Launch to the login choice, pick guest, accept the warning (no save yet), touch to fight: scene Game.</summary>
+    public static void NewGuestGame()
+    {
+        Fresh();
+        Title();
+        Assert.True(Until(() => Find<UiSelectLoginMode>() != null), "login choice");
+        Press<UiSelectLoginMode>("BtnSelected_Guest");
+        Assert.True(Until(() => Find<UiMsg>() != null), "guest warning");
+        Press<UiMsg>("BtnYes");
+        Assert.True(Until(() => Find<UiTouchToFight>() != null), "touch to fight");
+        Wait(1);
+        Tap(540, 960);
+        Assert.True(Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+    }
+}
