@@ -19,7 +19,7 @@ public static class Program
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         EngineHost.BuildScene = name => { sLoaded.Add(name); Scenes.Build(name); };
         EngineHost.LoadAsset = Prefabs.Load;
-        EngineHost.Log = text => Console.WriteLine(Environment.GetEnvironmentVariable("HOST_TRACE") != null ? text : Short(text));
+        EngineHost.Log = text => Console.WriteLine(Short(text));
         Frame(() => SceneManager.LoadScene("Title"));
         for (int i = 0; i < 3; i++) Frame(EngineHost.Step);
         Report();
@@ -27,10 +27,12 @@ public static class Program
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {
             var a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (a.Length == 0 || a[0].StartsWith("#")) continue;
-            try { if (!Command(a)) return 0; }
+            if (a.Length == 0) continue;
+            bool more = true;
+            try { more = Command(a); }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("? " + line); }
             Report();
+            if (!more) break;
         }
         return 0;
     }

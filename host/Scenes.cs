@@ -1,5 +1,5 @@
 // Scenes without scene files: Scenes.Build(name) is EngineHost.BuildScene. It names the objects each scene holds
-// (ref/jobs.md §2-§3, tables.md §5), in Prefabs' builder lines "path: Component field=value #Tag @x,y,z !".
+// (ref/jobs.md §2-§3, tables.md §5), in Prefabs' builder lines "path: Component field=value #Tag @x,y,z".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,7 +47,10 @@ public static class Scenes
         "handGuide: PObjectHolder inActive=true", "BossClearEffectBG: PObjectHolder inActive=true",
         "UpgradeScrollOut: PLocation location=UpgradeScrollOut @0,-6,0", "FeverInfo: PLocation location=FeverInfo @0,5,0",
         "PUiRoot/ItemJemAutoSpin: ItemJemAutoSpin PObjectHolder",
-        "PUiRoot/UiMenu: resItem=~ScrollItemUpgrade", "PUiRoot/UiMenu/UiMenuShipUpgrade: resItemUpgrade=~UiItemUpgrade",
+        "PUiRoot/UiMenu: resItem=~ScrollItemUpgrade", "PUiRoot/UiMenu/starDisplay: UiGoldDisplay displayType=Star",
+        "PUiRoot/UiMenu/jewelDisplay: UiGoldDisplay displayType=Jewl", "PUiRoot/UiMenu/pieceDisplay: UiGoldDisplay displayType=Piece",
+        "PUiRoot/UiMenu/toggleMoney: ToggleGameObject selectedGameObject=GoldStar toggleGameObjects=[GoldStar,Piece]",
+        "PUiRoot/UiMenu/UiMenuShipUpgrade: resItemUpgrade=~UiItemUpgrade",
         "PUiRoot/UiSkill: resItem=~UiSkillItem", "PUiRoot/UiSpecialShop: mResItem=~UiSpecialShopItem",
         "PUiRoot/UiEffectHolder: resUiEffectJewlStarGet=~UiEffectJewlStarGet",
         "PUiRoot/UiMenuBtns/btnSelector: PBtnGroupSelector", "PUiRoot/UiMenuBtns/btnSelector/btnFighter: PBtnGroup btnName=MenuFighter",
