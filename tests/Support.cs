@@ -34,6 +34,9 @@ public static class Play
     {
         EngineHost.Reset();
         EngineHost.QuitRequested = false;
+        // A new process syncs the time again (PRealDate keeps it in statics; game time restarts at 0).
+        typeof(PRealDate).GetProperty("IsReady").SetValue(null, false);
+        typeof(PRealDate).GetProperty("_isTrying", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
     public static void Title()

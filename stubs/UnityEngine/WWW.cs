@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 
 namespace UnityEngine
@@ -14,8 +15,15 @@ namespace UnityEngine
 
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		// HttpClient honours the http_proxy variable, which points the game's URLs at the local server.
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		// The http_proxy variable points the game's URLs at the local server; read at each request (a test may change it).
+		static readonly Dictionary<string, HttpClient> clients = new Dictionary<string, HttpClient>();
+		static HttpClient Client()
+		{
+			string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY") ?? "";
+			if (!clients.TryGetValue(proxy, out var client))
+				clients[proxy] = client = new HttpClient(new HttpClientHandler { UseProxy = proxy != "", Proxy = proxy == "" ? null : new WebProxy(proxy) }) { Timeout = TimeSpan.FromSeconds(10) };
+			return client;
+		}
 
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
@@ -26,7 +34,7 @@ namespace UnityEngine
 			{
 				var request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
 				if (form != null) request.Content = new FormUrlEncodedContent(form.fields);
-				using var response = client.Send(request);
+				using var response = Client().Send(request);
 				responseHeaders["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
 				foreach (var h in response.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 				foreach (var h in response.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
