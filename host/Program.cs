@@ -1,5 +1,5 @@
 // The console host: does the Unity player's part. It loads scene "Title" as at launch, runs the frame loop and hands the
-// typed commands of DESIGN.md ("wait", "drag", "tap", "press", "key", "show", "quit") to the game, one a line from stdin.
+// typed commands of DESIGN.md ("wait", "drag", "tap", "press", "type", "key", "show", "quit") to the game, one a line from stdin.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -57,6 +57,7 @@ public static class Program
                 EngineHost.SetMouse(false, at); Frame(EngineHost.Step);
                 break;
             case "press": Press(a[1], a.Length > 2 ? int.Parse(a[2]) : 1); break;
+            case "type": TypeText(a[1], string.Join(" ", a.Skip(2))); break;
             case "key":
                 if (a[1] != "escape") { Console.WriteLine("? key " + a[1]); break; }
                 EngineHost.PressKey(KeyCode.Escape); Frame(EngineHost.Step);
@@ -80,6 +81,17 @@ public static class Program
         if (m == null) { Console.WriteLine("? no active " + type + " #" + nth + (target == null ? "" : " with " + method + "()")); return; }
         Frame(() => m.Invoke(target, null));
         Frame(EngineHost.Step);
+    }
+
+    /// <summary>type Type.field TEXT: the text typed into that UIInput field of the first active behaviour of that type.</summary>
+    static void TypeText(string what, string text)
+    {
+        int dot = what.LastIndexOf('.');
+        string type = what.Substring(0, dot), field = what.Substring(dot + 1);
+        var target = Behaviours().FirstOrDefault(b => IsA(b.GetType(), type));
+        var input = target?.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(target) as UIInput;
+        if (input == null) Console.WriteLine("? no active " + type + " with UIInput " + field);
+        else input.value = text;
     }
 
     static bool IsA(Type t, string name)

@@ -64,6 +64,7 @@ public static class Scenes
         "PUiRoot/UiDamageScroll/UiDamageScrollItem: UiDamageScrollItem", "PUiRoot/UiCoinEffect/Coin: UiCoinEffectItem",
         "PUiRoot/UiEffect70AutoActive/Anim: Animator", "PUiRoot/UiRadio/Anim: Animator", "PUiRoot/UiRadio/Anim/Label: UILabel",
         "PUiRoot/UiTutorial/lbDesc: UILabel TypewriterEffect", "PUiRoot/UiOption/mCoupon: UiHungyAppCoupon",
+        "PUiRoot/UiSimpleBtn: UiSimpleBtn",
     };
 
     static readonly Color[] ColorTable = { new Color(1, 1, 1), new Color(0, 0, 1), new Color(0, 1, 0), new Color(1, 1, 0), new Color(1, 0, 0), new Color(0.6f, 0.2f, 0.8f) };
