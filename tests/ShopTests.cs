@@ -94,4 +94,117 @@ public class ShopTests : IDisposable
         Assert.True(Play.Until(() => Row(1).lbOneLine.text == Msg.SEE_AD, 360), "cooldown ends");
         Assert.Equal(string.Format(Msg.AD_REWARD_GOLD, reward().ToGameDisplay()), Buy(1));
     }
+
+    static void SetJewels(int n) { PlayerInfo.Ins.Jewel = n; }
+
+    [Fact]
+    public void SkillResetRowSpendsJewelsAndEndsEveryCooldown()
+    {
+        ShopGame();
+        PlayerInfo.Ins.PlusGold(1000);
+        Play.Find<UiMenuBtns>().btnFighter.GetComponent<PBtnGroup>().BtnClick();
+        Play.Wait(1);
+        UiMenuFighter.ins.GetComponentsInChildren<ScrollItemUpgrade>().First(r => r.infoBase.type == EItemType.SKill && r.infoBase.index == 1).BtnNormalUpgrade();
+        Play.Wait(1);
+        Play.Press<UiSkillItem>("BtnAction");
+        Play.Wait(DicSkill.Data(1).duration + 1);
+        Assert.True(SkillManager.ins.anySkillInCooldown, "the bombing cools down");
+
+        OpenShop();
+        SetJewels(4);
+        Assert.Equal(string.Format(Msg.ASK_BUY_SKILL_RESET_COOLDOWN, 5), Buy(4));
+        Assert.Equal(Msg.Error_LackJewel, Answer());
+        Answer();
+        SetJewels(7);
+        Buy(4);
+        Assert.Equal(Msg.COMPLETE_RESETCOOLDOWN, Answer());
+        Assert.Equal(2, (int)PlayerInfo.Ins.Jewel);
+        Assert.False(SkillManager.ins.anySkillInCooldown);
+        Assert.True(SkillManager.ins.GetSkill(1).IsReady);
+        Answer();
+        SetJewels(7);
+        Buy(4);
+        Assert.Equal(Msg.SKILL_NOT_IN_COOLDOWN, Answer());
+    }
+
+    [Fact]
+    public void AutoJewelRowSpendsJewelsAndStartsTheAutoSpin()
+    {
+        ShopGame();
+        OpenShop();
+        SetJewels(9);
+        Buy(3);
+        Assert.Equal(Msg.Error_LackJewel, Answer());
+        Answer();
+        Assert.False(Skill_AutoJewl.ins.IsActive);
+
+        SetJewels(25);
+        Assert.Equal(GameDesc.AskAutoSpecialUsing(), Buy(3));
+        Assert.Null(Answer());
+        Assert.Equal(15, (int)PlayerInfo.Ins.Jewel);
+        Assert.True(Skill_AutoJewl.ins.IsActive && AutoSpin.ins.isPlaying);
+        Play.Wait(2);
+        Assert.True(Math.Abs(Ship.ins.spinObject.curSpinPerSec) > 0, "the spinner turns by itself");
+
+        Buy(3);
+        Assert.Equal(Msg.AUTO_ALREADY_ACTIVE, Answer());
+        Answer();
+        Assert.Equal(15, (int)PlayerInfo.Ins.Jewel);
+        Play.Wait(GmCalc.Skill_AutoJewl_ActiveTime() + 1);
+        Assert.False(Skill_AutoJewl.ins.IsActive || AutoSpin.ins.isPlaying);
+    }
+
+    [Fact]
+    public void ExchangeRowTradesJewelsForGoldByTheMonstersGold()
+    {
+        ShopGame();
+        OpenShop();
+        SetJewels(15);
+        BigInt before = PlayerInfo.Ins.Gold;
+        BigInt gold = Monster.ins.monsterGold * DicShop.Data(8).reward;
+        Assert.Equal(string.Format(Msg.EXCHANGE_ASK_X_X, 10, gold.ToGameDisplay()), Buy(8));
+        Assert.Null(Answer(yes: false));
+        Assert.Equal(15, (int)PlayerInfo.Ins.Jewel);
+        Buy(8);
+        Assert.Equal(string.Format(Msg.EXCHANGE_SUCCESS_X, gold.ToGameDisplay()), Answer());
+        Assert.Equal(5, (int)PlayerInfo.Ins.Jewel);
+        Assert.Equal(before + gold, PlayerInfo.Ins.Gold);
+        Answer();
+        Buy(8);
+        Assert.Equal(Msg.Error_LackJewel, Answer());
+    }
+
+    [Fact]
+    public void PingPongRowBuysThePaddleBreakAndSavesIt()
+    {
+        ShopGame();
+        OpenShop();
+        SetJewels(25);
+        Buy(12);
+        Answer();
+        Assert.Equal(5, (int)PlayerInfo.Ins.Jewel);
+        Assert.True(BreakPingPongStick.ins.isActive);
+        Reopen();
+        Assert.True(BreakPingPongStick.ins.isActive);
+        Assert.Equal(5, (int)PlayerInfo.Ins.Jewel);
+        OpenShop();
+        Buy(12);
+        Assert.Equal(Msg.Error_LackJewel, Answer());
+    }
+
+    [Fact]
+    public void CashRowIsRefusedUnpaidAndGrantsOnlyWhenPaid()
+    {
+        ShopGame();
+        OpenShop();
+        SetJewels(3);
+        Assert.Equal("PaymentDeclined", Buy(5));
+        Answer();
+        Assert.Equal(3, (int)PlayerInfo.Ins.Jewel);
+
+        StandInStore.Paid = true;
+        Assert.Equal(string.Format(Msg.BUY_SUCCESS_BUY_CASH, 180), Buy(5));
+        Answer();
+        Assert.Equal(183, (int)PlayerInfo.Ins.Jewel);
+    }
 }
