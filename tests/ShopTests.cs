@@ -11,7 +11,13 @@ public class ShopTests : IDisposable
     static readonly string[] Tutorials = { "how_to", "weapon_upgrade", "trooper_buy", "bombing_buy", "spin_speed_upgrade",
         "desc_archievement", "pingpong", "shop", "meteor", "inbound", "star_using", "fever_show", "ultrafeverActive" };
 
-    public void Dispose() { StandInStore.Paid = false; }
+    readonly string player = Environment.GetEnvironmentVariable("GPG_PLAYER");
+
+    public void Dispose()
+    {
+        StandInStore.Paid = false;
+        Environment.SetEnvironmentVariable("GPG_PLAYER", player);
+    }
 
     /// <summary>A guest game past every tutorial (every menu button shows), reloaded, the first-run special shop seen.</summary>
     static void ShopGame()
@@ -206,5 +212,114 @@ public class ShopTests : IDisposable
         Assert.Equal(string.Format(Msg.BUY_SUCCESS_BUY_CASH, 180), Buy(5));
         Answer();
         Assert.Equal(183, (int)PlayerInfo.Ins.Jewel);
+    }
+
+    static bool SpecialShopOpen => UiSpecialShop.ins.gameObject.activeInHierarchy;
+
+    /// <summary>The special-shop item's button, the Yes of its question, then the message the store's answer brings.</summary>
+    static string BuySpecial(int index)
+    {
+        UiSpecialShop.ins.items.First(i => i.index == index).BtnClick();
+        Play.Wait(1);
+        Assert.Contains(DicLng.Data(DicSpecialShop.Data(index).nameCode), Message);
+        return Answer();
+    }
+
+    [Fact]
+    public void SpecialShopOpensOnTheFirstRunAndFromItsButtonAndIsRefusedUnpaid()
+    {
+        Play.NewGuestGame();
+        Assert.True(Play.Until(() => SpecialShopOpen, 5), "opens by itself");
+        Assert.Equal(DicSpecialShop.dicData.Count, UiSpecialShop.ins.items.Count);
+        Play.Press<UiSpecialShop>("BtnCancel");
+        Play.Wait(2);
+        Assert.False(SpecialShopOpen);
+
+        Reopen();
+        Assert.False(SpecialShopOpen, "only on the first run");
+        Play.Press<UiSimpleBtn>("BtnOpenTresureBox");
+        Play.Wait(1);
+        Assert.True(SpecialShopOpen);
+        Assert.Equal("PaymentDeclined", BuySpecial(1));
+        Answer();
+        Assert.Equal(0, (int)PlayerInfo.Ins.Star);
+        Assert.False(PUnityInApp.ins.isBuying);
+    }
+
+    [Fact]
+    public void SpecialShopGoodsAreGrantedAndSavedWhenPaid()
+    {
+        Play.NewGuestGame();
+        Assert.True(Play.Until(() => SpecialShopOpen, 5), "opens by itself");
+        StandInStore.Paid = true;
+        string Bought(int index) => string.Format(Msg.SUCCESS_BUY_X, DicLng.Data(DicSpecialShop.Data(index).nameCode));
+        Assert.Equal(Bought(1), BuySpecial(1));
+        Answer();
+        Assert.Null(BuySpecial(4));
+        Assert.Equal(Bought(6), BuySpecial(6));
+        Answer();
+        Assert.Equal(Bought(8), BuySpecial(8));
+        Answer();
+        Assert.Equal("x1", UiSpecialShop.ins.mLbTimeMahcineCount.text);
+        StandInStore.Paid = false;
+
+        Reopen();
+        Assert.Equal(100, (int)PlayerInfo.Ins.Star);
+        Assert.True(AutoSpin70.ins.active && AutoSpin70.ins.endTime > PRealDate.Time.AddHours(23));
+        Assert.True(BreakPingPongStick.ins.isActive);
+        Assert.Equal(1, (int)PlayerInfo.Ins.timeMacine);
+    }
+
+    /// <summary>A new game signed in to Play Games as a player of its own (the coupon server keeps who used what across runs).</summary>
+    static void NewPlayGamesGame()
+    {
+        Environment.SetEnvironmentVariable("GPG_PLAYER", "shoptest-" + Guid.NewGuid().ToString("N"));
+        Play.Fresh();
+        Play.Title();
+        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
+        Play.Press<UiSelectLoginMode>("BtnSelected_GooglePlay");
+        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null), "touch to fight");
+        Play.Wait(1);
+        Play.Tap(540, 960);
+        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        Assert.Equal("local_" + Environment.GetEnvironmentVariable("GPG_PLAYER"), GmSocial.PlayerId);
+    }
+
+    static string SendCoupon(string code)
+    {
+        Play.Find<UiHungyAppCoupon>().m_uiInput.value = code;
+        Play.Press<UiHungyAppCoupon>("BtnSendCoupon");
+        Play.Wait(1);
+        string msg = Message;
+        Answer();
+        return msg;
+    }
+
+    [Fact]
+    public void CouponGrantsItsItemsOnceAndEachRefusalShowsItsOwnMessage()
+    {
+        NewPlayGamesGame();
+        Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
+        Play.Wait(1);
+        Assert.Equal(Msg.NEED_COUPON, SendCoupon(""));
+
+        BigInt gold = PlayerInfo.Ins.Gold;
+        string nl = Environment.NewLine;
+        Assert.Equal(string.Format(Msg.STAR_X, 10) + nl + string.Format(Msg.GEM_X, 50) + nl + string.Format(Msg.PIECE_X, 5) + nl +
+            string.Format(Msg.GOLD_X, 1000) + nl + Msg.GAIN, SendCoupon("WELCOME"));
+        Assert.Equal(10, (int)PlayerInfo.Ins.Star);
+        Assert.Equal(50, (int)PlayerInfo.Ins.Jewel);
+        Assert.Equal(new BigInt(5), PlayerInfo.Ins.piece);
+        Assert.Equal(gold + 1000, PlayerInfo.Ins.Gold);
+
+        Assert.Equal(Msg.ALREADY_USED_COUPON, SendCoupon("WELCOME"));
+        Assert.Equal(Msg.NO_COUPON, SendCoupon("NOSUCH"));
+        Assert.Equal(Msg.NOT_PERIOD_OF_USE, SendCoupon("EXPIRED"));
+        Assert.Equal(Msg.NOT_PERIOD_OF_USE, SendCoupon("NOTYET"));
+        Assert.Equal(Msg.DISABLED_COUPON, SendCoupon("DISABLED"));
+        Assert.Equal(string.Format(Msg.STAR_X, 30) + nl + Msg.GAIN, SendCoupon("EVENTA"));
+        Assert.Equal(Msg.ALREADY_USED_SAME_COUPON, SendCoupon("EVENTB"));
+        Assert.Equal(40, (int)PlayerInfo.Ins.Star);
+        Assert.Equal(50, (int)PlayerInfo.Ins.Jewel);
     }
 }
