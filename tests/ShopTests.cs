@@ -97,7 +97,9 @@ public class ShopTests : IDisposable
         Answer();
         Assert.Equal(jewels + DicShop.Data(2).reward, (int)PlayerInfo.Ins.Jewel);
 
-        Assert.True(Play.Until(() => Row(1).lbOneLine.text == Msg.SEE_AD, 360), "cooldown ends");
+        Play.Wait(240);
+        Assert.False(AdTimer.ins.IsReady(1), "still within its 300 s");
+        Assert.True(Play.Until(() => Row(1).lbOneLine.text == Msg.SEE_AD, 120), "cooldown ends");
         Assert.Equal(string.Format(Msg.AD_REWARD_GOLD, reward().ToGameDisplay()), Buy(1));
     }
 
