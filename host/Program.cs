@@ -57,6 +57,7 @@ public static class Program
                 EngineHost.SetMouse(false, at); Frame(EngineHost.Step);
                 break;
             case "press": Press(a[1], a.Length > 2 ? int.Parse(a[2]) : 1); break;
+            case "type": TypeIn(a[1], string.Join(" ", a.Skip(2))); break;
             case "key":
                 if (a[1] != "escape") { Console.WriteLine("? key " + a[1]); break; }
                 EngineHost.PressKey(KeyCode.Escape); Frame(EngineHost.Step);
@@ -75,11 +76,23 @@ public static class Program
     {
         int dot = what.LastIndexOf('.');
         string type = what.Substring(0, dot), method = what.Substring(dot + 1);
-        var target = Behaviours().Where(b => IsA(b.GetType(), type)).Skip(nth - 1).FirstOrDefault();
+        var target = Behaviours().Where(b => IsA(b.GetType(), type)).Skip(nth - 1).FirstOrDefault()
+            ?? (Scenes.OuterButtons.Contains(what) ? Scenes.Hidden(type) : null);
         var m = target?.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
         if (m == null) { Console.WriteLine("? no active " + type + " #" + nth + (target == null ? "" : " with " + method + "()")); return; }
         Frame(() => m.Invoke(target, null));
         Frame(EngineHost.Step);
+    }
+
+    /// <summary>type Type.field text: the player types into that UIInput (or sets that slider) of the first active Type.</summary>
+    static void TypeIn(string what, string text)
+    {
+        int dot = what.LastIndexOf('.');
+        var target = Behaviours().FirstOrDefault(b => IsA(b.GetType(), what.Substring(0, dot)));
+        var field = target?.GetType().GetField(what.Substring(dot + 1), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(target);
+        if (field is UIInput input) input.value = text;
+        else if (field is UIProgressBar bar) bar.value = float.Parse(text, CultureInfo.InvariantCulture);
+        else Console.WriteLine("? no active " + what + " to type in");
     }
 
     static bool IsA(Type t, string name)

@@ -64,7 +64,15 @@ public static class Scenes
         "PUiRoot/UiDamageScroll/UiDamageScrollItem: UiDamageScrollItem", "PUiRoot/UiCoinEffect/Coin: UiCoinEffectItem",
         "PUiRoot/UiEffect70AutoActive/Anim: Animator", "PUiRoot/UiRadio/Anim: Animator", "PUiRoot/UiRadio/Anim/Label: UILabel",
         "PUiRoot/UiTutorial/lbDesc: UILabel TypewriterEffect", "PUiRoot/UiOption/mCoupon: UiHungyAppCoupon",
+        "PUiRoot/UiSimpleBtn: UiSimpleBtn",
     };
+
+    // Buttons that sit outside the panel they call, so they stay reachable while it hides itself (UiDebug.PAwake).
+    public static readonly string[] OuterButtons = { "UiDebug.BtnToggle" };
+
+    /// <summary>The behaviour of the named type on a hidden object, which such an outer button calls.</summary>
+    public static MonoBehaviour Hidden(string type) => EngineHost.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true))
+        .FirstOrDefault(b => b.GetType().Name == type);
 
     static readonly Color[] ColorTable = { new Color(1, 1, 1), new Color(0, 0, 1), new Color(0, 1, 0), new Color(1, 1, 0), new Color(1, 0, 0), new Color(0.6f, 0.2f, 0.8f) };
 

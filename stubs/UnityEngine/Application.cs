@@ -11,7 +11,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static void Quit() { EngineHost.QuitRequested = true; EngineHost.Log?.Invoke("Quit"); }
+		public static void Quit() { EngineHost.QuitRequested = true; EngineHost.Log?.Invoke("Quit"); EngineHost.SendApplicationQuit(); }
 		public static void OpenURL(string url) => EngineHost.Log?.Invoke("OpenURL " + url);
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static string persistentDataPath => EngineHost.DataPath;

@@ -1,0 +1,331 @@
+// Account and settings jobs: saving, Google Play start and cloud save, linking a guest, leaderboards and rank,
+// options, the back key and the debug panel, played through the scenes the host builds.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class AccountTests : IDisposable
+{
+    readonly List<string> log = new List<string>();
+
+    public AccountTests() { EngineHost.Log = log.Add; }
+    public void Dispose() => EngineHost.Log = null;
+
+    // ---------------- helpers ----------------
+
+    /// <summary>A new guest game with the first-run special shop closed.</summary>
+    static void GuestGame()
+    {
+        Play.NewGuestGame();
+        CloseShop();
+    }
+
+    static void CloseShop()
+    {
+        if (Play.Find<UiSpecialShop>() != null) Play.Press<UiSpecialShop>("BtnCancel");
+        Play.Wait(2);
+    }
+
+    /// <summary>From Title with a login mode kept: touch to fight into the game.</summary>
+    static void Continue()
+    {
+        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null), "touch to fight");
+        Play.Wait(1);
+        Play.Tap(540, 960);
+        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        CloseShop();
+    }
+
+    /// <summary>A new launch of the app on the same data folder, into the game.</summary>
+    static void Relaunch()
+    {
+        Play.Relaunch();
+        Play.Title();
+        Continue();
+    }
+
+    static PSaveKit Local(string key)
+    {
+        var kit = new PSaveKit();
+        kit.LoadFromPlayerPrefs(key);
+        return kit;
+    }
+
+    static string CloudFile => Path.Combine(EngineHost.DataPath, "gpg_player_defaultSave.bin");
+
+    static PSaveKit Cloud()
+    {
+        var kit = new PSaveKit();
+        if (File.Exists(CloudFile)) kit.Load(File.ReadAllBytes(CloudFile));
+        return kit;
+    }
+
+    static string Gold(PSaveKit kit) => kit.GetString(DataKey.PlayerCoin, "");
+
+    static string Msg() => Play.Find<UiMsg>()?.lbMsg.text;
+
+    static void Answer(string button)
+    {
+        Assert.True(Play.Until(() => Play.Find<UiMsg>() != null), "a question");
+        Play.Press<UiMsg>(button);
+        Play.Wait(1);
+    }
+
+    /// <summary>A button on a hidden panel that an outer button calls (Scenes.OuterButtons), as the host presses it.</summary>
+    static void PressOuter<T>(string method) where T : MonoBehaviour
+    {
+        Assert.Contains(typeof(T).Name + "." + method, Scenes.OuterButtons);
+        typeof(T).GetMethod(method).Invoke(Scenes.Hidden(typeof(T).Name), null);
+        EngineHost.Step();
+    }
+
+    // ---------------- jobs ----------------
+
+    [Fact]
+    public void SaveEvery300SecondsAndOnPauseAndANewLaunchContinues()
+    {
+        GuestGame();
+        PlayerInfo.Ins.SetGold(new BigInt("987654321"));
+        Play.Wait(290);
+        Assert.NotEqual("987654321", Gold(Local(LoginHelper.SAVE_KEY)));
+        Play.Wait(15);
+        Assert.Equal("987654321", Gold(Local(LoginHelper.SAVE_KEY)));
+
+        PlayerInfo.Ins.SetGold(new BigInt("55555"));
+        EngineHost.SendApplicationPause(true);
+        Relaunch();
+        Assert.Equal(new BigInt("55555"), PlayerInfo.Ins.Gold);
+    }
+
+    [Fact]
+    public void GooglePlayStartOffersGuestOrCloudDataAndKeepsTheChoice()
+    {
+        GuestGame();
+        PlayerInfo.Ins.SetGold(new BigInt("1111"));
+        SaveManager.ins.Save();
+        // Log out (options), then sign in with Google Play while the guest save is there.
+        Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
+        Play.Wait(1);
+        Play.Press<UiOption>("BtnLogout");
+        Answer("BtnYes");
+        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
+        Play.Press<UiSelectLoginMode>("BtnSelected_GooglePlay");
+        Assert.True(Play.Until(() => Play.Find<UiAskResolveDataConflict>() != null), "conflict asked");
+        var ask = Play.Find<UiAskResolveDataConflict>();
+        Assert.NotEqual("", ask.mLbGuest.text);
+        Assert.NotEqual("", ask.mLbCloud.text);
+
+        Play.Press<UiAskResolveDataConflict>("BtnUseGuestData");
+        Continue();
+        Assert.Equal(new BigInt("1111"), PlayerInfo.Ins.Gold);
+        Assert.Equal(LoginMode.GOOGLE_PLAY, LoginHelper.Mode);
+        Assert.False(LoginHelper.ExistGuestData());
+        Assert.Equal("1111", Gold(Cloud()));
+    }
+
+    [Fact]
+    public void GuestLinksGooglePlayFromTheLeaderboardButton()
+    {
+        GuestGame();
+        PlayerInfo.Ins.SetGold(new BigInt("2222"));
+        Play.Press<UiSimpleBtn>("BtnOpenLeaderBoardUI");
+        Assert.Equal(global::Msg.LEADERBOARD_NOT_ACTIVE_IN_GUEST_AOS, Msg());
+        Answer("BtnYes");
+        Play.Wait(2);
+        // The cloud is empty: the guest data stays and goes to the cloud under Google Play.
+        Assert.Equal(LoginMode.GOOGLE_PLAY, LoginHelper.Mode);
+        Assert.Equal("2222", Gold(Cloud()));
+
+        Play.Press<UiSimpleBtn>("BtnOpenLeaderBoardUI");
+        Assert.Contains("ShowLeaderboardUI", log);
+    }
+
+    [Fact]
+    public void RankIsCheckedAndItsChangeShown()
+    {
+        Play.Fresh();
+        Play.Title();
+        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
+        Play.Press<UiSelectLoginMode>("BtnSelected_GooglePlay");
+        Continue();
+        Play.Wait(60);
+        // The first check of a run shows the rank.
+        Assert.True(Play.Until(() => Play.Find<UiSocialRank>() != null, 5), "rank shown");
+        Assert.Contains("Rank : [00ff00]1", Play.Find<UiSocialRank>().mLbRank.text);
+        Play.Press<UiSocialRank>("BtnCancel");
+        Play.Wait(2);
+        string scores = Path.Combine(EngineHost.DataPath, "gpg_scores.txt");
+        Assert.Contains("YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_player\t", File.ReadAllText(scores));
+
+        // Another player passes us: the next check (300 s later) shows the lost place.
+        File.AppendAllText(scores, "YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_rival\t100000\n");
+        Play.Wait(290);
+        Assert.Null(Play.Find<UiSocialRank>());
+        Assert.True(Play.Until(() => Play.Find<UiSocialRank>() != null, 20), "rank change shown");
+        Assert.Contains("Rank : 2", Play.Find<UiSocialRank>().mLbRank.text);
+        Assert.Contains("▼1", Play.Find<UiSocialRank>().mLbRank.text);
+    }
+
+    [Fact]
+    public void OptionsMuteSwitchLanguageAndOpenLinks()
+    {
+        GuestGame();
+        Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
+        Play.Wait(1);
+        Play.Press<UiOption>("BtnBGM");
+        Play.Press<UiOption>("BtnFX");
+        Assert.True(PSoundManager.ins.muteBgm && PSoundManager.ins.muteEffect);
+        Play.Press<UiOption>("BtnReview");
+        Play.Press<UiOption>("BtnReport");
+        Assert.Contains(log, l => l.StartsWith("OpenURL market://"));
+        Assert.Contains(log, l => l.StartsWith("OpenURL mailto:"));
+        Play.Press<UiOption>("BtnCreadits");
+        Assert.NotNull(Play.Find<UiOption_Credits>());
+        Play.Press<UiOption_Credits>("BtnCancel");
+        Play.Wait(1);
+
+        Play.Press<UiOption>("BtnLanguage");
+        Play.Wait(1);
+        Play.Press<UiOption_Language>("BtnSpanish");
+        Assert.Equal("Idioma cambiado.", Msg());
+        Assert.Equal("Velocidad de giro", Play.Find<UiInfo>().lbSpinSpeed.text);
+        Answer("BtnYes");
+
+        Play.Relaunch();
+        Play.Title();
+        Continue();
+        Assert.True(PSoundManager.ins.muteBgm && PSoundManager.ins.muteEffect);
+        Assert.Equal("Velocidad de giro", Play.Find<UiInfo>().lbSpinSpeed.text);
+    }
+
+    [Fact]
+    public void ResetAsksFirstThenStartsOverAtTitle()
+    {
+        GuestGame();
+        PlayerInfo.Ins.SetGold(new BigInt("4444"));
+        SaveManager.ins.Save();
+        Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
+        Play.Wait(1);
+        Play.Press<UiOption>("BtnReset");
+        Answer("BtnNo");
+        Assert.Equal(new BigInt("4444"), PlayerInfo.Ins.Gold);
+        Play.Press<UiOption>("BtnReset");
+        Answer("BtnYes");
+        Assert.True(Play.Until(() => Play.Find<TitleManager>() != null), "back at Title");
+        Assert.True(Local(LoginHelper.SAVE_KEY).IsEmptyData);
+    }
+
+    [Fact]
+    public void BackKeyClosesTheTopPopupThenAsksToSaveAndQuit()
+    {
+        GuestGame();
+        PlayerInfo.Ins.SetGold(new BigInt("3333"));
+        Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
+        Play.Wait(1);
+        // The first tutorial page is open below the options: only the top one closes.
+        Assert.NotNull(Play.Find<UiTutorial>());
+        EngineHost.PressKey(KeyCode.Escape);
+        Play.Wait(1);
+        Assert.Null(Play.Find<UiOption>());
+        Assert.NotNull(Play.Find<UiTutorial>());
+        Assert.Null(Play.Find<UiMsg>());
+
+        // Each further press closes the next popup; with none left it asks to save and quit.
+        for (int i = 0; i < 10 && Msg() == null; i++)
+        {
+            EngineHost.PressKey(KeyCode.Escape);
+            Play.Wait(1);
+        }
+        Assert.Null(Play.Find<UiTutorial>());
+        Assert.Equal(global::Msg.ASK_QUIT_APPLICATION_SAVE, Msg());
+        Answer("BtnYes");
+        Assert.True(EngineHost.QuitRequested);
+        Assert.Equal("3333", Gold(Local(LoginHelper.SAVE_KEY)));
+    }
+
+    [Fact]
+    public void DebugPanelSetsValuesFromItsFields()
+    {
+        GuestGame();
+        Assert.Null(Play.Find<UiDebug>());
+        PressOuter<UiDebug>("BtnToggle");
+        Play.Wait(1);
+        var debug = Play.Find<UiDebug>();
+        debug.uiInputGold.value = "123456789"; Play.Press<UiDebug>("BtnMoneySet");
+        debug.uiInputPiece.value = "5000"; Play.Press<UiDebug>("BtnPieceSet");
+        debug.uiInpugJewel.value = "777"; Play.Press<UiDebug>("BtnJewelSet");
+        debug.uiInputStar.value = "55"; Play.Press<UiDebug>("BtnStarUp");
+        debug.uiSlider.value = 0.5f; Play.Press<UiDebug>("OnChangedSpinSpeed");
+        Play.Press<UiDebug>("BtnApplySpinSpeed");
+        Assert.Equal(new BigInt("123456789"), PlayerInfo.Ins.Gold);
+        Assert.Equal(new BigInt("5000"), PlayerInfo.Ins.piece);
+        Assert.Equal(777, (int)PlayerInfo.Ins.Jewel);
+        Assert.Equal(55, (int)PlayerInfo.Ins.Star);
+        Assert.Equal("596", debug.lbCurSpeed.text);
+
+        Play.Press<UiDebug>("BtnMeteor");
+        Play.Wait(1);
+        Assert.Null(Play.Find<UiDebug>());
+
+        PressOuter<UiDebug>("BtnToggle");
+        Play.Wait(1);
+        Play.Find<UiDebug>().uiInputSpinAtk.value = "5";
+        Play.Press<UiDebug>("BtnSetSpinAtk");
+        Assert.True(EngineHost.QuitRequested);
+        Relaunch();
+        Assert.Equal(5, Ship.ins.spinAtkIndex);
+    }
+
+    // ---------------- rules and error paths ----------------
+
+    [Fact]
+    public void LoadAutoCompaireKeepsTheCopyWithMorePlayTime()
+    {
+        Play.Fresh();
+        PGoogleGame.ins.Login(null);
+        SaveManager.Ready();
+        PSaveKit Kit(string playtime, string gold)
+        {
+            var kit = new PSaveKit();
+            kit.SetString(DataKey.SAVEMANAGER_DATETIME, playtime);
+            kit.SetString(DataKey.PlayerCoin, gold);
+            return kit;
+        }
+        Kit("01:00:00", "100").SaveToPlayerPrefs(GmSocial.PlayerId);
+        SaveManager.ins.LoadAutoCompaire(Kit("02:00:00", "200").ToByteArray());
+        Assert.Equal("200", Gold(SaveManager.ins.data));
+        SaveManager.ins.LoadAutoCompaire(Kit("00:30:00", "50").ToByteArray());
+        Assert.Equal("100", Gold(SaveManager.ins.data));
+    }
+
+    [Fact]
+    public void GuestCannotOpenTheLeaderboardWithoutLinking()
+    {
+        GuestGame();
+        Play.Press<UiSimpleBtn>("BtnOpenLeaderBoardUI");
+        EngineHost.PressKey(KeyCode.Escape);
+        Play.Wait(2);
+        Assert.Null(Play.Find<UiMsg>());
+        Assert.Equal(LoginMode.GUEST, LoginHelper.Mode);
+        Assert.DoesNotContain("ShowLeaderboardUI", log);
+        Assert.False(File.Exists(CloudFile));
+    }
+
+    [Fact]
+    public void BackKeyInTitleAsksOnlyToQuit()
+    {
+        Play.Fresh();
+        Play.Title();
+        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
+        EngineHost.PressKey(KeyCode.Escape);
+        Play.Wait(1);
+        Assert.Equal(global::Msg.ASK_QUIT_APPLICATION, Msg());
+        Answer("BtnYes");
+        Assert.True(EngineHost.QuitRequested);
+        Assert.True(Local(LoginHelper.SAVE_KEY).IsEmptyData);
+    }
+}
