@@ -89,8 +89,13 @@ public class AccountTests : IDisposable
     public void SaveEvery300SecondsAndOnPauseAndANewLaunchContinues()
     {
         GuestGame();
+        // A purchase saves at once.
+        PlayerInfo.Ins.SetGold(new BigInt("1000000000000")); PlayerInfo.Ins.SetPiece(new BigInt("1000000000000")); PlayerInfo.Ins.SetJewel(100000);
+        Assert.True(GameCore.BuyShipAndEquip(2).isSuccess);
+        Assert.Contains(2, Local(LoginHelper.SAVE_KEY).GetObject(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, new List<int>()));
+
         PlayerInfo.Ins.SetGold(new BigInt("987654321"));
-        Play.Wait(290);
+        Play.Wait(285);
         Assert.NotEqual("987654321", Gold(Local(LoginHelper.SAVE_KEY)));
         Play.Wait(15);
         Assert.Equal("987654321", Gold(Local(LoginHelper.SAVE_KEY)));
@@ -145,6 +150,35 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
+    public void LinkingOverACloudSaveAsksAndTheCloudChoiceReloadsTitle()
+    {
+        Play.Fresh();
+        Play.Title();
+        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
+        Play.Press<UiSelectLoginMode>("BtnSelected_GooglePlay");
+        Continue();
+        PlayerInfo.Ins.SetGold(new BigInt("7777"));
+        SaveManager.ins.Save();
+        LoginHelper.DeleteMode();
+        Play.Relaunch();
+        Play.Title();
+        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
+        Play.Press<UiSelectLoginMode>("BtnSelected_Guest");
+        Answer("BtnYes");
+        Continue();
+        Assert.Equal(new BigInt("0"), PlayerInfo.Ins.Gold);
+
+        Play.Press<UiSimpleBtn>("BtnOpenLeaderBoardUI");
+        Answer("BtnYes");
+        Assert.True(Play.Until(() => Play.Find<UiAskResolveDataConflict>() != null, 5), "conflict asked");
+        Play.Press<UiAskResolveDataConflict>("BtnUseCloudData");
+        Assert.True(Play.Until(() => Play.Find<TitleManager>() != null), "back at Title");
+        Continue();
+        Assert.Equal(LoginMode.GOOGLE_PLAY, LoginHelper.Mode);
+        Assert.Equal(new BigInt("7777"), PlayerInfo.Ins.Gold);
+    }
+
+    [Fact]
     public void RankIsCheckedAndItsChangeShown()
     {
         Play.Fresh();
@@ -152,14 +186,17 @@ public class AccountTests : IDisposable
         Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
         Play.Press<UiSelectLoginMode>("BtnSelected_GooglePlay");
         Continue();
-        Play.Wait(60);
-        // The first check of a run shows the rank.
+        // A strong weapon (as the debug panel sets it), then spin until the stage-10 boss dies: its kill reports the
+        // scores and checks the rank at once, before the first timed check (60 s); the first check of a run shows it.
+        Ship.ins.Upgrade(20, 0);
+        for (int i = 0; i < 30 && (int)PlayerInfo.Ins.monsterKillCount < 10; i++) { Play.Drag(800, 0, 800, 1900); Play.Wait(1); }
+        Assert.True(Time.time < 60);
         Assert.True(Play.Until(() => Play.Find<UiSocialRank>() != null, 5), "rank shown");
         Assert.Contains("Rank : [00ff00]1", Play.Find<UiSocialRank>().mLbRank.text);
         Play.Press<UiSocialRank>("BtnCancel");
         Play.Wait(2);
         string scores = Path.Combine(EngineHost.DataPath, "gpg_scores.txt");
-        Assert.Contains("YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_player\t", File.ReadAllText(scores));
+        Assert.Contains("YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_player\t10", File.ReadAllText(scores));
 
         // Another player passes us: the next check (300 s later) shows the lost place.
         File.AppendAllText(scores, "YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_rival\t100000\n");
