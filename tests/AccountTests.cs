@@ -55,7 +55,9 @@ public class AccountTests : IDisposable
         return kit;
     }
 
-    static string CloudFile => Path.Combine(EngineHost.DataPath, "gpg_player_defaultSave.bin");
+    // The Play Games stand-in's local player (env GPG_PLAYER) and its saved-game file.
+    static string Player => Environment.GetEnvironmentVariable("GPG_PLAYER") is { Length: > 0 } n ? n : "player";
+    static string CloudFile => Path.Combine(EngineHost.DataPath, "gpg_" + Player + "_defaultSave.bin");
 
     static PSaveKit Cloud()
     {
@@ -196,7 +198,7 @@ public class AccountTests : IDisposable
         Play.Press<UiSocialRank>("BtnCancel");
         Play.Wait(2);
         string scores = Path.Combine(EngineHost.DataPath, "gpg_scores.txt");
-        Assert.Contains("YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_player\t10", File.ReadAllText(scores));
+        Assert.Contains("YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_" + Player + "\t10", File.ReadAllText(scores));
 
         // Another player passes us: the next check (300 s later) shows the lost place.
         File.AppendAllText(scores, "YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_rival\t100000\n");
@@ -303,10 +305,12 @@ public class AccountTests : IDisposable
         Assert.Equal(777, (int)PlayerInfo.Ins.Jewel);
         Assert.Equal(55, (int)PlayerInfo.Ins.Star);
         Assert.Equal("596", debug.lbCurSpeed.text);
+        Assert.Equal(596.5f * 6, Ship.ins.spinObject.spinPerSec, 1);
 
         Play.Press<UiDebug>("BtnMeteor");
         Play.Wait(1);
         Assert.Null(Play.Find<UiDebug>());
+        Assert.True(Meteor.ins.isTouchAble);
 
         PressOuter<UiDebug>("BtnToggle");
         Play.Wait(1);
@@ -350,6 +354,9 @@ public class AccountTests : IDisposable
         Assert.Equal(LoginMode.GUEST, LoginHelper.Mode);
         Assert.DoesNotContain("ShowLeaderboardUI", log);
         Assert.False(File.Exists(CloudFile));
+        // Nor does the timed rank check show a guest a rank.
+        Play.Wait(65);
+        Assert.Null(Play.Find<UiSocialRank>());
     }
 
     [Fact]

@@ -61,6 +61,7 @@ namespace GooglePlayGames
         public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection,
             LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
         {
+            if (!authenticated) { callback?.Invoke(new LeaderboardScoreData(ResponseStatus.NotAuthorized, null, new IScore[0])); return; }
             var ranked = ReadScores().Where(p => p[0] == leaderboardId).OrderByDescending(p => long.Parse(p[2])).ThenBy(p => p[1])
                 .Select((p, i) => new Score(p[1], i + 1)).ToList();
             int me = ranked.FindIndex(s => s.userID == PlayerId);
@@ -126,7 +127,7 @@ namespace GooglePlayGames.BasicApi
     public enum LeaderboardStart { PlayerCentered }
     public enum LeaderboardCollection { Public }
     public enum LeaderboardTimeSpan { AllTime }
-    public enum ResponseStatus { Success, SuccessWithStale }
+    public enum ResponseStatus { Success, SuccessWithStale, NotAuthorized }
 
     public struct PlayGamesClientConfiguration
     {
