@@ -1,0 +1,343 @@
+// Scene Game, the fight: game start, spin, attack, monster death, boss, troopers and blaster, driven as the host does
+// (drags, taps, button handlers, game time), and the rules the fight rests on.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class FightTests
+{
+    /// <summary>A guest save prepared slot by slot, loaded by Title as the game does, then touch to fight.</summary>
+    static void SavedGuestGame(Action<PSaveKit> prepare)
+    {
+        Play.Fresh();
+        var kit = new PSaveKit();
+        prepare(kit);
+        kit.SaveToPlayerPrefs(LoginHelper.SAVE_KEY);
+        LoginHelper.Mode = LoginMode.GUEST;
+        StartFromTitle();
+    }
+
+    /// <summary>Title with a login mode and a save already on the device: no choice, straight to touch to fight.</summary>
+    static void StartFromTitle()
+    {
+        Play.Title();
+        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null), "touch to fight");
+        Play.Wait(1);
+        Play.Tap(540, 960);
+        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+    }
+
+    /// <summary>Fast upward drags on the right of the ship (positive spin) until the condition holds.</summary>
+    static bool SpinUntil(Func<bool> done, float seconds = 60)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.4f) Play.Drag(800, 0, 800, 1900);
+        return done();
+    }
+
+    static int Stage => Monster.ins.currentMonsterIndex;
+    static double Hp => Monster.ins.hpPersent * double.Parse(Monster.ins.maxHp.ToString());
+
+    // ---------------- one test a job ----------------
+
+    [Fact]
+    public void GameStartsOnANewGuestSaveAndOnTheSavedOne()
+    {
+        Play.NewGuestGame();
+        Assert.False(SaveManager.ins.saveLock);
+        Assert.Equal("0", UiTopMenu.ins.goldDisplay.lbCoin.text);
+        Assert.Equal("1", UiLevel.ins.lbLevel.text);
+        Assert.Equal("1", UiStage.ins.lbBack.text);
+        Assert.Equal("10", UiMonsterGauge.ins.lbHP.text);
+
+        // Play one monster, then close the app (it saves) and start again from Title.
+        Assert.True(SpinUntil(() => Stage == 2), "first kill");
+        Assert.True(Play.Until(() => PlayerInfo.Ins.Gold.ToString() == "5", 10), "coins");
+        PlayerInfo.Ins.Jewel += 3;
+        string gold = PlayerInfo.Ins.Gold.ToString(), exp = UserLevel.ins.mExp.ToString();
+        EngineHost.SendApplicationQuit();
+        Play.Relaunch();
+        StartFromTitle();
+
+        Assert.Equal(gold, PlayerInfo.Ins.Gold.ToString());
+        Assert.Equal(3, (int)PlayerInfo.Ins.Jewel);
+        Assert.Equal(exp, UserLevel.ins.mExp.ToString());
+        Assert.Equal(new BigInt(gold).ToGameDisplay(), UiTopMenu.ins.goldDisplay.lbCoin.text);
+        Assert.Equal("1", UiLevel.ins.lbLevel.text);
+        Assert.Equal("2", UiStage.ins.lbBack.text);
+        Assert.Equal("12", UiMonsterGauge.ins.lbHP.text);
+    }
+
+    [Fact]
+    public void DragsAndTapsSpinTheFighterButNotDragsStartingOnTheUi()
+    {
+        Play.NewGuestGame();
+        var spinner = Ship.ins.spinObject;
+        Assert.Equal(0f, spinner.curSpinPerSec);
+
+        // A drag that starts on a UI collider does nothing.
+        var ui = Play.Find<UiBreakPingPong>().GetComponentInChildren<Collider2D>();
+        Vector3 onUi = PUiCam.ins.cam.WorldToScreenPoint(ui.transform.position);
+        Assert.True(PUiCam.ins.IsUiTouch2D(onUi));
+        Play.Drag(onUi.x, onUi.y, onUi.x, 1900);
+        Assert.Equal(0f, spinner.curSpinPerSec);
+
+        // Down on the right of the ship spins one way, up the other; the body turns.
+        Play.Drag(800, 1900, 800, 0);
+        Assert.True(spinner.curSpinPerSec < -spinner.spinPerSec * 0.2f, "drag down: " + spinner.curSpinPerSec);
+        Play.Wait(0.5f);
+        Assert.NotEqual(0f, spinner.Body.localRotation.z);
+
+        // A tap adds 4.5 % of the top speed in the current direction.
+        float before = spinner.curSpinPerSec;
+        Play.Tap(540, 1500);
+        Assert.InRange((before - spinner.curSpinPerSec) / spinner.spinPerSec, 0.035f, 0.046f);
+
+        Play.Drag(800, 0, 800, 1900);
+        Play.Drag(800, 0, 800, 1900);
+        Assert.True(spinner.curSpinPerSec > 0, "drag up: " + spinner.curSpinPerSec);
+    }
+
+    [Fact]
+    public void EachTurnFiresAMissileThatHitsTheMonster()
+    {
+        Play.NewGuestGame();
+        int turns = 0;
+        Ship.ins.spinObject.onOneSpin += () => turns++;
+        string dmg = Ship.ins.Dmg.ToString();
+        Assert.Equal("2", dmg);
+
+        Play.Drag(800, 0, 800, 1900);
+        Assert.True(Play.Until(() => turns == 1, 10), "one turn");
+        Assert.Equal("10", UiMonsterGauge.ins.lbHP.text);     // the missile is on its way
+        Assert.True(Play.Find<Missile>() != null, "missile in flight");
+        Play.Wait(0.6f);
+        Assert.Equal(1, turns);
+        Assert.Equal("8", UiMonsterGauge.ins.lbHP.text);
+        Assert.Equal(0.8f, UiMonsterGauge.ins.stGauge.fillAmount, 3);
+
+        // Damage numbers: one of every three shots shows the damage.
+        Assert.True(SpinUntil(() => turns >= 3, 20));
+        Play.Wait(0.6f);
+        Assert.Contains(Play.Find<UiDamageScroll>().GetComponentsInChildren<UiDamageScrollItem>(), i => i.lbDamage.text == dmg);
+        int hp = (int)Math.Round(Hp);
+        Assert.InRange(hp, 10 - 2 * turns, 10 - 2 * 3);
+        Assert.Equal(hp.ToString(), UiMonsterGauge.ins.lbHP.text);
+    }
+
+    [Fact]
+    public void AKillGivesExpThenGoldAsTheCoinsLandAndTheNextMonster()
+    {
+        Play.NewGuestGame();
+        string goldAtDeath = null, expAtDeath = null;
+        Monster.ins.onDead += () => { goldAtDeath = PlayerInfo.Ins.Gold.ToString(); expAtDeath = UserLevel.ins.mExp.ToString(); };
+
+        Assert.True(SpinUntil(() => goldAtDeath != null), "first kill");
+        Assert.Equal("0", goldAtDeath);                          // coins are still flying
+        Assert.Equal("10", expAtDeath);                          // exp = the monster's max HP
+        Assert.True(Play.Until(() => PlayerInfo.Ins.Gold > 0, 10), "coins land");
+        Assert.True(Play.Until(() => Stage == 2, 10));
+        Play.Wait(3);
+        Assert.Equal("5", PlayerInfo.Ins.Gold.ToString());       // every coin of the 5 gold
+        Assert.Equal("5", UiTopMenu.ins.goldDisplay.lbCoin.text);
+        Assert.Equal("2", UiStage.ins.lbBack.text);
+        Assert.Equal("12", Monster.ins.maxHp.ToString());          // stage 2's monster
+        Assert.Equal(0.5f, UiLevel.ins.stGauge.fillAmount, 2);  // 10 of 20
+
+        // The second kill (12 exp) passes 20: level 2 with 2 exp left, the level-up panel.
+        goldAtDeath = null;
+        Assert.True(SpinUntil(() => goldAtDeath != null), "second kill");
+        Assert.Equal(2, UserLevel.ins.level);
+        Assert.Equal("2", UserLevel.ins.mExp.ToString());
+        Assert.True(Play.Find<UiLevelUpNow>() != null, "level-up panel");
+        Assert.True(Play.Until(() => PlayerInfo.Ins.Gold.ToString() == "11", 10), "6 more gold");
+        Assert.Equal("2", UiLevel.ins.lbLevel.text);
+    }
+
+    /// <summary>Stage 10 reached, the wave started at 1.</summary>
+    static void AtTheFirstBoss(PSaveKit kit)
+    {
+        kit.SetInt(DataKey.MonsterIndex, 10);
+        kit.SetInt(DataKey.MonsterLastestIndex, 10);
+        kit.SetInt(DataKey.MonsterIndexBossFail, 1);
+    }
+
+    [Fact]
+    public void ABossTimesOutAndIsRetriedOrLeft()
+    {
+        SavedGuestGame(AtTheFirstBoss);
+        Assert.True(Monster.ins.isBoss);
+        Assert.Equal("175", UiMonsterGauge.ins.lbHP.text);
+        Assert.True(Play.Find<UiBossTimer>() != null && Play.Find<UiBossGauge>() != null, "boss timer and gauge");
+        Assert.True(UiBossCall.ins.goBtnOut.activeSelf && !UiBossCall.ins.goBtnStart.activeSelf);
+
+        Play.Wait(20);
+        Assert.Equal(10, Stage);
+        Assert.InRange(BossTimer.ins.remainTime, 9f, 10.5f);
+        Assert.Equal(BossTimer.ins.ToGameDisplay(), UiBossTimer.ins.lbTime.text);
+        Play.Wait(11);
+        Assert.True(Monster.ins.bossFail);
+        Assert.Equal(1, Stage);                                  // back to the wave's first stage
+        Assert.Null(Play.Find<UiBossTimer>());
+        Assert.True(UiBossCall.ins.goBtnStart.activeSelf, "retry button");
+
+        Play.Press<UiBossCall>("BtnReTry");
+        Assert.True(Play.Until(() => Stage == 10 && !Monster.ins.isChanging, 5));
+        Assert.True(Play.Find<UiBossTimer>() != null, "timer again");
+        Assert.InRange(BossTimer.ins.remainTime, 28f, 30f);
+        Assert.True(UiBossCall.ins.goBtnOut.activeSelf);
+
+        Play.Wait(1);
+        Play.Press<UiBossCall>("BtnExit");
+        Assert.True(Play.Until(() => !Monster.ins.isChanging, 5));
+        Assert.Equal(1, Stage);
+        Assert.True(Monster.ins.bossFail);
+        Assert.Null(Play.Find<UiBossTimer>());
+    }
+
+    [Fact]
+    public void ABossKillGivesPiecesTheNewStageBannerAndTheNextSector()
+    {
+        SavedGuestGame(kit => { AtTheFirstBoss(kit); kit.SetInt(DataKey.SpinAtkIndex, 6); });
+        string banner = DicLng.Data(DicClear.Data(10).stageNameCode);
+        bool bannerSeen = false;
+
+        Assert.True(SpinUntil(() => Stage == 11), "boss killed");
+        Assert.True(PlayerInfo.Ins.piece > 0, "pieces");
+        Assert.True(Play.Find<UiNoticeGet>() != null, "pieces notice");
+        Assert.Null(Play.Find<UiBossTimer>());
+        Assert.False(Monster.ins.bossFail);
+        Assert.True(Play.Until(() => (bannerSeen |= Play.Find<UiNewStage>()?.lbText.text == banner) && Play.Find<UiNewStage>() == null, 15), "banner");
+        Assert.True(Play.Until(() => UiStage.ins.lbBack.text == "11", 5), "stage 11");
+        Assert.Equal("bg_02", Play.Find<BackgroundIdle>().transform.Find("Scroll/back_1").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Contains(Play.Find<PlanetManager>().GetComponentsInChildren<Transform>(), t => t.name.StartsWith("planet_02"));
+    }
+
+    [Fact]
+    public void OwnedTroopersFireOnTheirOwnAndTheDpsShows()
+    {
+        SavedGuestGame(kit => kit.SetObject(DataKey.Trooper, new System.Collections.Generic.Dictionary<int, int> { [1] = 1 }));
+        var trooper = Play.Find<Trooper>();
+        Assert.NotNull(trooper);
+        Assert.True(TrooperManager.ins.allTrooperDamage > 0);
+
+        Play.Wait(5);                                            // no input at all
+        Assert.True(Hp < 10 || Stage > 1, "trooper hits");
+        Assert.Equal(0f, Ship.ins.spinObject.curSpinPerSec);
+        Assert.Equal(TrooperManager.ins.allTrooperDamage.ToString(), DPSChecker.ins.dps.ToString());
+        Assert.Equal(DPSChecker.ins.dps.ToGameDisplay(), Play.Find<UiInfo>().lbDPSValue.text);
+    }
+
+    [Fact]
+    public void TheBlasterChargesWithSpinsAndFiresOnceUnlocked()
+    {
+        // Locked on a first run: no gauge, spins do not charge it.
+        Play.NewGuestGame();
+        Assert.True(SideWinder.ins.lockByInbound);
+        Assert.Null(Play.Find<SideWinder>());
+        Assert.True(UiBlaster.ins.transform.Find("DescOpenTimming").gameObject.activeSelf);
+
+        // After an inbound (fast spinner, a monster that outlives the blast).
+        SavedGuestGame(kit =>
+        {
+            kit.SetInt(DataKey.InboundCount, 1);
+            kit.SetInt(DataKey.SpinSpeedIndex, 50);
+            kit.SetInt(DataKey.MonsterIndex, 51);
+            kit.SetInt(DataKey.MonsterLastestIndex, 51);
+        });
+        Assert.False(SideWinder.ins.lockByInbound);
+        Assert.False(UiBlaster.ins.transform.Find("DescOpenTimming").gameObject.activeSelf);
+        Play.Drag(800, 0, 800, 1900);
+        Play.Wait(1);
+        Assert.True(UiBlaster.ins.stGaugeNormal.fillAmount > 0, "gauge fills");
+        Assert.Equal(SideWinder.ins.energyPersent, UiBlaster.ins.stGaugeNormal.fillAmount, 3);
+
+        Assert.True(SpinUntil(() => SideWinder.ins.mActiveBlaster, 120), "blaster charged");
+        Assert.True(UiBlaster.ins.stGaugeMax.gameObject.activeSelf);
+        BigInt dmg = Ship.ins.Dmg;
+        float restY = Monster.ins.transform.localPosition.y, highest = restY;
+        double biggest = 0, last = Hp;
+        Assert.True(Play.Until(() =>
+        {
+            biggest = Math.Max(biggest, last - Hp); last = Hp;
+            highest = Math.Max(highest, Monster.ins.transform.localPosition.y);
+            return !SideWinder.ins.mActiveBlaster;
+        }, 5), "blaster done");
+        Assert.True(biggest >= double.Parse((dmg * 10).ToString()) - 1, "blast " + biggest + " vs damage " + dmg);
+        Assert.True(UiBlaster.ins.stGaugeNormal.gameObject.activeSelf);
+        Play.Until(() => (highest = Math.Max(highest, Monster.ins.transform.localPosition.y)) > 99, 1);
+        Assert.True(highest > restY + 1, "knocked back");             // and back to where it stood
+        Assert.Equal(restY, Monster.ins.transform.localPosition.y, 3);
+    }
+
+    // ---------------- rules the fight rests on ----------------
+
+    [Fact]
+    public void AfterAFailedBossTheWaveClimbsToTheStageBeforeTheBossAndStaysThere()
+    {
+        SavedGuestGame(kit =>
+        {
+            AtTheFirstBoss(kit);
+            kit.SetBool(DataKey.MonsterBossFail, true);
+            kit.SetInt(DataKey.MonsterIndexBossFail, 8);
+            kit.SetInt(DataKey.SpinAtkIndex, 4);
+        });
+        Assert.Equal(8, Stage);
+        Assert.Null(Play.Find<UiBossTimer>());
+        Assert.True(UiBossCall.ins.goBtnStart.activeSelf, "retry button after a restart");
+        Assert.True(SpinUntil(() => Stage == 9 && !Monster.ins.isChanging), "to 9");
+        Assert.True(SpinUntil(() => Monster.ins.currentMonsterIndexPre == 9 && !Monster.ins.isChanging), "9 again");
+        Assert.Equal(9, Stage);
+        Assert.Equal(10, Monster.ins.monsterIndexForNomal);
+        Assert.Null(Play.Find<UiBossTimer>());
+    }
+
+    [Fact]
+    public void AKillGivesExpEqualToMaxHpAndAtMostOneLevel()
+    {
+        SavedGuestGame(kit => { kit.SetInt(DataKey.MonsterIndex, 31); kit.SetInt(DataKey.MonsterLastestIndex, 31); kit.SetInt(DataKey.SpinAtkIndex, 10); });
+        BigInt maxHp = Monster.ins.maxHp;
+        Assert.True(maxHp > DicLevel.Data(1).expForNextLevel + DicLevel.Data(2).expForNextLevel, "enough for two levels");
+        Assert.True(SpinUntil(() => Stage == 32), "kill");
+        Assert.Equal(2, UserLevel.ins.level);
+        Assert.Equal((maxHp - DicLevel.Data(1).expForNextLevel).ToString(), UserLevel.ins.mExp.ToString());
+    }
+
+    [Fact]
+    public void CriticalHitsAdd13PercentAndOnlyForTheFighter()
+    {
+        SavedGuestGame(kit => { kit.SetInt(DataKey.MonsterIndex, 99); kit.SetInt(DataKey.MonsterLastestIndex, 99); });
+        Play.Wait(1);
+        int crits = 0, normals = 0;
+        for (int i = 0; i < 300; i++)
+        {
+            var shot = new DamageInfo(1000, Who.Player);
+            var type = Monster.ins.Damaged(ref shot);
+            if (type == DamagedType.CriticalHit) { crits++; Assert.Equal("1130", shot.dmg.ToString()); Assert.True(shot.changedCriticalDamage); }
+            else { normals++; Assert.Equal("1000", shot.dmg.ToString()); }
+            var trooperShot = new DamageInfo(1000, Who.Trooper);
+            Assert.Equal(DamagedType.NormalHit, Monster.ins.Damaged(ref trooperShot));
+            Assert.Equal("1000", trooperShot.dmg.ToString());
+        }
+        Assert.True(crits > 0 && normals > crits, crits + " crits of 300");
+        Assert.InRange(Hp - (double.Parse(Monster.ins.maxHp.ToString()) - 300 * 2000 - 130 * crits), -10, 10);
+    }
+
+    [Fact]
+    public void APingPongMonsterParriesTrooperShotsUntilThePaddleBreaks()
+    {
+        SavedGuestGame(kit => kit.SetObject(DataKey.Trooper, new System.Collections.Generic.Dictionary<int, int> { [1] = 1 }));
+        // As the ping-pong tutorial does: the next monster is the ping-pong kind.
+        Monster.ins.allowedFightPingpong = true;
+        Monster.ins.nextMonsterIsPingpong = true;
+        Assert.True(Play.Until(() => Stage == 2 && !Monster.ins.isChanging, 60), "first monster falls to the trooper");
+        Assert.True(Monster.ins.IsPingpongMonster());
+        Assert.Equal("3", Monster.ins.maxHp.ToString());       // a quarter of stage 2's 12
+        Assert.Equal((GmCalc.MonsterDeadGold(2) * 5).ToString(), Monster.ins.monsterGold.ToString());
+
+        Play.Wait(6);
+        Assert.Equal(3.0, Hp, 3);                                // every trooper shot parried
+        BreakPingPongStick.ins.Active(1);
+        Assert.True(Play.Until(() => Stage == 3, 20), "paddle broken: the troopers kill it");
+    }
+}
