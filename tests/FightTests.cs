@@ -117,9 +117,9 @@ public class FightTests
         Assert.Equal(0.8f, UiMonsterGauge.ins.stGauge.fillAmount, 3);
 
         // Damage numbers: one of every three shots shows the damage.
-        Assert.True(SpinUntil(() => turns >= 3, 20));
+        bool shown = false;
+        Assert.True(SpinUntil(() => (shown |= Play.Find<UiDamageScroll>().GetComponentsInChildren<UiDamageScrollItem>().Any(i => i.lbDamage.text == dmg)) && turns >= 3, 20));
         Play.Wait(0.6f);
-        Assert.Contains(Play.Find<UiDamageScroll>().GetComponentsInChildren<UiDamageScrollItem>(), i => i.lbDamage.text == dmg);
         int hp = (int)Math.Round(Hp);
         Assert.InRange(hp, 10 - 2 * turns, 10 - 2 * 3);
         Assert.Equal(hp.ToString(), UiMonsterGauge.ins.lbHP.text);
@@ -152,6 +152,8 @@ public class FightTests
         Assert.True(Play.Find<UiLevelUpNow>() != null, "level-up panel");
         Assert.True(Play.Until(() => PlayerInfo.Ins.Gold.ToString() == "11", 10), "6 more gold");
         Assert.Equal("2", UiLevel.ins.lbLevel.text);
+        Play.Wait(1);
+        Assert.Equal(2f / 23, UiLevel.ins.stGauge.fillAmount, 3);  // filled, emptied, up to 2 of 23
     }
 
     /// <summary>Stage 10 reached, the wave started at 1.</summary>
@@ -254,7 +256,7 @@ public class FightTests
 
         Assert.True(SpinUntil(() => SideWinder.ins.mActiveBlaster, 120), "blaster charged");
         Assert.True(UiBlaster.ins.stGaugeMax.gameObject.activeSelf);
-        BigInt dmg = Ship.ins.Dmg;
+        BigInt dmg = Ship.ins.mDmg;                                 // without fever
         float restY = Monster.ins.transform.localPosition.y, highest = restY;
         double biggest = 0, last = Hp;
         Assert.True(Play.Until(() =>
@@ -321,6 +323,31 @@ public class FightTests
         }
         Assert.True(crits > 0 && normals > crits, crits + " crits of 300");
         Assert.InRange(Hp - (double.Parse(Monster.ins.maxHp.ToString()) - 300 * 2000 - 130 * crits), -10, 10);
+    }
+
+    [Fact]
+    public void TheFirstTroopersSpeedProcShortensTheShotIntervalFor30Seconds()
+    {
+        // Trooper 2 at level 10 has the attack-speed passive (10 %); trooper 1's shots may set it off (5 % a shot).
+        // A monster they cannot kill keeps the fire steady.
+        SavedGuestGame(kit =>
+        {
+            kit.SetObject(DataKey.Trooper, new System.Collections.Generic.Dictionary<int, int> { [1] = 1, [2] = 10 });
+            kit.SetInt(DataKey.MonsterIndex, 51);
+            kit.SetInt(DataKey.MonsterLastestIndex, 51);
+        });
+        Assert.Equal(10f, TrooperPassive.ins.trooperAspdWhenAttack);
+        var first = TrooperManager.ins.transform.Find("1").GetComponentInChildren<Trooper>();
+        var shots = new System.Collections.Generic.List<float>();
+        first.onFired += () => shots.Add(Time.time);
+
+        Assert.True(Play.Until(() => TrooperSkillAtkSpdUp.ins.activeTrooperAtkSpdUp, 400), "speed proc");
+        float start = Time.time;
+        Assert.True(Play.Until(() => !TrooperSkillAtkSpdUp.ins.activeTrooperAtkSpdUp, 31), "ends");
+        Assert.InRange(Time.time - start, 29.9f, 30.1f);
+        var gaps = shots.Zip(shots.Skip(1), (a, b) => (at: b, gap: b - a)).ToList();
+        Assert.All(gaps.Where(g => g.at < start - 0.01f), g => Assert.InRange(g.gap, 0.99f, 1.01f));
+        Assert.All(gaps.Where(g => g.at > start + 1 && g.at < start + 29), g => Assert.InRange(g.gap, 0.89f, 0.91f));
     }
 
     [Fact]
