@@ -39,6 +39,7 @@ public static class Scenes
     {
         "Ship: Ship resMissile01=~Missile01 resMissile02=~Missile02 @0,-4,0", "Ship/spinObject: SpinObject",
         "Monster: Monster @0,0.75,0", "SkillManager: SkillManager Skill_AutoJewl",
+        "PUiRoot/UiInfo/lbSpinSpeedValue: UILabel UiValue type=RPM",
         "FeverManager: FeverManager resMissileX2=~FeverMissile resMissileX4=~FeverMissile resMissileX6=~FeverMissile",
         "Meteor: Meteor", "Meteor/meteor: Collider2D SpriteRenderer #BigStar", "Meteor/path: DOTweenPath",
         "TrooperManager: TrooperManager @0,-7,0", "Radio: Radio", "Bombing: Animator Bombing", "HeroCopyCat: HeroCopyCat",

@@ -96,6 +96,9 @@ public class FightTests
         Play.Drag(800, 0, 800, 1900);
         Play.Drag(800, 0, 800, 1900);
         Assert.True(spinner.curSpinPerSec > 0, "drag up: " + spinner.curSpinPerSec);
+        int rpm = int.Parse(Play.Find<UiInfo>().transform.Find("lbSpinSpeedValue").GetComponent<UILabel>().text);   // read before the frame's slow-down
+        Assert.InRange(rpm, Ship.ins.rpm, Ship.ins.rpm + 1);
+        Assert.True(spinner.Body.localScale.x > 1, "grows with speed");
     }
 
     [Fact]
@@ -177,8 +180,9 @@ public class FightTests
         Assert.Equal(10, Stage);
         Assert.InRange(BossTimer.ins.remainTime, 9f, 10.5f);
         Assert.Equal(BossTimer.ins.ToGameDisplay(), UiBossTimer.ins.lbTime.text);
-        Play.Wait(11);
-        Assert.True(Monster.ins.bossFail);
+        Assert.Equal(BossTimer.ins.gauge, UiBossGauge.ins.stGauge.fillAmount, 3);
+        Assert.True(Play.Until(() => Monster.ins.bossFail, 11), "time out");
+        Assert.True(UiBossWorning.ins.tnBossFail.gameObject.activeInHierarchy, "fail banner");
         Assert.Equal(1, Stage);                                  // back to the wave's first stage
         Assert.Null(Play.Find<UiBossTimer>());
         Assert.True(UiBossCall.ins.goBtnStart.activeSelf, "retry button");
@@ -195,6 +199,16 @@ public class FightTests
         Assert.Equal(1, Stage);
         Assert.True(Monster.ins.bossFail);
         Assert.Null(Play.Find<UiBossTimer>());
+
+        // Closed and started again: still in the wave after the failed boss, the retry button up.
+        EngineHost.SendApplicationQuit();
+        Play.Relaunch();
+        StartFromTitle();
+        Assert.True(Monster.ins.bossFail);
+        Assert.Equal(1, Stage);
+        Assert.Equal(10, Monster.ins.monsterIndexForNomal);
+        Assert.True(UiBossCall.ins.goBtnStart.activeSelf, "retry button after a restart");
+        Assert.Null(Play.Find<UiBossTimer>());
     }
 
     [Fact]
@@ -205,6 +219,7 @@ public class FightTests
         bool bannerSeen = false;
 
         Assert.True(SpinUntil(() => Stage == 11), "boss killed");
+        Assert.True(UiBossWorning.ins.tnBossSuccess.gameObject.activeInHierarchy, "success banner");
         Assert.True(PlayerInfo.Ins.piece > 0, "pieces");
         Assert.True(Play.Find<UiNoticeGet>() != null, "pieces notice");
         Assert.Null(Play.Find<UiBossTimer>());
