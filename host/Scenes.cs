@@ -46,7 +46,7 @@ public static class Scenes
         "BackgroundIdle/Scroll/back_1: SpriteRenderer", "BackgroundIdle/Scroll/back_2: SpriteRenderer @0,19.2,0",
         "handGuide: PObjectHolder inActive=true", "BossClearEffectBG: PObjectHolder inActive=true",
         "UpgradeScrollOut: PLocation location=UpgradeScrollOut @0,-6,0", "FeverInfo: PLocation location=FeverInfo @0,5,0",
-        "PUiRoot/ItemJemAutoSpin: ItemJemAutoSpin PObjectHolder",
+        "PUiRoot/ItemJemAutoSpin: ItemJemAutoSpin PObjectHolder autoType=Jem", "PUiRoot/ItemAdAutoSpin: ItemJemAutoSpin autoType=Gold",
         "PUiRoot/UiMenu: resItem=~ScrollItemUpgrade", "PUiRoot/UiMenu/starDisplay: UiGoldDisplay displayType=Star",
         "PUiRoot/UiMenu/jewelDisplay: UiGoldDisplay displayType=Jewl", "PUiRoot/UiMenu/pieceDisplay: UiGoldDisplay displayType=Piece",
         "PUiRoot/UiMenu/toggleMoney: ToggleGameObject selectedGameObject=GoldStar toggleGameObjects=[GoldStar,Piece]",
@@ -64,6 +64,7 @@ public static class Scenes
         "PUiRoot/UiDamageScroll/UiDamageScrollItem: UiDamageScrollItem", "PUiRoot/UiCoinEffect/Coin: UiCoinEffectItem",
         "PUiRoot/UiEffect70AutoActive/Anim: Animator", "PUiRoot/UiRadio/Anim: Animator", "PUiRoot/UiRadio/Anim/Label: UILabel",
         "PUiRoot/UiTutorial/lbDesc: UILabel TypewriterEffect", "PUiRoot/UiOption/mCoupon: UiHungyAppCoupon",
+        "PUiRoot/UiSimpleBtn: UiSimpleBtn",
     };
 
     static readonly Color[] ColorTable = { new Color(1, 1, 1), new Color(0, 0, 1), new Color(0, 1, 0), new Color(1, 1, 0), new Color(1, 0, 0), new Color(0.6f, 0.2f, 0.8f) };

@@ -1,0 +1,468 @@
+// Jobs beside the fight: prestige (inbound), fever, meteor, ping-pong paddle break, auto spin and autopilot, achievements,
+// offline reward, tutorial, marks/notices, radio and the rating prompt; each driven through the scene as the host builds it.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+static class Ev
+{
+    public const string GuestKey = "guestwoemdo2dfa";	// the key SaveManager writes a guest save under
+
+    /// <summary>The tutorial steps in the order TutorialManager runs them.</summary>
+    public static readonly string[] Steps = { "tutorial_how_to", "tutorial_weapon_upgrade", "tutorial_trooper_buy", "tutorial_bombing_buy",
+        "tutorial_spin_speed_upgrade", "tutorial_desc_archievement", "tutorial_pingpong", "tutorial_shop", "tutorial_meteor", "tutorial_inbound",
+        "tutorial_star_using", "tutorial_fever_show", "tutorial_ultrafeverActive" };
+
+    /// <summary>Marks the first n tutorial steps done in a save, as GameFlag writes them.</summary>
+    public static void Done(PSaveKit kit, int n) => kit.SetObject(DataKey.Falg_Saved, Steps.Take(n).ToList());
+
+    /// <summary>Quits the running game (it saves on quit), lets edit change the save it wrote, and launches the same guest again.</summary>
+    public static void Relaunch(Action<PSaveKit> edit = null)
+    {
+        EngineHost.SendApplicationQuit();
+        var kit = new PSaveKit();
+        Assert.True(kit.LoadFromPlayerPrefs(GuestKey), "guest save");
+        edit?.Invoke(kit);
+        kit.SaveToPlayerPrefs(GuestKey);
+        Play.Relaunch();
+        Play.Title();
+        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null), "touch to fight");
+        Play.Wait(1);
+        Play.Tap(540, 960);
+        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        Play.Wait(1);
+    }
+
+    /// <summary>A guest whose save has every tutorial step done, plus the given changes, back in scene Game.</summary>
+    public static void Veteran(Action<PSaveKit> edit = null, int steps = 13)
+    {
+        Play.NewGuestGame();
+        Relaunch(k => { Done(k, steps); edit?.Invoke(k); });
+    }
+
+    /// <summary>Calls a button handler on this object, as its NGUI button does, then runs a frame.</summary>
+    public static void Press(object target, string method)
+    {
+        target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance).Invoke(target, null);
+        EngineHost.Step();
+    }
+
+    /// <summary>Answers the open message box (Yes or No) and returns its text.</summary>
+    public static string Answer(bool yes)
+    {
+        Assert.True(Play.Until(() => Play.Find<UiMsg>() != null, 5), "message box");
+        string text = UiMsg.ins.lbMsg.text;
+        Play.Press<UiMsg>(yes ? "BtnYes" : "BtnNo");
+        Play.Wait(1);
+        return text;
+    }
+
+    /// <summary>Spins by fast drags until the condition holds (at most n drags).</summary>
+    public static bool SpinUntil(Func<bool> done, int n = 300)
+    {
+        for (int i = 0; i < n && !done(); i++) Play.Drag(800, 0, 800, 1900);
+        return done();
+    }
+
+    public static ScrollItemUpgrade Row(EItemType type) =>
+        Ev.All<ScrollItemUpgrade>().FirstOrDefault(r => r.infoBase != null && r.infoBase.type == type);
+
+    /// <summary>Active behaviours of type T in every scene object.</summary>
+    public static System.Collections.Generic.IEnumerable<T> All<T>() where T : class =>
+        EngineHost.Roots.Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<T>());
+
+    /// <summary>The monster's HP as its gauge shows it.</summary>
+    public static string Hp => UiMonsterGauge.ins.lbHP.text;
+
+    public static int Jewel => (int)PlayerInfo.Ins.Jewel;
+
+    /// <summary>What PRealDate will read after a relaunch (the server's date + 9 h): game time runs ahead of the clock.</summary>
+    public static DateTime Now => DateTime.UtcNow.AddHours(9);
+}
+
+public class EventsTests : IDisposable
+{
+    // Exceptions inside game code are noted by the engine, not thrown: each test fails on any.
+    readonly System.Collections.Generic.List<string> mFaults = new System.Collections.Generic.List<string>();
+    public EventsTests() => EngineHost.Log = s => { if (s.StartsWith("Exception")) mFaults.Add(s); };
+    public void Dispose()
+    {
+        EngineHost.Log = null;
+        Assert.True(mFaults.Count == 0, string.Join("\n", mFaults));
+    }
+
+    // ---------------- 1. Prestige (inbound) ----------------
+
+    [Fact]
+    public void InboundAtStage30GivesStarsResetsTheRunAndKeepsTheWeaponWithATimeMachine()
+    {
+        Ev.Veteran(k =>
+        {
+            k.SetInt(DataKey.MonsterIndex, 31); k.SetInt(DataKey.MonsterIndexBossFail, 31); k.SetInt(DataKey.MonsterLastestIndex, 31);
+            k.SetString(DataKey.PlayerCoin, "5000"); k.SetInt(DataKey.SpinAtkIndex, 2); k.SetInt(DataKey.SpinAtkIncrease, 3);
+            k.SetInt(DataKey.TIME_MACINE, 1);
+        });
+        Play.Press<PBtnGroup>("BtnClick");	// the first bottom button: MenuFighter
+        var row = Ev.Row(EItemType.Inbound);
+        Assert.NotNull(row);
+        Ev.Press(row, "BtnNormalUpgrade");
+        var before = GameManager.ins;
+        Ev.Answer(true);
+        Assert.True(Play.Until(() => GameManager.ins != null && GameManager.ins != before && Controller.ins.active, 30), "scene Game again after the inbound");
+        Assert.Equal(1, (int)PlayerInfo.Ins.inboundCount);
+        Assert.Equal(1, Monster.ins.lastestIndex);
+        Assert.Equal(3, (int)PlayerInfo.Ins.Star);	// 31/10 stars, no inbound before
+        Assert.Equal("0", PlayerInfo.Ins.Gold.ToString());
+        Assert.Equal(0, (int)PlayerInfo.Ins.timeMacine);
+        Assert.Equal(2, Ship.ins.spinAtkIndex);	// the time machine kept the weapon
+        Assert.False(SideWinder.ins == null);
+    }
+
+    [Fact]
+    public void InboundIsRefusedBelowItsStage()
+    {
+        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 29); k.SetInt(DataKey.MonsterIndexBossFail, 21); k.SetInt(DataKey.MonsterLastestIndex, 29); });
+        Play.Press<PBtnGroup>("BtnClick");
+        Ev.Press(Ev.Row(EItemType.Inbound), "BtnNormalUpgrade");
+        Play.Wait(1);
+        Assert.Null(Play.Find<UiMsg>());
+        Assert.Equal(0, (int)PlayerInfo.Ins.inboundCount);
+        Assert.Equal(29, Monster.ins.lastestIndex);
+    }
+
+    [Fact]
+    public void InboundWithoutATimeMachineResetsTheWeapon()
+    {
+        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 31); k.SetInt(DataKey.MonsterLastestIndex, 31); k.SetInt(DataKey.SpinAtkIndex, 2); });
+        var before = GameManager.ins;
+        GameManager.ins.InBound();
+        EngineHost.Step();
+        Ev.Answer(true);
+        Assert.True(Play.Until(() => GameManager.ins != null && GameManager.ins != before && Controller.ins.active, 30), "scene Game again");
+        Assert.Equal(1, Ship.ins.spinAtkIndex);
+    }
+
+    // ---------------- 2. Fever ----------------
+
+    [Fact]
+    public void SpinsFillTheFeverWhichFiresFeverMissilesForThirtySeconds()
+    {
+        Ev.Veteran(k => k.SetInt(DataKey.SpinSpeedIndex, 10));	// 150 rpm: fast enough to outrun the drain below 600 deg/s
+        Assert.True(Ev.SpinUntil(() => FeverManager.ins.isFever), "fever reached by spinning");
+        Assert.Equal("100%", UiFever.ins.lbGauge.text);
+        bool missile = false;
+        for (int i = 0; i < 40 && !missile; i++)
+        {
+            Play.Drag(800, 0, 800, 1900);
+            missile = Ev.All<FeverMissile>().Any();
+        }
+        Assert.True(missile, "a fever missile flies");
+        Assert.True(Play.Until(() => !FeverManager.ins.isFever, 31), "fever ends after 30 s");
+        Assert.Equal("0%", UiFever.ins.lbGauge.text);
+    }
+
+    [Fact]
+    public void FeverPanelListsTheLevelsAndOpenByJewelIsRefusedUnpaid()
+    {
+        Ev.Veteran();
+        Play.Press<UiFever>("BtnCallDescPanel");
+        Play.Wait(1);
+        var desc = Play.Find<UiFeverDesc>();
+        Assert.NotNull(desc);
+        Assert.Contains("5", desc.lbSkillDesc.text);
+        Ev.Press(desc, "BtnMenuOfFeverList");
+        Ev.Press(desc, "BtnHitFeverDescItem3");
+        Assert.NotEqual("", desc.lbFeverDesc_desc.text);
+        Ev.Press(desc, "BtnBackToMain");
+        Ev.Press(desc, "BtnOpenByJewel");
+        Ev.Answer(true);	// the store's refusal
+        Assert.Equal(1, FeverManager.ins.feverLevel);
+        Ev.Relaunch();
+        Assert.Equal(1, FeverManager.ins.feverLevel);
+    }
+
+    [Fact]
+    public void FeverOpenByJewelPaidOpensTheNextLevelAndSavesIt()
+    {
+        Ev.Veteran();
+        Play.Press<UiFever>("BtnCallDescPanel");
+        Play.Wait(1);
+        StandInStore.Paid = true;
+        Ev.Press(UiFeverDesc.ins, "BtnOpenByJewel");
+        Play.Wait(1);
+        Assert.Equal(2, FeverManager.ins.feverLevel);
+        Ev.Relaunch();
+        Assert.Equal(2, FeverManager.ins.feverLevel);
+    }
+
+    // ---------------- 3. Meteor ----------------
+
+    [Fact]
+    public void MeteorComesAfterSixtySecondsAndATapOnItPaysARewardAfterTheAd()
+    {
+        Ev.Veteran();
+        Play.Wait(55);
+        Assert.False(Meteor.ins.isTouchAble);
+        Assert.True(Play.Until(() => Meteor.ins.isTouchAble, 10), "meteor flies");
+        Play.Wait(4);
+        var at = PGameCam.ins.cam.WorldToScreenPoint(Meteor.ins.transform.Find("meteor").position);
+        int jewel = Ev.Jewel, star = (int)PlayerInfo.Ins.Star;
+        var gold = PlayerInfo.Ins.Gold;
+        Play.Tap(at.x, at.y);
+        Assert.Equal(Msg.ASK_METEOR_USING, Ev.Answer(true));
+        Assert.Equal(1, (int)PlayerInfo.Ins.meteorGetCount);
+        Assert.NotNull(Play.Find<UiToastMessage>());
+        Assert.NotEqual("", UiToastMessage.ins.lbMessage.text);
+        Play.Wait(3);	// gold arrives with its coins
+        Assert.True(Ev.Jewel > jewel || (int)PlayerInfo.Ins.Star > star || PlayerInfo.Ins.Gold > gold || AutoSpin.ins.isPlaying
+            || !Bombing.ins.isReady || !HeroCopyCat.ins.isReady || !Homming.ins.isReady, "a meteor reward: " + UiToastMessage.ins.lbMessage.text);
+        Assert.False(Meteor.ins.isTouchAble);
+    }
+
+    // ---------------- 4. Ping-pong monster and paddle break ----------------
+
+    /// <summary>The tutorial's ping-pong step brings the ping-pong monster; the page is closed.</summary>
+    static void PingPongOnScreen(int jewels)
+    {
+        Ev.Veteran(k =>
+        {
+            k.SetObject(DataKey.Trooper, new System.Collections.Generic.Dictionary<int, int> { [1] = 1 });
+            k.SetInt(DataKey.PlayerJewl, jewels);
+        }, 6);
+        Play.Wait(5);
+        Assert.True(Ev.SpinUntil(() => Monster.ins.IsPingpongMonster(), 60), "ping-pong monster");
+        Assert.True(Play.Until(() => Play.Find<UiTutorial>() != null, 10), "ping-pong page");
+        Assert.True(Play.Until(() => Ship.ins.spinObject.curSpinPerSec == 0, 60), "ship stopped");
+        Play.Press<UiTutorial>("BtnCancel");
+        Play.Wait(1);
+        Assert.Null(Play.Find<UiTutorial>());
+    }
+
+    [Fact]
+    public void PaddleBreakBoughtWithJewelsLetsTroopersHitThePingPongMonster()
+    {
+        PingPongOnScreen(30);
+        string hp = Ev.Hp;
+        Play.Wait(5);
+        Assert.Equal(hp, Ev.Hp);	// troopers parried
+        Play.Press<UiBreakPingPong>("BtnBuy");
+        Ev.Answer(true);
+        Assert.True(BreakPingPongStick.ins.isActive);
+        Assert.Equal(10, Ev.Jewel);
+        Play.Wait(5);
+        Assert.Matches("\\d", UiBreakPingPong.ins.lbRemain.text);
+        Assert.True(Ev.Hp != hp || !Monster.ins.IsPingpongMonster(), "troopers hit");
+        Ev.Relaunch();
+        Assert.True(BreakPingPongStick.ins.isActive);
+        Assert.Equal(10, Ev.Jewel);
+    }
+
+    [Fact]
+    public void PaddleBreakWithTooFewJewelsIsRefused()
+    {
+        Ev.Veteran(k => k.SetInt(DataKey.PlayerJewl, 19));
+        Play.Press<UiBreakPingPong>("BtnBuy");
+        Ev.Answer(true);
+        Assert.Equal(Msg.Error_LackJewel, Ev.Answer(true));
+        Assert.False(BreakPingPongStick.ins.isActive);
+        Assert.Equal(19, Ev.Jewel);
+    }
+
+    // ---------------- 5. Auto spin and autopilot ----------------
+
+    static ItemJemAutoSpin AutoButton(ItemJemAutoSpin.AutoType type) =>
+        Ev.All<ItemJemAutoSpin>().First(b => b.autoType == type);
+
+    [Fact]
+    public void AutoSpinWithJewelsSpinsForItsTime()
+    {
+        Ev.Veteran(k => k.SetInt(DataKey.PlayerJewl, 15));
+        Ev.Press(AutoButton(ItemJemAutoSpin.AutoType.Jem), "BtnJemAutoSpin");
+        Ev.Answer(true);
+        Assert.True(AutoSpin.ins.isPlaying);
+        Assert.Equal(5, Ev.Jewel);
+        Play.Wait(5);
+        Assert.True(Mathf.Abs(Ship.ins.spinObject.curSpinPerSec) > 0.9f * Ship.ins.spinObject.spinPerSec, "held at full speed");
+        Assert.True(Play.Until(() => !AutoSpin.ins.isPlaying, 60), "stops after its time");
+        Ev.Press(AutoButton(ItemJemAutoSpin.AutoType.Jem), "BtnJemAutoSpin");
+        Assert.Equal(Msg.Error_LackJewel, Ev.Answer(true));
+        Assert.False(AutoSpin.ins.isPlaying);
+    }
+
+    [Fact]
+    public void AutoSpinByAdRunsSixtySecondsThenWaitsForItsCooldown()
+    {
+        Ev.Veteran();
+        var btn = AutoButton(ItemJemAutoSpin.AutoType.Gold);
+        Ev.Press(btn, "BtnJemAutoSpin");
+        Ev.Answer(true);
+        Assert.True(AutoSpin.ins.isPlaying);
+        Assert.True(Play.Until(() => !AutoSpin.ins.isPlaying, 61), "stops after 60 s");
+        Play.Wait(1);
+        Assert.True(btn.lbTime.gameObject.activeInHierarchy, "cooldown shown");
+        Ev.Press(btn, "BtnJemAutoSpin");
+        Assert.Equal(Msg.AD_NOT_READY, Ev.Answer(true));
+        Assert.False(AutoSpin.ins.isPlaying);
+    }
+
+    [Fact]
+    public void AutopilotBoughtRunsUntilItsEndDateAndIsRestoredAtStart()
+    {
+        Ev.Veteran();
+        Play.Press<UiSimpleBtn>("BtnOpenTresureBox");
+        Play.Wait(1);
+        StandInStore.Paid = true;
+        Ev.Press(Play.Find<UiSpecialShop>().GetComponentsInChildren<UiSpecialShopItem>().First(i => i.index == 4), "BtnClick");
+        Ev.Answer(true);
+        Assert.True(AutoSpin70.ins.active);
+        Assert.True(Ship.ins.spinObject.skill70Spin);
+        Assert.NotNull(Play.Find<UiBuff70AutoSpin>());
+        Assert.StartsWith("23", UiBuff70AutoSpin.ins.transform.Find("lbRemainTime").GetComponent<UILabel>().text);
+        Play.Wait(5);
+        Assert.True(Mathf.Abs(Ship.ins.spinObject.curSpinPerSec) > 0.9f * Ship.ins.spinObject.spinPerSec, "held at full speed");
+
+        // Restored at start from the saved end date, and off once it has passed.
+        Ev.Relaunch(k => k.SetObject(160, Ev.Now.AddSeconds(20)));
+        Assert.True(AutoSpin70.ins.active);
+        Assert.NotNull(Play.Find<UiBuff70AutoSpin>());
+        Assert.True(Play.Until(() => !AutoSpin70.ins.active, 25), "ends at its date");
+        Assert.False(Ship.ins.spinObject.skill70Spin);
+        Assert.Null(Play.Find<UiBuff70AutoSpin>());
+    }
+
+    // ---------------- 6. Achievements ----------------
+
+    [Fact]
+    public void FinishedAchievementPaysItsRewardOnce()
+    {
+        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 11); k.SetInt(DataKey.MonsterLastestIndex, 11); });
+        Assert.True(Archivement.ins.IsComplete(Const.ACHIVEMENT_INDEX_STAGE_CLEAR));
+        Assert.True(UiArchieveRewardMard.ins.gameObject.activeInHierarchy, "reward mark");
+        int jewel = Ev.Jewel;
+        Play.Press<UiSimpleBtn>("BtnOpenAchivementUi");
+        Play.Wait(1);
+        var item = Play.Find<UiArchivement>().GetComponentsInChildren<UiAchievementItem>().First(i => i.name == "01");
+        Ev.Press(item, "BtnGainReward");
+        Ev.Answer(true);
+        Assert.Equal(jewel + 10, Ev.Jewel);
+        Assert.Equal(2, Archivement.ins.GetStep(Const.ACHIVEMENT_INDEX_STAGE_CLEAR));
+        Ev.Press(item, "BtnGainReward");
+        Ev.Answer(true);
+        Assert.Equal(jewel + 10, Ev.Jewel);
+        Ev.Relaunch();
+        Assert.Equal(jewel + 10, Ev.Jewel);
+        Assert.Equal(2, Archivement.ins.GetStep(Const.ACHIVEMENT_INDEX_STAGE_CLEAR));
+        Assert.False(Archivement.ins.IsComplete(Const.ACHIVEMENT_INDEX_STAGE_CLEAR));
+    }
+
+    // ---------------- 7. Offline reward ----------------
+
+    static void Away(TimeSpan away, int stage = 1)
+    {
+        Homework.mFinished = false;	// a new app start (the flag lives for one run of the app)
+        Ev.Relaunch(k => { k.SetString(101, (Ev.Now - away - TimeSpan.FromSeconds(30)).ToString()); k.SetInt(DataKey.MonsterIndex, stage); });
+    }
+
+    [Fact]
+    public void OfflineRewardPaysGoldForTheTimeAwayAndDoublesAfterAnAd()
+    {
+        Ev.Veteran();
+        Away(TimeSpan.FromHours(2));
+        Assert.NotNull(Play.Find<UiHomework>());
+        var reward = Homework.ins.rewardGold;
+        Assert.Equal(new BigInt(120), reward);	// 1 gold a minute at stage 1
+        var gold = PlayerInfo.Ins.Gold;
+        Play.Press<UiHomework>("BtnGainDouble");
+        Play.Wait(5);
+        Assert.Null(Play.Find<UiHomework>());
+        Assert.Equal(gold + reward * 2, PlayerInfo.Ins.Gold);
+
+        Away(TimeSpan.FromHours(3));
+        gold = PlayerInfo.Ins.Gold;
+        Play.Press<UiHomework>("BtnGainNormal");
+        Play.Wait(5);
+        Assert.Equal(gold + 180, PlayerInfo.Ins.Gold);
+    }
+
+    [Fact]
+    public void OfflineRewardIsCappedAtADayAndNotDoubledAfterSixHours()
+    {
+        Ev.Veteran();
+        Away(TimeSpan.FromDays(3));
+        Assert.Equal(new BigInt(1440), Homework.ins.rewardGold);
+        Assert.False(Homework.ins.isDoubleGain);
+        Play.Press<UiHomework>("BtnGainDouble");
+        Play.Wait(3);
+        Assert.NotNull(Play.Find<UiHomework>());	// no double offered
+        var gold = PlayerInfo.Ins.Gold;
+        Play.Press<UiHomework>("BtnGainNormal");
+        Play.Wait(5);
+        Assert.Equal(gold + 1440, PlayerInfo.Ins.Gold);
+    }
+
+    // ---------------- 8. Tutorial ----------------
+
+    [Fact]
+    public void FirstTutorialStepRunsOnANewSaveAndDoesNotComeBackAfterAReload()
+    {
+        Play.NewGuestGame();
+        Assert.True(Play.Until(() => Play.Find<UiTutorial>() != null, 10), "page 1");
+        Assert.Equal(DicLng.Data(DicTutorial.Data(1).desc_code).Replace("\\n", "\n"), UiTutorial.ins.lbDesc.text);
+        Play.Press<UiTutorial>("BtnCancel");
+        if (Play.Find<UiTutorial>() != null) Play.Press<UiTutorial>("BtnCancel");
+        Assert.True(Play.Until(() => Controller.ins.activeHandGuide, 5), "hand guide");
+        Play.Wait(1);
+        Ev.SpinUntil(() => !Controller.ins.activeHandGuide, 5);
+        Play.Wait(1);
+        Assert.True(GameFlag.ins.HasSavedFlag("tutorial_how_to"));
+        Ev.Relaunch();
+        Play.Wait(5);
+        Assert.True(GameFlag.ins.HasSavedFlag("tutorial_how_to"));
+        Assert.Null(Play.Find<UiTutorial>());
+        Assert.False(Controller.ins.activeHandGuide);
+    }
+
+    // ---------------- 9. Marks, notices, radio, rating ----------------
+
+    [Fact]
+    public void RadioButtonPlaysTheNextTrack()
+    {
+        Ev.Veteran();
+        var label = UiRadio.ins.transform.Find("Anim/Label").GetComponent<UILabel>();
+        string was = label.text;
+        Play.Press<UiRadio>("BtnChangeBGM");
+        Assert.NotEqual(was, label.text);
+        Assert.Equal(Radio.ins.currentBgm.name, label.text);
+    }
+
+    [Fact]
+    public void RatingPromptAsksOnceAtStage51()
+    {
+        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 51); k.SetInt(DataKey.MonsterLastestIndex, 50); k.SetInt(DataKey.MonsterIndexBossFail, 51);
+            k.SetInt(DataKey.SpinAtkIndex, 12); });
+        string url = null;
+        var log = EngineHost.Log;
+        EngineHost.Log = s => { log(s); if (s.StartsWith("OpenURL")) url = s; };
+        Assert.True(Ev.SpinUntil(() => Play.Find<UiMsg>() != null, 100), "rating asked");
+        Assert.Equal(Msg.ASK_RATING_PLEASE, Ev.Answer(true));
+        Assert.NotNull(url);
+        Ev.Relaunch();
+        Assert.True(Ev.SpinUntil(() => Monster.ins.lastestIndex >= 53, 100));
+        Assert.Null(Play.Find<UiMsg>());
+    }
+
+    [Fact]
+    public void FeverLevelUpAtItsStageShowsTheFeverPanelAsANotice()
+    {
+        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 21); k.SetInt(DataKey.MonsterLastestIndex, 21); k.SetInt(DataKey.MonsterIndexBossFail, 21);
+            k.SetInt(DataKey.SpinAtkIndex, 6); });
+        Assert.Equal(1, FeverManager.ins.feverLevel);
+        Assert.True(Ev.SpinUntil(() => Monster.ins.lastestIndex >= 22, 100));
+        Play.Wait(1);	// the next monster comes after the fade
+        Assert.Equal(2, FeverManager.ins.feverLevel);
+        Assert.True(Play.Until(() => Play.Find<UiFeverDesc>() != null, 5), "fever notice");
+    }
+}
