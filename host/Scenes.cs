@@ -65,6 +65,14 @@ public static class Scenes
         "PUiRoot/UiEffect70AutoActive/Anim: Animator", "PUiRoot/UiRadio/Anim: Animator", "PUiRoot/UiRadio/Anim/Label: UILabel",
         "PUiRoot/UiTutorial/lbDesc: UILabel TypewriterEffect", "PUiRoot/UiOption/mCoupon: UiHungyAppCoupon",
         "PUiRoot/UiSimpleBtn: UiSimpleBtn",
+        "PUiRoot/UiMenuBtns/btnSelector/btnFighter/newMark: ItemNewMarkParent newMarkCategory=Ship",
+        "PUiRoot/UiMenuBtns/btnSelector/btnTrooper/newMark: ItemNewMarkParent newMarkCategory=Trooper",
+        "PUiRoot/UiMenuBtns/btnSelector/btnStar/newMark: ItemNewMarkParent newMarkCategory=Star",
+        "PUiRoot/UiArchivement/Body/ScrollView/Grid/UiAchievementItem/goBtnGain/lbBtnComplete: UILabel",
+        "PUiRoot/UiArchivement/Body/ScrollView/Grid/UiAchievementItem/goBtnProcessing/lbBtnProcessing: UILabel",
+        "PUiRoot/UiFeverDesc/goInfoBase/lbBase_ActiveDesc: UILabel", "PUiRoot/UiFeverDesc/goInfoBase/lbSkillDesc: UILabel",
+        "PUiRoot/UiFeverDesc/goInfoBase/lbOpenDesc: UILabel", "PUiRoot/UiFeverDesc/goFeverDesc/lbFeverDesc_desc: UILabel",
+        "PUiRoot/UiFeverDesc/goFeverDesc/lbFeverDesc_ActiveDesc: UILabel", "PUiRoot/UiFeverDesc/goFeverDesc/lbFeverDesc_BtnBack: UILabel",
     };
 
     static readonly Color[] ColorTable = { new Color(1, 1, 1), new Color(0, 0, 1), new Color(0, 1, 0), new Color(1, 1, 0), new Color(1, 0, 0), new Color(0.6f, 0.2f, 0.8f) };

@@ -125,8 +125,8 @@ public class GameCost
 
 	public static BigInt WeaponSpeedUpgradeCost()
 	{
-		// Prices the current index and not the next one.
-		return WeaponSpeedUpgradeCost(PlayerInfo.Ins.spinSpeedIndex);
+		// Prices the next index, as the overload above asks.
+		return WeaponSpeedUpgradeCost(PlayerInfo.Ins.spinSpeedIndex + 1);
 	}
 
 	// InfoShip

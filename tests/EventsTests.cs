@@ -455,6 +455,25 @@ public class EventsTests : IDisposable
     }
 
     [Fact]
+    public void NewMarksLightWhenTheFirstUpgradeIsAffordableAndTheMenuBadgeClearsOnceSeen()
+    {
+        Ev.Veteran();
+        var badge = UiMenuBtns.ins.btnFighter.transform.Find("newMark").gameObject;
+        Assert.False(badge.activeSelf, "nothing affordable yet");
+        GameCore.ins.PlusGold(1000);
+        Play.Wait(1);
+        Assert.True(badge.activeSelf, "fighter button badge");
+        Play.Press<PBtnGroup>("BtnClick");	// opens the fighter menu: its marks are seen
+        Play.Wait(1);
+        Assert.False(badge.activeSelf);
+        var row = Ev.Row(EItemType.WeaponAtk);
+        Assert.True(row.mItemNewMark.gameObject.activeSelf, "row mark");
+        Ev.Press(row, "BtnNormalUpgrade");
+        Play.Wait(1);
+        Assert.False(row.mItemNewMark.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void FeverLevelUpAtItsStageShowsTheFeverPanelAsANotice()
     {
         Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 21); k.SetInt(DataKey.MonsterLastestIndex, 21); k.SetInt(DataKey.MonsterIndexBossFail, 21);
