@@ -67,6 +67,13 @@ static class Ev
         return done();
     }
 
+    /// <summary>Taps the tutorial page until it closes (the first tap may only finish the typing).</summary>
+    public static void ClosePage()
+    {
+        for (int i = 0; i < 3 && Play.Find<UiTutorial>() != null; i++) { Play.Press<UiTutorial>("BtnCancel"); Play.Wait(0.5f); }
+        Assert.Null(Play.Find<UiTutorial>());
+    }
+
     public static ScrollItemUpgrade Row(EItemType type) =>
         Ev.All<ScrollItemUpgrade>().FirstOrDefault(r => r.infoBase != null && r.infoBase.type == type);
 
@@ -236,9 +243,7 @@ public class EventsTests : IDisposable
         Assert.True(Ev.SpinUntil(() => Monster.ins.IsPingpongMonster(), 60), "ping-pong monster");
         Assert.True(Play.Until(() => Play.Find<UiTutorial>() != null, 10), "ping-pong page");
         Assert.True(Play.Until(() => Ship.ins.spinObject.curSpinPerSec == 0, 60), "ship stopped");
-        Play.Press<UiTutorial>("BtnCancel");
-        Play.Wait(1);
-        Assert.Null(Play.Find<UiTutorial>());
+        Ev.ClosePage();
     }
 
     [Fact]
@@ -349,6 +354,8 @@ public class EventsTests : IDisposable
         Ev.Answer(true);
         Assert.Equal(jewel + 10, Ev.Jewel);
         Assert.Equal(2, Archivement.ins.GetStep(Const.ACHIVEMENT_INDEX_STAGE_CLEAR));
+        Play.Wait(1);
+        Assert.False(UiArchieveRewardMard.ins.gameObject.activeSelf, "reward mark gone with the last pending reward");
         Ev.Press(item, "BtnGainReward");
         Ev.Answer(true);
         Assert.Equal(jewel + 10, Ev.Jewel);
@@ -411,17 +418,33 @@ public class EventsTests : IDisposable
         Play.NewGuestGame();
         Assert.True(Play.Until(() => Play.Find<UiTutorial>() != null, 10), "page 1");
         Assert.Equal(DicLng.Data(DicTutorial.Data(1).desc_code).Replace("\\n", "\n"), UiTutorial.ins.lbDesc.text);
-        Play.Press<UiTutorial>("BtnCancel");
-        if (Play.Find<UiTutorial>() != null) Play.Press<UiTutorial>("BtnCancel");
+        Ev.ClosePage();
         Assert.True(Play.Until(() => Controller.ins.activeHandGuide, 5), "hand guide");
+        Assert.True(PObjectHolder.Get("handGuide").activeSelf);
         Play.Wait(1);
         Ev.SpinUntil(() => !Controller.ins.activeHandGuide, 5);
+        Assert.False(PObjectHolder.Get("handGuide").activeSelf);
         Play.Wait(1);
         Assert.True(GameFlag.ins.HasSavedFlag("tutorial_how_to"));
+
+        // Step 2 waits for the gold of the first weapon upgrade, then the hand leads to it.
+        Assert.True(Ev.SpinUntil(() => Play.Find<UiTutorial>() != null, 150), "page 2");
+        Assert.Equal(DicLng.Data(DicTutorial.Data(2).desc_code).Replace("\\n", "\n"), UiTutorial.ins.lbDesc.text);
+        Ev.ClosePage();
+        Play.Wait(1);
+        Assert.NotNull(Play.Find<UiHandGuide>());
+        Play.Press<PBtnGroup>("BtnClick");
+        Play.Wait(1);
+        Ev.Press(Ev.Row(EItemType.WeaponAtk), "BtnNormalUpgrade");
+        Play.Wait(1);
+        Assert.Null(Play.Find<UiHandGuide>());
+        Assert.True(GameFlag.ins.HasSavedFlag("tutorial_weapon_upgrade"));
+
         Ev.Relaunch();
         Play.Wait(5);
-        Assert.True(GameFlag.ins.HasSavedFlag("tutorial_how_to"));
+        Assert.True(GameFlag.ins.HasSavedFlag("tutorial_how_to") && GameFlag.ins.HasSavedFlag("tutorial_weapon_upgrade"));
         Assert.Null(Play.Find<UiTutorial>());
+        Assert.Null(Play.Find<UiHandGuide>());
         Assert.False(Controller.ins.activeHandGuide);
     }
 
