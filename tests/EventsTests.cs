@@ -125,7 +125,7 @@ public class EventsTests : IDisposable
         Assert.Equal("0", PlayerInfo.Ins.Gold.ToString());
         Assert.Equal(0, (int)PlayerInfo.Ins.timeMacine);
         Assert.Equal(2, Ship.ins.spinAtkIndex);	// the time machine kept the weapon
-        Assert.False(SideWinder.ins == null);
+        Assert.False(SideWinder.ins.lockByInbound);	// the blaster is unlocked
     }
 
     [Fact]
