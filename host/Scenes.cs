@@ -47,7 +47,7 @@ public static class Scenes
         "BackgroundIdle/Scroll/back_1: SpriteRenderer", "BackgroundIdle/Scroll/back_2: SpriteRenderer @0,19.2,0",
         "handGuide: PObjectHolder inActive=true", "BossClearEffectBG: PObjectHolder inActive=true",
         "UpgradeScrollOut: PLocation location=UpgradeScrollOut @0,-6,0", "FeverInfo: PLocation location=FeverInfo @0,5,0",
-        "PUiRoot/ItemJemAutoSpin: ItemJemAutoSpin PObjectHolder",
+        "PUiRoot/ItemJemAutoSpin: ItemJemAutoSpin PObjectHolder autoType=Jem", "PUiRoot/ItemAdAutoSpin: ItemJemAutoSpin autoType=Gold",
         "PUiRoot/UiMenu: resItem=~ScrollItemUpgrade", "PUiRoot/UiMenu/starDisplay: UiGoldDisplay displayType=Star",
         "PUiRoot/UiMenu/jewelDisplay: UiGoldDisplay displayType=Jewl", "PUiRoot/UiMenu/pieceDisplay: UiGoldDisplay displayType=Piece",
         "PUiRoot/UiMenu/toggleMoney: ToggleGameObject selectedGameObject=GoldStar toggleGameObjects=[GoldStar,Piece]",
@@ -66,6 +66,14 @@ public static class Scenes
         "PUiRoot/UiEffect70AutoActive/Anim: Animator", "PUiRoot/UiRadio/Anim: Animator", "PUiRoot/UiRadio/Anim/Label: UILabel",
         "PUiRoot/UiTutorial/lbDesc: UILabel TypewriterEffect", "PUiRoot/UiOption/mCoupon: UiHungyAppCoupon",
         "PUiRoot/UiSimpleBtn: UiSimpleBtn",
+        "PUiRoot/UiMenuBtns/btnSelector/btnFighter/newMark: ItemNewMarkParent newMarkCategory=Ship",
+        "PUiRoot/UiMenuBtns/btnSelector/btnTrooper/newMark: ItemNewMarkParent newMarkCategory=Trooper",
+        "PUiRoot/UiMenuBtns/btnSelector/btnStar/newMark: ItemNewMarkParent newMarkCategory=Star",
+        "PUiRoot/UiArchivement/Body/ScrollView/Grid/UiAchievementItem/goBtnGain/lbBtnComplete: UILabel",
+        "PUiRoot/UiArchivement/Body/ScrollView/Grid/UiAchievementItem/goBtnProcessing/lbBtnProcessing: UILabel",
+        "PUiRoot/UiFeverDesc/goInfoBase/lbBase_ActiveDesc: UILabel", "PUiRoot/UiFeverDesc/goInfoBase/lbSkillDesc: UILabel",
+        "PUiRoot/UiFeverDesc/goInfoBase/lbOpenDesc: UILabel", "PUiRoot/UiFeverDesc/goFeverDesc/lbFeverDesc_desc: UILabel",
+        "PUiRoot/UiFeverDesc/goFeverDesc/lbFeverDesc_ActiveDesc: UILabel", "PUiRoot/UiFeverDesc/goFeverDesc/lbFeverDesc_BtnBack: UILabel",
     };
 
     // Buttons that sit outside the panel they call, so they stay reachable while it hides itself (UiDebug.PAwake).
