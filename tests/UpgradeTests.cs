@@ -1,0 +1,395 @@
+// Jobs that spend gold, jewels, pieces and stars: bottom menus, spinner upgrades, fighter skills, troopers, ship and
+// spinner, star menu and gacha; driven through scene Game as the host builds it, with the rules and refusals they rest on.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class UpgradeTests
+{
+    static readonly string[] Tutorials = { "how_to", "weapon_upgrade", "trooper_buy", "bombing_buy", "spin_speed_upgrade",
+        "desc_archievement", "pingpong", "shop", "meteor", "inbound", "star_using", "fever_show", "ultrafeverActive" };
+
+    /// <summary>A new guest game whose tutorial is done (flags saved, scene reloaded), so every bottom menu is open to the player.</summary>
+    static void Ready()
+    {
+        Play.NewGuestGame();
+        foreach (var t in Tutorials) GameFlag.ins.AddSavedFlag("tutorial_" + t);
+        SaveManager.ins.Save();
+        SceneManager.LoadScene("Game");
+        EngineHost.Step();
+        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game restarted");
+        Play.Wait(1);
+    }
+
+    /// <summary>Presses a bottom menu button by its menu name, as its NGUI button does.</summary>
+    static void OpenMenu(string name)
+    {
+        var btn = UiMenuBtns.ins.GetComponentsInChildren<PBtnGroup>().First(b => b.btnName == name);
+        btn.BtnClick();
+        EngineHost.Step();
+    }
+
+    /// <summary>The active row of the open menu showing the given info type (and index).</summary>
+    static ScrollItemUpgrade Row(EItemType type, int index = -1) =>
+        UiMenu.ins.GetComponentsInChildren<ScrollItemUpgrade>().First(r => r.infoBase.type == type && (index < 0 || r.infoBase.index == index));
+
+    static void Press(ScrollItemUpgrade row) { row.BtnNormalUpgrade(); EngineHost.Step(); }
+
+    static PSaveKit Saved()
+    {
+        SaveManager.ins.Save();
+        var kit = new PSaveKit();
+        Assert.True(kit.LoadFromPlayerPrefs("guestwoemdo2dfa"));
+        return kit;
+    }
+
+    static ResultBox Result(Action<Action<ResultBox>> call)
+    {
+        ResultBox? got = null;
+        call(r => got = r);
+        Assert.True(got.HasValue, "no result");
+        return got.Value;
+    }
+
+    [Fact]
+    public void BottomMenusOpenAndCountModeCyclesCosts()
+    {
+        Ready();
+        OpenMenu("MenuFighter");
+        Assert.True(UiMenuFighter.ins.gameObject.activeInHierarchy);
+        var atk = Row(EItemType.WeaponAtk);
+        Assert.Equal("Buy x1", UiMenu.ins.lbUpgradeCount.text);
+        string one = atk.lbNormalGold.text;
+        Play.Press<UiMenu>("BtnToggleUpgradeCountMode");
+        Assert.Equal("Buy x10", UiMenu.ins.lbUpgradeCount.text);
+        Assert.Equal($"gold {GameCore.ins.Cost_SpinAtk(GameCore.ins.UpgradeAbleCount_SpinAtk(10)).ToGameDisplay()}", atk.lbNormalGold.text);
+        Assert.NotEqual(one, atk.lbNormalGold.text);
+        Play.Press<UiMenu>("BtnToggleUpgradeCountMode");
+        Assert.Equal("Buy x100", UiMenu.ins.lbUpgradeCount.text);
+        Play.Press<UiMenu>("BtnToggleUpgradeCountMode");
+        Assert.Equal(one, atk.lbNormalGold.text);
+
+        foreach (var (name, menu) in new (string, Func<MonoBehaviour>)[] { ("MenuUnit", () => UiMenuTrooper.ins), ("MenuStar", () => UiMenuStar.ins),
+            ("MenuShop", () => UiMenuShop.ins), ("MenuShipUpgrade", () => UiMenuShipUpgrade.ins) })
+        {
+            OpenMenu(name);
+            Assert.True(menu().gameObject.activeInHierarchy, name);
+            Assert.False(UiMenuFighter.ins.gameObject.activeInHierarchy, name);
+        }
+        OpenMenu("MenuShipUpgrade");
+        Assert.False(UiMenu.ins.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void SpinnerAttackAndSpeedUpgradesPayGold()
+    {
+        Ready();
+        OpenMenu("MenuFighter");
+        var atk = Row(EItemType.WeaponAtk);
+        BigInt dmg = Ship.ins.Dmg;
+        BigInt cost = GameCore.ins.Cost_SpinAtk(1);
+        Press(atk);
+        Assert.Equal(dmg, Ship.ins.Dmg);                   // too poor: nothing changes
+        Assert.True(atk.goBlind.activeSelf);
+
+        GameCore.ins.PlusGold(100000);
+        BigInt gold = PlayerInfo.Ins.Gold;
+        Press(atk);
+        Assert.Equal(gold - cost, PlayerInfo.Ins.Gold);
+        Assert.True(Ship.ins.Dmg > dmg);
+        Assert.Equal(1, Ship.ins.spinAtkIncrease);
+        Assert.Contains("LV.1/", atk.lbName.text);
+
+        var spd = Row(EItemType.WeaponSpeed);
+        float rate = Ship.ins.spinObject.spinPerMin;
+        int index = PlayerInfo.Ins.spinSpeedIndex;
+        gold = PlayerInfo.Ins.Gold;
+        BigInt spdCost = GameCore.ins.Cost_SpinSpeed(1);
+        Press(spd);
+        Assert.Equal(gold - spdCost, PlayerInfo.Ins.Gold);
+        Assert.Equal(index + 1, PlayerInfo.Ins.spinSpeedIndex);
+        Assert.True(Ship.ins.spinObject.spinPerMin > rate);
+        Assert.Equal($"[E0E84DFF]{DicSpinSpeed.Data(index + 1).spinSpeed}[-] / min", spd.lbDesc.text);
+
+        var kit = Saved();
+        Assert.Equal(index + 1, kit.GetInt(DataKey.SpinSpeedIndex, 0));
+        Assert.Equal(1, kit.GetInt(DataKey.SpinAtkIncrease, 0));
+    }
+
+    static UiSkillItem SkillButton(int index) =>
+        UiSkill.Ins.GetComponentsInChildren<UiSkillItem>().FirstOrDefault(i => i.mIndex == index);
+
+    /// <summary>Buys the four fighter skills through their rows in the fighter menu, then closes it.</summary>
+    static void BuyAllSkills()
+    {
+        GameCore.ins.PlusGold(1000000);
+        OpenMenu("MenuFighter");
+        for (int i = 1; i <= 4; i++) Press(Row(EItemType.SKill, i));
+        OpenMenu("MenuFighter");
+    }
+
+    [Fact]
+    public void FighterSkillIsBoughtThenUpgradedAndGetsItsButton()
+    {
+        Ready();
+        OpenMenu("MenuFighter");
+        var bomb = Row(EItemType.SKill, 1);
+        Assert.Equal("Buy", bomb.lbNormalUpgrade.text);
+        Press(bomb);                                        // too poor
+        Assert.False(GmCheck.HasSkill(1));
+        Assert.Null(SkillButton(1));
+
+        GameCore.ins.PlusGold(100000);
+        BigInt gold = PlayerInfo.Ins.Gold;
+        Press(bomb);
+        Assert.Equal(gold - GameCost.Skill_BuyCost(1), PlayerInfo.Ins.Gold);
+        Assert.Equal(1, GameLevel.SkillLevel(1));
+        Assert.NotNull(SkillButton(1));
+        Assert.Contains("Lv.1", bomb.lbName.text);
+
+        gold = PlayerInfo.Ins.Gold;
+        BigInt up = GameCost.Skill_Upgrade((InfoSkill)bomb.infoBase, 2);
+        Press(bomb);
+        Assert.Equal(2, GameLevel.SkillLevel(1));
+        Assert.Equal(gold - up, PlayerInfo.Ins.Gold);
+        Assert.Equal(2, SkillManager.ins.GetSkill(1).Level);
+        Assert.Equal(2, Saved().GetObject<Dictionary<int, int>>(DataKey.SkillLevel, null)[1]);
+    }
+
+    [Fact]
+    public void EachSkillActsThenCoolsDown()
+    {
+        Ready();
+        BuyAllSkills();
+        // Bomb: the clip's DropBombReal events hit the monster.
+        int stage = Monster.ins.lastestIndex; float hp = Monster.ins.hpPersent;
+        SkillButton(1).BtnAction();
+        Assert.True(Skill_Bomb.ins.IsActive);
+        Assert.True(Bombing.ins.gameObject.activeSelf);
+        Play.Wait(2.5f);
+        Assert.True(Monster.ins.lastestIndex > stage || Monster.ins.hpPersent < hp, "bomb hit");
+        Assert.True(Play.Until(() => SkillManager.ins.GetSkill(1).IsCooldown, 10));
+        Assert.True(SkillButton(1).lbTimer.gameObject.activeSelf);
+
+        // Homing: crit chance while active.
+        SkillButton(2).BtnAction();
+        Assert.True(Homming.ins.isActive);
+        Assert.True(Homming.ins.skillChance > 0);
+        Assert.True(Play.Until(() => SkillManager.ins.GetSkill(2).IsCooldown, 20));
+        Assert.False(Homming.ins.isActive);
+
+        // Copy ships fly in and fire.
+        stage = Monster.ins.lastestIndex; hp = Monster.ins.hpPersent;
+        SkillButton(3).BtnAction();
+        Assert.True(HeroCopyCat.ins.gameObject.activeSelf);
+        Assert.True(Play.Until(() => Monster.ins.lastestIndex > stage || Monster.ins.hpPersent < hp, 8), "copy ships hit");
+        Assert.True(Play.Until(() => SkillManager.ins.GetSkill(3).IsCooldown && HeroCopyCat.ins.isReady, 30));
+
+        // Auto spin keeps the spinner going.
+        SkillButton(4).BtnAction();
+        Assert.True(AutoSpin.ins.isPlaying);
+        Play.Wait(2);
+        Assert.True(Math.Abs(Ship.ins.spinObject.curSpinPerSec) > 0);
+        Assert.True(Play.Until(() => SkillManager.ins.GetSkill(4).IsCooldown, 60));
+        Assert.False(AutoSpin.ins.isPlaying);
+    }
+
+    [Fact]
+    public void CoolingSkillIsResetByAdOrByJewels()
+    {
+        Ready();
+        BuyAllSkills();
+        SkillButton(2).BtnAction();
+        Assert.True(Play.Until(() => SkillManager.ins.GetSkill(2).IsCooldown, 20));
+
+        // Tapping the cooling skill offers the reset for a rewarded ad.
+        SkillButton(2).BtnAction();
+        EngineHost.Step();
+        Assert.Equal(string.Format(Msg.RESETCOOLDOWN_SKILL_X, DicLng.Data(DicSkill.Data(2).nameCode)), UiMsg.ins.lbMsg.text);
+        Play.Press<UiMsg>("BtnYes");
+        Assert.True(Play.Until(() => SkillManager.ins.GetSkill(2).State == ESkillState.Ready, 3));
+        Assert.True(Play.Until(() => UiMsg.ins.gameObject.activeSelf && UiMsg.ins.lbMsg.text == Msg.COMPLETE_RESETCOOLDOWN, 3));
+        Play.Press<UiMsg>("BtnYes");
+
+        // The shop's reset_skill row: refused without jewels, then paid with them.
+        SkillButton(2).BtnAction();
+        Assert.True(Play.Until(() => SkillManager.ins.GetSkill(2).IsCooldown, 20));
+        OpenMenu("MenuShop");
+        var reset = UiMenu.ins.GetComponentsInChildren<ScrollItemUpgrade>().First(r => r.infoBase.type == EItemType.Shop && r.infoBase.index == 4);
+        Press(reset);
+        Assert.Equal(string.Format(Msg.ASK_BUY_SKILL_RESET_COOLDOWN, 5), UiMsg.ins.lbMsg.text);
+        Play.Press<UiMsg>("BtnYes");
+        Assert.True(SkillManager.ins.GetSkill(2).IsCooldown);
+        Assert.True(Play.Until(() => UiMsg.ins.gameObject.activeSelf && UiMsg.ins.lbMsg.text == Msg.Error_LackJewel, 3));
+        Play.Press<UiMsg>("BtnYes");
+
+        GameCore.ins.PlusJewel(12);
+        Press(reset);
+        Play.Press<UiMsg>("BtnYes");
+        Assert.Equal(ESkillState.Ready, SkillManager.ins.GetSkill(2).State);
+        Assert.Equal(7, (int)PlayerInfo.Ins.Jewel);
+        Assert.Equal(7, Saved().GetInt(DataKey.PlayerJewl, 0));
+    }
+
+    [Fact]
+    public void TroopersAreBoughtAppearFireAndUnlockPassives()
+    {
+        Ready();
+        OpenMenu("MenuUnit");
+        var first = Row(EItemType.Trooper, 1);
+        Assert.Single(UiMenu.ins.GetComponentsInChildren<ScrollItemUpgrade>().Where(r => r.infoBase.type == EItemType.Trooper));
+        Press(first);                                       // too poor
+        Assert.False(GmCheck.HasTrooper(1));
+
+        GameCore.ins.PlusGold(100000);
+        BigInt gold = PlayerInfo.Ins.Gold;
+        Press(first);
+        Assert.Equal(gold - GameCost.Cost_Trooper_Buy(1), PlayerInfo.Ins.Gold);
+        Assert.Equal(1, PlayerInfo.Ins.GetTrooperLevel(1));
+        var trooper = TrooperManager.ins.GetComponentsInChildren<Trooper>().Single();
+        Assert.Equal("1", trooper.transform.parent.name);   // at its spawn point
+        Assert.NotNull(Row(EItemType.Trooper, 2));          // the next trooper is offered
+
+        int stage = Monster.ins.lastestIndex; float hp = Monster.ins.hpPersent;
+        int fired = 0; trooper.onFired += () => fired++;
+        bool ok = Play.Until(() => Monster.ins.lastestIndex > stage || Monster.ins.hpPersent < hp, 6);
+        Assert.True(ok, $"trooper fires {fired} {stage} {hp} {Monster.ins.lastestIndex} {Monster.ins.hpPersent} {Monster.ins.canHit} {Monster.ins.isChanging}");
+
+        // x10 reaches level 11: the level-10 skill (fighter attack +10 %) unlocks.
+        BigInt dmg = Ship.ins.Dmg;
+        Play.Press<UiMenu>("BtnToggleUpgradeCountMode");
+        Press(first);
+        Assert.Equal(11, PlayerInfo.Ins.GetTrooperLevel(1));
+        Assert.Equal(10f, TrooperPassive.ins.fighterAtkPersent);
+        Assert.True(Ship.ins.Dmg > dmg);
+        Assert.Equal(11, Saved().GetObject<Dictionary<int, int>>(DataKey.Trooper, null)[1]);
+
+        // The skill icon opens the trooper's skill list.
+        first.BtnHitSkillIcon();
+        Play.Wait(1);
+        Assert.True(UiTrooperSkillDesc.ins.gameObject.activeSelf);
+        var items = UiTrooperSkillDesc.ins.items;
+        Assert.False(items[0].lockInfo.activeSelf);        // level 10: open
+        Assert.True(items[1].lockInfo.activeSelf);         // level 25: locked
+        Assert.Equal("LV.25", items[1].lbLv.text);
+        Play.Press<UiTrooperSkillDesc>("BtnCancel");
+        Play.Wait(1);
+        Assert.False(UiTrooperSkillDesc.ins.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ShipAndSpinnerAreBoughtWithPiecesAndEquipped()
+    {
+        Ready();
+        OpenMenu("MenuShipUpgrade");
+        UiItemUpgrade Item(int index) => UiMenuShipUpgrade.ins.GetComponentsInChildren<UiItemUpgrade>().First(i => i.index == index);
+        var ship2 = Item(2);
+        Assert.Equal(Category.Ship, ship2.category);
+        ship2.HitItem(); EngineHost.Step();                 // no pieces, no gold
+        Assert.Equal(1, PlayerInfo.Ins.shipIndex);
+        Assert.Equal(Msg.Error_LackGold, UiMsg.ins.lbMsg.text);
+        Play.Press<UiMsg>("BtnYes");
+
+        GameCore.ins.PlusGold(5000);
+        ship2.HitItem(); EngineHost.Step();
+        Assert.Equal(Msg.Error_LackPiece, UiMsg.ins.lbMsg.text);
+        Play.Press<UiMsg>("BtnYes");
+
+        GameCore.ins.PlusPiece(30);
+        var body = Ship.ins.transform.Find("Body");
+        BigInt dmg = Ship.ins.Dmg;
+        ship2.HitItem(); EngineHost.Step();
+        Assert.Equal(2, PlayerInfo.Ins.shipIndex);
+        Assert.Contains(2, PlayerInfo.Ins.hasShipIndex);
+        Assert.Equal("20", PUtil.ToMoney(PlayerInfo.Ins.piece));
+        Assert.Equal(4000, (int)(double.Parse(PlayerInfo.Ins.Gold.ToString())));
+        Assert.NotSame(body, Ship.ins.transform.Find("Body"));
+        Assert.True(Ship.ins.Dmg > dmg);
+        Assert.True(ship2.selected.activeSelf);
+
+        // The spinner tab, then a spinner bought and equipped; the owned ship 1 is equipped again for nothing.
+        UiMenuShipUpgrade.ins.GetComponentsInChildren<UiGroupItemUpgrade>().First(t => t.category == Category.Spinner).BtnHit();
+        EngineHost.Step();
+        var spinner2 = Item(2);
+        Assert.Equal(Category.Spinner, spinner2.category);
+        GameCore.ins.PlusGold(2000);
+        spinner2.HitItem(); EngineHost.Step();
+        Assert.Equal(2, PlayerInfo.Ins.spinnerIndex);
+        Assert.Equal("10", PUtil.ToMoney(PlayerInfo.Ins.piece));
+        Assert.Equal("2", Saved().GetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, 0).ToString());
+
+        UiMenuShipUpgrade.ins.GetComponentsInChildren<UiGroupItemUpgrade>().First(t => t.category == Category.Ship).BtnHit();
+        EngineHost.Step();
+        Item(1).HitItem(); EngineHost.Step();
+        Assert.Equal(1, PlayerInfo.Ins.shipIndex);
+        Assert.Equal("10", PUtil.ToMoney(PlayerInfo.Ins.piece));
+        var kit = Saved();
+        Assert.Equal(1, kit.GetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, 0));
+        Assert.Contains(2, kit.GetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, null));
+    }
+
+    [Fact]
+    public void StarSkillsSpendStarsAndAttackUpReachesShipDamage()
+    {
+        Ready();
+        OpenMenu("MenuStar");
+        var atk = Row(EItemType.Star, 1);
+        Press(atk);                                         // no stars
+        Assert.False(StarManager.ins.HasSkill(1));
+        Assert.True(atk.goBlind.activeSelf);
+
+        GameCore.ins.PlusStar(10);
+        BigInt dmg = Ship.ins.Dmg;
+        Press(atk);
+        Assert.Equal(8, (int)PlayerInfo.Ins.Star);
+        Assert.Equal(1, StarManager.ins.Level(1));
+        Assert.Equal(10, StarManager.ins.fighterAtkUp);
+        Assert.True(Ship.ins.Dmg > dmg);
+        Assert.Contains("Lv.1", atk.lbName.text);
+
+        Press(atk);                                         // upgrade: 2 + 1 x level 1
+        Assert.Equal(5, (int)PlayerInfo.Ins.Star);
+        Assert.Equal(2, StarManager.ins.Level(1));
+        Assert.Equal(15, StarManager.ins.fighterAtkUp);
+        Assert.Equal(GmCalc.CalDamage_ShipAtk(), Ship.ins.Dmg);
+
+        Press(Row(EItemType.Star, 2));                      // bombing bonus
+        Assert.Equal(10, StarManager.ins.bombingAtkUp);
+        Assert.Equal(GameCore.ins.CalDmgBombing(1), Ship.ins.Dmg * (BigInt)GmCalc.Skill_SkilBomb_Dmg(DicSkill.Data(1), 1) * 110 / 100);
+        var kit = Saved();
+        Assert.Equal(3, kit.GetInt(DataKey.PlayerStar, 0));
+        Assert.Equal(2, kit.GetObject<Dictionary<int, int>>(51, null)[1]);
+    }
+
+    [Fact]
+    public void GachaSpendsFiftyJewelsForPieces()
+    {
+        Ready();
+        Play.Press<UiSimpleBtn>("BtnCallGacha");
+        Play.Wait(1);
+        Assert.True(UiGacha.ins.gameObject.activeSelf);
+        Play.Press<UiGacha>("BtnGacha");
+        Assert.Equal(Msg.ASK_GACHA_PLAY, UiMsg.ins.lbMsg.text);
+        Play.Press<UiMsg>("BtnYes");
+        Assert.True(Play.Until(() => UiMsg.ins.gameObject.activeSelf && UiMsg.ins.lbMsg.text == Msg.Error_LackJewel, 3));
+        Play.Press<UiMsg>("BtnYes");
+        Assert.Equal("0", PUtil.ToMoney(PlayerInfo.Ins.piece));
+
+        GameCore.ins.PlusJewel(60);
+        Play.Press<UiGacha>("BtnGacha");
+        Play.Press<UiMsg>("BtnYes");
+        Assert.Equal(10, (int)PlayerInfo.Ins.Jewel);
+        int pieces = int.Parse(PUtil.ToMoney(PlayerInfo.Ins.piece).Replace(",", ""));
+        var rows = DicGacha.dicData.Values;
+        Assert.InRange(pieces, rows.Min(r => r.piece_min), rows.Max(r => r.piece_max));
+        Assert.Equal("x " + PUtil.ToMoney(pieces), UiGacha.ins.lbGachaCount.text);
+        Play.Wait(5);
+        Play.Press<UiGacha>("BtnCancel");
+        Play.Wait(1);
+        Assert.False(UiGacha.ins.gameObject.activeSelf);
+        Assert.Equal(10, Saved().GetInt(DataKey.PlayerJewl, 0));
+    }
+}
