@@ -253,10 +253,9 @@ public class UpgradeTests
         Assert.Equal("1", trooper.transform.parent.name);   // at its spawn point
         Assert.NotNull(Row(EItemType.Trooper, 2));          // the next trooper is offered
 
+        BreakPingPongStick.ins.Active(1);                   // a ping-pong monster would parry the shots
         int stage = Monster.ins.lastestIndex; float hp = Monster.ins.hpPersent;
-        int fired = 0; trooper.onFired += () => fired++;
-        bool ok = Play.Until(() => Monster.ins.lastestIndex > stage || Monster.ins.hpPersent < hp, 6);
-        Assert.True(ok, $"trooper fires {fired} {stage} {hp} {Monster.ins.lastestIndex} {Monster.ins.hpPersent} {Monster.ins.canHit} {Monster.ins.isChanging}");
+        Assert.True(Play.Until(() => Monster.ins.lastestIndex > stage || Monster.ins.hpPersent < hp, 6), "trooper fires");
 
         // x10 reaches level 11: the level-10 skill (fighter attack +10 %) unlocks.
         BigInt dmg = Ship.ins.Dmg;
@@ -391,5 +390,111 @@ public class UpgradeTests
         Play.Wait(1);
         Assert.False(UiGacha.ins.gameObject.activeSelf);
         Assert.Equal(10, Saved().GetInt(DataKey.PlayerJewl, 0));
+    }
+
+    [Fact]
+    public void BulkModeChargesEachStepAndStopsWhenGoldRunsOut()
+    {
+        Ready();
+        OpenMenu("MenuFighter");
+        Play.Press<UiMenu>("BtnToggleUpgradeCountMode");    // x10
+        var spd = Row(EItemType.WeaponSpeed);
+        int index = PlayerInfo.Ins.spinSpeedIndex;
+        BigInt ten = GameCore.ins.Cost_SpinSpeed(10);
+        Assert.Equal($"gold {ten.ToGameDisplay()}", spd.lbNormalGold.text);
+        Assert.Equal($"{DicSpinSpeed.Data(index + 10).spinSpeed} / min", spd.lbNormalUpgrade.text);
+
+        // Gold for the first three steps only: three are paid and kept.
+        BigInt three = GameCore.ins.Cost_SpinSpeed(3);
+        GameCore.ins.PlusGold(int.Parse(three.ToString()) + 1);
+        Press(spd);
+        Assert.Equal(index + 3, PlayerInfo.Ins.spinSpeedIndex);
+        Assert.Equal("1", PlayerInfo.Ins.Gold.ToString());
+
+        // x100 on a skill stops at its maximum level and prices only the levels left.
+        Play.Press<UiMenu>("BtnToggleUpgradeCountMode");    // x100
+        GameCore.ins.PlusGold(1000000);
+        var homing = Row(EItemType.SKill, 2);
+        Press(homing);                                      // buy at level 1
+        var info = (InfoSkill)homing.infoBase;
+        BigInt rest = GameCost.Skill_Upgrade_Expect(info, 1, info.maxLevel - 1);
+        Assert.Equal($"gold {rest.ToGameDisplay()}", homing.lbNormalGold.text);
+        BigInt gold = PlayerInfo.Ins.Gold;
+        Press(homing);
+        Assert.Equal(info.maxLevel, GameLevel.SkillLevel(2));
+        Assert.Equal(gold - rest, PlayerInfo.Ins.Gold);
+        Assert.Equal(Msg.MAX_LEVEL, homing.lbNormalUpgrade.text);
+    }
+
+    [Fact]
+    public void PurchasesAreRefusedWithTheirMessageAndChargeNothing()
+    {
+        Ready();
+        var core = GameCore.ins;
+        Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyOrUpgrade(DicSpinAtk.Data(1), 1, cb)).msg);
+        Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyOrUpgrade(DicSpinSpeed.Data(1), 1, cb)).msg);
+        Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyOrUpgrade(DicSkill.Data(1), 1, cb)).msg);
+        Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyTrooper(1, cb)).msg);
+        Assert.Equal(Msg.Error_LackStar, Result(cb => core.Star_Buy(1, cb)).msg);
+        Assert.Equal(Msg.Error_LackJewel, Result(cb => core.Gacha(cb)).msg);
+        Assert.Equal(Msg.Error_LackGold, GameCore.BuySpinnerAndEquip(2).msg);
+        Assert.Equal(Msg.Error_AlreadyHave, GameCore.BuyShipAndEquip(1).msg);
+        Assert.Equal(Msg.Error_LackJewel, GameCore.BuyShipAndEquip(3).msg);     // gems are checked first
+        Assert.Equal("0", PlayerInfo.Ins.Gold.ToString());
+        Assert.Equal(1, PlayerInfo.Ins.shipIndex);
+        Assert.False(GmCheck.HasSkill(1) || GmCheck.HasTrooper(1) || StarManager.ins.HasSkill(1));
+
+        // Owned and maxed things are refused too.
+        GameCore.ins.PlusGold(50);
+        Assert.True(Result(cb => core.BuyTrooper(1, cb)).isSuccess);
+        Assert.Equal(Msg.Error_AlreadyHave, Result(cb => core.BuyTrooper(1, cb)).msg);
+        Assert.Equal(Msg.Error_LackGold, Result(cb => core.UpgradeTrooper(1, 100, cb)).msg);
+        Assert.Equal(1, PlayerInfo.Ins.GetTrooperLevel(1));
+        GameCore.ins.PlusStar(2);
+        Assert.True(Result(cb => core.Star_Buy(1, cb)).isSuccess);
+        Assert.Equal(Msg.Error_LackStar, Result(cb => core.Star_Upgrade(1, cb)).msg);
+        Assert.Equal(1, StarManager.ins.Level(1));
+
+        // Cooldown resets: refused on a ready skill, and with jewels but nothing cooling.
+        GameCore.ins.PlusGold(100);
+        Assert.True(Result(cb => core.BuyOrUpgrade(DicSkill.Data(1), 1, cb)).isSuccess);
+        Assert.Equal(Msg.ALREADY_CAN_ABLETO_USE_SKILL, core.ResetCooldownAtTest(1).msg);
+        GameCore.ins.PlusJewel(5);
+        Assert.Equal(Msg.SKILL_NOT_IN_COOLDOWN, Result(cb => core.BuyJewelSkill(DicShop.Data(4), cb)).msg);
+        Assert.Equal(5, (int)PlayerInfo.Ins.Jewel);
+    }
+
+    [Fact]
+    public void PurchasesSurviveARelaunch()
+    {
+        Ready();
+        GameCore.ins.PlusGold(200000);
+        GameCore.ins.PlusPiece(10);
+        GameCore.ins.PlusStar(2);
+        var core = GameCore.ins;
+        Assert.True(Result(cb => core.BuyOrUpgrade(DicSkill.Data(3), 1, cb)).isSuccess);
+        Assert.True(Result(cb => core.BuyTrooper(1, cb)).isSuccess);
+        Assert.True(Result(cb => core.UpgradeTrooper(1, 9, cb)).isSuccess);
+        Assert.True(Result(cb => core.Star_Buy(1, cb)).isSuccess);
+        Assert.True(GameCore.BuyShipAndEquip(2).isSuccess);
+        BigInt dmg = Ship.ins.Dmg;
+        BigInt gold = PlayerInfo.Ins.Gold;
+        SaveManager.ins.Save();
+
+        Play.Relaunch();
+        Play.Title();
+        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null, 40), "touch to fight");
+        Play.Wait(1);
+        Play.Tap(540, 960);
+        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        Assert.Equal(gold, PlayerInfo.Ins.Gold);
+        Assert.Equal(1, GameLevel.SkillLevel(3));
+        Assert.NotNull(SkillButton(3));
+        Assert.Equal(10, PlayerInfo.Ins.GetTrooperLevel(1));
+        Assert.Single(TrooperManager.ins.GetComponentsInChildren<Trooper>());
+        Assert.Equal(10f, TrooperPassive.ins.fighterAtkPersent);
+        Assert.Equal(10, StarManager.ins.fighterAtkUp);
+        Assert.Equal(2, PlayerInfo.Ins.shipIndex);
+        Assert.Equal(dmg, Ship.ins.Dmg);
     }
 }
