@@ -497,4 +497,25 @@ public class UpgradeTests
         Assert.Equal(2, PlayerInfo.Ins.shipIndex);
         Assert.Equal(dmg, Ship.ins.Dmg);
     }
+
+    [Fact]
+    public void EveryStarSkillReachesWhatItRaises()
+    {
+        Ready();
+        GameCore.ins.PlusStar(10);
+        OpenMenu("MenuStar");
+        var (homing, copy, auto) = (DicSkill.Data(2), DicSkill.Data(3), DicSkill.Data(4));
+        int crit = GmCalc.Skill_Homing_Value(homing, 10);
+        float copyTime = GmCalc.Skill_HeroCopy_Duration(copy, 1), autoTime = GmCalc.Skill_AutoGold_ActiveTime(auto, 1);
+        BigInt gold = GmCalc.MonsterDeadGold(50);
+        int stars = GmCalc.GetAbleStar(100);
+        for (int i = 3; i <= 7; i++) Press(Row(EItemType.Star, i));
+        Assert.Equal(0, (int)PlayerInfo.Ins.Star);
+        Assert.Equal(crit + crit * 5 / 100, GmCalc.Skill_Homing_Value(homing, 10));
+        Assert.Equal(copyTime + 5, GmCalc.Skill_HeroCopy_Duration(copy, 1));
+        Assert.Equal(autoTime + 5, GmCalc.Skill_AutoGold_ActiveTime(auto, 1));
+        Assert.Equal(gold + gold * 10 / 100, GmCalc.MonsterDeadGold(50));
+        Assert.Equal(stars + stars / 10, GmCalc.GetAbleStar(100));
+        Assert.True(gold * 10 / 100 > 0 && stars / 10 > 0 && crit * 5 / 100 > 0);
+    }
 }
