@@ -38,6 +38,7 @@ public class UpgradeTests
 
     static void Press(ScrollItemUpgrade row) { row.BtnNormalUpgrade(); EngineHost.Step(); }
 
+    /// <summary>Saves now and reads the guest save back from PlayerPrefs.</summary>
     static PSaveKit Saved()
     {
         SaveManager.ins.Save();
@@ -46,6 +47,7 @@ public class UpgradeTests
         return kit;
     }
 
+    /// <summary>The result a GameCore call hands its callback.</summary>
     static ResultBox Result(Action<Action<ResultBox>> call)
     {
         ResultBox? got = null;
@@ -315,8 +317,10 @@ public class UpgradeTests
         var spinner2 = Item(2);
         Assert.Equal(Category.Spinner, spinner2.category);
         GameCore.ins.PlusGold(2000);
+        var blade = Ship.ins.spinObject.Body;
         spinner2.HitItem(); EngineHost.Step();
         Assert.Equal(2, PlayerInfo.Ins.spinnerIndex);
+        Assert.NotSame(blade, Ship.ins.spinObject.Body);
         Assert.Equal("10", PUtil.ToMoney(PlayerInfo.Ins.piece));
         Assert.Equal("2", Saved().GetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, 0).ToString());
 
