@@ -369,7 +369,6 @@ public class EventsTests : IDisposable
 
     static void Away(TimeSpan away, int stage = 1)
     {
-        Homework.mFinished = false;	// a new app start (the flag lives for one run of the app)
         Ev.Relaunch(k => { k.SetString(101, (Ev.Now - away - TimeSpan.FromSeconds(30)).ToString()); k.SetInt(DataKey.MonsterIndex, stage); });
     }
 

@@ -37,6 +37,7 @@ public static class Play
         // A new process syncs the time again (PRealDate keeps it in statics; game time restarts at 0).
         typeof(PRealDate).GetProperty("IsReady").SetValue(null, false);
         typeof(PRealDate).GetProperty("_isTrying", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Homework.mFinished = false;	// the offline reward is taken once per run of the app
     }
 
     public static void Title()

@@ -230,7 +230,7 @@ sealed class Responder : IDisposable
                     stream.Write(Encoding.ASCII.GetBytes($"HTTP/1.1 {status} X\r\nDate: {DateTime.UtcNow:r}\r\nContent-Length: {body.Length}\r\nConnection: close\r\n\r\n{body}"));
                 }
         }
-        catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is IOException) { }
+        catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is IOException || e is InvalidOperationException) { }
     }
 
     public void Dispose()
