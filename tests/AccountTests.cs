@@ -33,10 +33,7 @@ public class AccountTests : IDisposable
     /// <summary>From Title with a login mode kept: touch to fight into the game.</summary>
     static void Continue()
     {
-        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null), "touch to fight");
-        Play.Wait(1);
-        Play.Tap(540, 960);
-        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        Play.TouchToFight();
         CloseShop();
     }
 

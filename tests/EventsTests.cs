@@ -29,10 +29,7 @@ static class Ev
         kit.SaveToPlayerPrefs(GuestKey);
         Play.Relaunch();
         Play.Title();
-        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null), "touch to fight");
-        Play.Wait(1);
-        Play.Tap(540, 960);
-        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        Play.TouchToFight();
         Play.Wait(1);
     }
 

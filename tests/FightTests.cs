@@ -22,10 +22,7 @@ public class FightTests
     static void StartFromTitle()
     {
         Play.Title();
-        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null), "touch to fight");
-        Play.Wait(1);
-        Play.Tap(540, 960);
-        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        Play.TouchToFight();
     }
 
     /// <summary>Fast upward drags on the right of the ship (positive spin) until the condition holds.</summary>

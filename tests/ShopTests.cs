@@ -34,13 +34,7 @@ public class ShopTests : IDisposable
     /// <summary>The app closed (saving) and started again on the same data: Title, touch, scene Game.</summary>
     static void Reopen()
     {
-        EngineHost.SendApplicationQuit();
-        Play.Relaunch();
-        Play.Title();
-        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null), "touch to fight");
-        Play.Wait(1);
-        Play.Tap(540, 960);
-        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        Play.Reopen();
         Play.Wait(1);
     }
 
@@ -280,10 +274,7 @@ public class ShopTests : IDisposable
         Play.Title();
         Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
         Play.Press<UiSelectLoginMode>("BtnSelected_GooglePlay");
-        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null), "touch to fight");
-        Play.Wait(1);
-        Play.Tap(540, 960);
-        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        Play.TouchToFight();
         Assert.Equal("local_" + Environment.GetEnvironmentVariable("GPG_PLAYER"), GmSocial.PlayerId);
     }
 

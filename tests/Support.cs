@@ -96,9 +96,24 @@ public static class Play
         Press<UiSelectLoginMode>("BtnSelected_Guest");
         Assert.True(Until(() => Find<UiMsg>() != null), "guest warning");
         Press<UiMsg>("BtnYes");
-        Assert.True(Until(() => Find<UiTouchToFight>() != null), "touch to fight");
+        TouchToFight();
+    }
+
+    /// <summary>Touch to fight: waits for the prompt, taps, and waits until scene Game runs.</summary>
+    public static void TouchToFight()
+    {
+        Assert.True(Until(() => Find<UiTouchToFight>() != null, 40), "touch to fight");
         Wait(1);
         Tap(540, 960);
         Assert.True(Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+    }
+
+    /// <summary>The app closed (it saves on quit) and launched again on the same data, back in scene Game.</summary>
+    public static void Reopen()
+    {
+        EngineHost.SendApplicationQuit();
+        Relaunch();
+        Title();
+        TouchToFight();
     }
 }

@@ -487,10 +487,7 @@ public class UpgradeTests
 
         Play.Relaunch();
         Play.Title();
-        Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null, 40), "touch to fight");
-        Play.Wait(1);
-        Play.Tap(540, 960);
-        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
+        Play.TouchToFight();
         Assert.Equal(gold, PlayerInfo.Ins.Gold);
         Assert.Equal(1, GameLevel.SkillLevel(3));
         Assert.NotNull(SkillButton(3));
