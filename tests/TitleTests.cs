@@ -14,6 +14,15 @@ public class TitleTests
     static bool Msg_(string text) => Play.Find<UiMsg>() is UiMsg m && m.lbMsg.text == text;
     static string ReadyText => UiReadyMsg.ins.lbMent.text;
 
+    /// <summary>A first launch on a new data folder, up to the login choice, where the player picks guest.</summary>
+    static void GuestChosen()
+    {
+        Play.Fresh();
+        Play.Title();
+        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null, 5), "login choice");
+        Play.Press<UiSelectLoginMode>("BtnSelected_Guest");
+    }
+
     [Fact]
     public void BootLoadsTablesReadiesServicesAndRunsTitleAnimation()
     {
@@ -116,10 +125,7 @@ public class TitleTests
     [Fact]
     public void ChosenLoginModeIsKeptForTheNextLaunch()
     {
-        Play.Fresh();
-        Play.Title();
-        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null, 5), "login choice");
-        Play.Press<UiSelectLoginMode>("BtnSelected_Guest");
+        GuestChosen();
         Assert.True(Play.Until(() => Play.Find<UiMsg>() != null, 3), "guest warning");
         Play.Press<UiMsg>("BtnYes");
         Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null, 3), "touch to fight");
@@ -135,10 +141,7 @@ public class TitleTests
     [Fact]
     public void GuestWithoutSaveIsWarnedAndYesStartsANewGame()
     {
-        Play.Fresh();
-        Play.Title();
-        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null, 5), "login choice");
-        Play.Press<UiSelectLoginMode>("BtnSelected_Guest");
+        GuestChosen();
         Assert.True(Play.Until(() => Msg_(global::Msg.GUEST_MODE_WARNING), 3), "guest warning");
         Assert.True(Play.Find<UiMsg>().goYesOrNo.activeSelf);
         Play.Press<UiMsg>("BtnYes");
@@ -150,10 +153,7 @@ public class TitleTests
     [Fact]
     public void GuestWarningNoGoesBackToTheSelection()
     {
-        Play.Fresh();
-        Play.Title();
-        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null, 5), "login choice");
-        Play.Press<UiSelectLoginMode>("BtnSelected_Guest");
+        GuestChosen();
         Assert.True(Play.Until(() => Msg_(global::Msg.GUEST_MODE_WARNING), 3), "guest warning");
         Play.Press<UiMsg>("BtnNo");
         Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null, 3), "login choice again");
@@ -182,10 +182,7 @@ public class TitleTests
     [Fact]
     public void TouchAfterThePromptLoadsSceneGame()
     {
-        Play.Fresh();
-        Play.Title();
-        Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null, 5), "login choice");
-        Play.Press<UiSelectLoginMode>("BtnSelected_Guest");
+        GuestChosen();
         Assert.True(Play.Until(() => Play.Find<UiMsg>() != null, 3), "guest warning");
         Play.Press<UiMsg>("BtnYes");
         Assert.True(Play.Until(() => Play.Find<UiTouchToFight>() != null, 3), "touch to fight");
