@@ -13,9 +13,7 @@ public class BigInt {
     public BigInt(long l) { v = l; }
 
     public static implicit operator BigInt(int i) { return new BigInt(i); }
-    public static implicit operator BigInt(long l) { return new BigInt(l); }
     public static explicit operator BigInt(float f) { return new BigInt((BigInteger)f); }
-    public static explicit operator BigInt(double d) { return new BigInt((BigInteger)d); }
 
     public static BigInt operator +(BigInt a, BigInt b) { return new BigInt(a.v + b.v); }
     public static BigInt operator -(BigInt a, BigInt b) { return new BigInt(a.v - b.v); }

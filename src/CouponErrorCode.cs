@@ -1,4 +1,4 @@
-// Numbers are the coupon server's error_code values (HungryAppCoupon casts them); NETWORK_FAIL is client-side only.
+// Numbered in the order the game lists the codes (UiHungyAppCoupon.ToMsg); the coupon server stand-in sends these error_code values (HungryAppCoupon casts them). NETWORK_FAIL is client-side only.
 public enum CouponErrorCode {
     SUCCESS = 0,
     FAIL = 1,

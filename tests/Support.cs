@@ -33,7 +33,6 @@ public static class Play
     public static void Relaunch()
     {
         EngineHost.Reset();
-        EngineHost.QuitRequested = false;
         // A new process syncs the time again (PRealDate keeps it in statics; game time restarts at 0).
         typeof(PRealDate).GetProperty("IsReady").SetValue(null, false);
         typeof(PRealDate).GetProperty("_isTrying", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);

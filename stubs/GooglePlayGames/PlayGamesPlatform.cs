@@ -170,19 +170,15 @@ namespace GooglePlayGames.BasicApi.SavedGame
             Action<SavedGameRequestStatus, ISavedGameMetadata> callback);
     }
 
+    // The saved game's description, played time and cover are not kept: only its bytes are.
     public struct SavedGameMetadataUpdate
     {
-        internal TimeSpan? playedTime;
-        internal string description;
-        internal byte[] pngCoverImage;
-
         public struct Builder
         {
-            SavedGameMetadataUpdate update;
-            public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime) { update.playedTime = newPlayedTime; return this; }
-            public Builder WithUpdatedDescription(string description) { update.description = description; return this; }
-            public Builder WithUpdatedPngCoverImage(byte[] newPngCoverImage) { update.pngCoverImage = newPngCoverImage; return this; }
-            public SavedGameMetadataUpdate Build() => update;
+            public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime) => this;
+            public Builder WithUpdatedDescription(string description) => this;
+            public Builder WithUpdatedPngCoverImage(byte[] newPngCoverImage) => this;
+            public SavedGameMetadataUpdate Build() => new SavedGameMetadataUpdate();
         }
     }
 }

@@ -51,8 +51,7 @@ namespace UnityEngine.Purchasing
 
     public class IDs
     {
-        internal readonly Dictionary<string, string> storeIds = new Dictionary<string, string>();
-        public void Add(string id, params string[] stores) { foreach (var s in stores) storeIds[s] = id; }
+        public void Add(string id, params string[] stores) { }
     }
 
     public class ConfigurationBuilder
@@ -115,11 +114,10 @@ namespace UnityEngine.Purchasing
         sealed class Store : IStoreController, IExtensionProvider, IAppleExtensions
         {
             readonly IStoreListener listener;
-            Action<Product> deferredListener;
             internal Store(IStoreListener listener, ProductCollection products) { this.listener = listener; this.products = products; }
             public ProductCollection products { get; }
             public T GetExtension<T>() where T : IStoreExtension => this is T ext ? ext : default;
-            public void RegisterPurchaseDeferredListener(Action<Product> callback) { deferredListener = callback; }
+            public void RegisterPurchaseDeferredListener(Action<Product> callback) { }	// no purchase is ever deferred
 
             public void InitiatePurchase(Product product)
             {

@@ -31,26 +31,26 @@ app.Run();
 
 object UseCoupon(string key, string code, string id)
 {
-    if (string.IsNullOrEmpty(key)) return Fail(CouponError.EMPTY_KEY, "empty key");
-    if (string.IsNullOrEmpty(code)) return Fail(CouponError.EMPTY_COUPON, "empty coupon");
-    if (string.IsNullOrEmpty(id)) return Fail(CouponError.EMPTY_ID, "empty id");
-    if (key != ApiKey) return Fail(CouponError.NO_API_KEY, "no api key");
+    if (string.IsNullOrEmpty(key)) return Fail(CouponErrorCode.EMPTY_KEY, "empty key");
+    if (string.IsNullOrEmpty(code)) return Fail(CouponErrorCode.EMPTY_COUPON, "empty coupon");
+    if (string.IsNullOrEmpty(id)) return Fail(CouponErrorCode.EMPTY_ID, "empty id");
+    if (key != ApiKey) return Fail(CouponErrorCode.NO_API_KEY, "no api key");
 
     var c = ReadCoupons().FirstOrDefault(x => string.Equals(x.Code, code.Trim(), StringComparison.OrdinalIgnoreCase));
-    if (c == null) return Fail(CouponError.NO_COUPON, "no coupon");
-    if (DateTime.Now < c.Start || DateTime.Now >= c.End.AddDays(1)) return Fail(CouponError.NOT_PERIOD_OF_USE, "not period of use");
-    if (!c.Enabled) return Fail(CouponError.DISABLED_COUPON, "disabled coupon");
+    if (c == null) return Fail(CouponErrorCode.NO_COUPON, "no coupon");
+    if (DateTime.Now < c.Start || DateTime.Now >= c.End.AddDays(1)) return Fail(CouponErrorCode.NOT_PERIOD_OF_USE, "not period of use");
+    if (!c.Enabled) return Fail(CouponErrorCode.DISABLED_COUPON, "disabled coupon");
 
     var uses = File.Exists(usesFile) ? File.ReadAllLines(usesFile).Select(l => l.Split('\t')).Where(u => u.Length >= 3 && u[0] == id).ToList() : [];
-    if (uses.Any(u => u[1] == c.Code)) return Fail(CouponError.ALREADY_USED_COUPON, "already used coupon");
-    if (c.Group != "" && uses.Any(u => u[2] == c.Group)) return Fail(CouponError.ALREADY_USED_SAME_COUPON, "already used same coupon");
+    if (uses.Any(u => u[1] == c.Code)) return Fail(CouponErrorCode.ALREADY_USED_COUPON, "already used coupon");
+    if (c.Group != "" && uses.Any(u => u[2] == c.Group)) return Fail(CouponErrorCode.ALREADY_USED_SAME_COUPON, "already used same coupon");
 
     Directory.CreateDirectory(Path.GetDirectoryName(usesFile));
     File.AppendAllText(usesFile, $"{id}\t{c.Code}\t{c.Group}\t{DateTime.Now:s}\n");
     return new { result = 1, benefit = c.ItemsText, items = c.Items.Select(i => new { item_code = i.Code, item_count = i.Count }) };
 }
 
-static object Fail(CouponError error, string msg) => new { result = 0, error_code = (int)error, error_msg = msg };
+static object Fail(CouponErrorCode error, string msg) => new { result = 0, error_code = (int)error, error_msg = msg };
 
 List<Coupon> ReadCoupons() => File.ReadAllLines(couponsFile)
     .Where(l => l.Trim() != "" && !l.StartsWith('#'))
@@ -62,6 +62,3 @@ List<Coupon> ReadCoupons() => File.ReadAllLines(couponsFile)
     .ToList();
 
 record Coupon(string Code, string ItemsText, List<(string Code, int Count)> Items, DateTime Start, DateTime End, bool Enabled, string Group);
-
-// The game's CouponErrorCode, numbered in its order from 0 (NETWORK_FAIL is never sent by the server).
-enum CouponError { SUCCESS, FAIL, UNKONWN, NETWORK_FAIL, EMPTY_KEY, EMPTY_COUPON, EMPTY_ID, NO_API_KEY, NO_COUPON, NOT_PERIOD_OF_USE, DISABLED_COUPON, ALREADY_USED_COUPON, ALREADY_USED_SAME_COUPON }

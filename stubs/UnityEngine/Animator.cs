@@ -16,10 +16,6 @@ namespace UnityEngine
 	{
 		public string functionName;
 		public float time;
-		public string stringParameter;
-		public float floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
 	}
 
 	public class RuntimeAnimatorController : Object
@@ -39,19 +35,16 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 
-		readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		string state;		// null: idle
 		AnimationClip clip;
 		float elapsed, length;
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
-		public string currentState => state;	// host-facing
 
 		// A trigger enters the state of that name: the controller's clip named like it (or "<part>_<name>"), or its
 		// only clip; without a clip the state lasts DefaultClipLength.
 		public void SetTrigger(string name) => Play(name);
-		public void SetInteger(string name, int value) => ints[name] = value;
-		public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
+		public void SetInteger(string name, int value) { }
 
 		public void Play(string name)
 		{
@@ -77,7 +70,7 @@ namespace UnityEngine
 			if (clip != null)
 				foreach (var e in clip.events)
 					if (e.time >= before && (e.time < elapsed || last))
-						foreach (var m in go.comps.OfType<MonoBehaviour>().ToArray()) Engine.Send(m, e.functionName, e, true);
+						foreach (var m in go.comps.OfType<MonoBehaviour>().ToArray()) Engine.Send(m, e.functionName);
 			if (last) { state = null; clip = null; }
 		}
 	}

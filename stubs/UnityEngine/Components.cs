@@ -79,10 +79,8 @@ namespace UnityEngine
 
 	public sealed class ParticleSystem : Component
 	{
-		public int emitted { get; private set; }	// host-facing: particles emitted so far
-		public bool isPlaying { get; private set; }
-		public void Emit(int count) { emitted += count; }
-		public void Stop() { isPlaying = false; }
+		public void Emit(int count) { }
+		public void Stop() { }
 	}
 
 	public sealed class AudioSource : Behaviour

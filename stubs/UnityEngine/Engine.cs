@@ -117,16 +117,7 @@ namespace UnityEngine
 		static void Call(Object target, MethodInfo m, object arg = null)
 		{
 			if (m == null) return;
-			var ps = m.GetParameters();
-			object[] args = null;
-			if (ps.Length == 1)
-			{
-				Type p = ps[0].ParameterType;
-				if (arg is AnimationEvent ev && !p.IsInstanceOfType(ev))
-					arg = p == typeof(string) ? ev.stringParameter : p == typeof(float) ? ev.floatParameter
-						: p == typeof(int) ? ev.intParameter : (object)ev.objectReferenceParameter;
-				args = new[] { arg };
-			}
+			object[] args = m.GetParameters().Length == 1 ? new[] { arg } : null;
 			try
 			{
 				if (m.Invoke(target, args) is IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		internal bool done;
 		public bool isDone => done;
-		public float progress => done ? 1 : 0;
 	}
 }
 

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			responseHeaders = new Dictionary<string, string>();
 			try
 			{
@@ -40,23 +39,19 @@ namespace UnityEngine
 				foreach (var h in response.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 				using var body = new MemoryStream();
 				response.Content.ReadAsStream().CopyTo(body);
-				bytes = body.ToArray();
-				text = System.Text.Encoding.UTF8.GetString(bytes);
+				text = System.Text.Encoding.UTF8.GetString(body.ToArray());
 				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
 			catch (Exception e)
 			{
 				error = e.Message;
 				text = "";
-				bytes = new byte[0];
 			}
 		}
 
-		public string url { get; }
 		public bool isDone => true;
 		public string error { get; }
 		public string text { get; }
-		public byte[] bytes { get; }
 		public Dictionary<string, string> responseHeaders { get; }
 		public override bool keepWaiting => false;
 		public void Dispose() { }
