@@ -14,7 +14,7 @@ public static class Scenes
         "GameCam: ShakeBody", "GameCam/Camera: Camera PGameCam cullingMask=-33 @0,0,-10",
         "PUiRoot: PUiRoot", "PUiRoot/Camera: Camera PUiCam cullingMask=32 @0,0,-10",
     };
-    const int UiLayer = 5;
+    public const int UiLayer = 5;
 
     static readonly string[] Title = { "TitleManager: TitleManager" };
     const string TitleUi = "UiReadyMsg UiMsg UiTouchToFight UiSceneBlind UiSelectLoginMode UiAskResolveDataConflict";
@@ -68,6 +68,8 @@ public static class Scenes
         "PUiRoot/UiEffect70AutoActive/Anim: Animator", "PUiRoot/UiRadio/Anim: Animator", "PUiRoot/UiRadio/Anim/Label: UILabel",
         "PUiRoot/UiTutorial/lbDesc: UILabel TypewriterEffect", "PUiRoot/UiOption/mCoupon: UiHungyAppCoupon",
         "PUiRoot/UiSimpleBtn: UiSimpleBtn",
+        "PUiRoot/UiBossCall/goBtnStart/lbStart_Fight: UILabel", "PUiRoot/UiBossCall/goBtnStart/lbStart_Start: UILabel",
+        "PUiRoot/UiBossCall/goBtnOut/lbOut_Fight: UILabel", "PUiRoot/UiBossCall/goBtnOut/lbOut_Out: UILabel",
         "PUiRoot/UiMenuBtns/btnSelector/btnFighter/newMark: ItemNewMarkParent newMarkCategory=Ship",
         "PUiRoot/UiMenuBtns/btnSelector/btnTrooper/newMark: ItemNewMarkParent newMarkCategory=Trooper",
         "PUiRoot/UiMenuBtns/btnSelector/btnStar/newMark: ItemNewMarkParent newMarkCategory=Star",

@@ -114,6 +114,7 @@ public class GmChangeAccount : MonoBehaviour {
     }
 
     void GoToTitle(){
+        SaveManager.ins.StopAutoSave();
         Radio.ins.StopRadio();
         SceneManager.LoadScene("Title");
     }

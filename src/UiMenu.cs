@@ -277,6 +277,7 @@ public class UiMenu : MonoBehaviour, PAwake {
     {
         goldDisplay.text = PlayerInfo.Ins.Gold.ToGameDisplay();
         starDisplay.text = PlayerInfo.Ins.Star.ToString();
+        jewelDisplay.text = PlayerInfo.Ins.Jewel.ToString();
         lbStar.text = PlayerInfo.Ins.Star.ToString();
         lbJewl.text = PlayerInfo.Ins.Jewel.ToString();
         

@@ -213,9 +213,10 @@ public class UiOption : MonoBehaviour, PAwake
 	}
 	void GoToTitle()
 	{
-		// saveLock is set before the scene load so no further save runs while leaving the game
-		// scene.
+		// saveLock is set and the autosave stopped before the scene load so no further save runs
+		// while leaving the game scene.
 		SaveManager.ins.saveLock = true;
+		SaveManager.ins.StopAutoSave ();
 		Radio.ins.StopRadio ();
 		SceneManager.LoadScene ("Title");
 	}

@@ -17,24 +17,11 @@ public class AccountTests : IDisposable
 
     // ---------------- helpers ----------------
 
-    /// <summary>A new guest game with the first-run special shop closed.</summary>
-    static void GuestGame()
-    {
-        Play.NewGuestGame();
-        CloseShop();
-    }
-
-    static void CloseShop()
-    {
-        if (Play.Find<UiSpecialShop>() != null) Play.Press<UiSpecialShop>("BtnCancel");
-        Play.Wait(2);
-    }
-
     /// <summary>From Title with a login mode kept: touch to fight into the game.</summary>
     static void Continue()
     {
         Play.TouchToFight();
-        CloseShop();
+        Play.CloseShop();
     }
 
     /// <summary>A new launch of the app on the same data folder, into the game.</summary>
@@ -87,7 +74,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void SaveEvery300SecondsAndOnPauseAndANewLaunchContinues()
     {
-        GuestGame();
+        Play.NewGuestGame();
         // A purchase saves at once.
         PlayerInfo.Ins.SetGold(new BigInt("1000000000000")); PlayerInfo.Ins.SetPiece(new BigInt("1000000000000")); PlayerInfo.Ins.SetJewel(100000);
         Assert.True(GameCore.BuyShipAndEquip(2).isSuccess);
@@ -108,7 +95,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void GooglePlayStartOffersGuestOrCloudDataAndKeepsTheChoice()
     {
-        GuestGame();
+        Play.NewGuestGame();
         PlayerInfo.Ins.SetGold(new BigInt("1111"));
         SaveManager.ins.Save();
         // Log out (options), then sign in with Google Play while the guest save is there.
@@ -117,6 +104,8 @@ public class AccountTests : IDisposable
         Play.Press<UiOption>("BtnLogout");
         Answer("BtnYes");
         Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
+        Play.Wait(400);                                    // past an autosave's time: none runs in Title
+        Assert.DoesNotContain(log, l => l.Contains("Exception"));
         Play.Press<UiSelectLoginMode>("BtnSelected_GooglePlay");
         Assert.True(Play.Until(() => Play.Find<UiAskResolveDataConflict>() != null), "conflict asked");
         var ask = Play.Find<UiAskResolveDataConflict>();
@@ -134,7 +123,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void GuestLinksGooglePlayFromTheLeaderboardButton()
     {
-        GuestGame();
+        Play.NewGuestGame();
         PlayerInfo.Ins.SetGold(new BigInt("2222"));
         Play.Press<UiSimpleBtn>("BtnOpenLeaderBoardUI");
         Assert.Equal(global::Msg.LEADERBOARD_NOT_ACTIVE_IN_GUEST_AOS, Msg());
@@ -185,6 +174,7 @@ public class AccountTests : IDisposable
         Assert.True(Play.Until(() => Play.Find<UiSelectLoginMode>() != null), "login choice");
         Play.Press<UiSelectLoginMode>("BtnSelected_GooglePlay");
         Continue();
+        Play.ClosePage();
         // A strong weapon (as the debug panel sets it), then spin until the stage-10 boss dies: its kill reports the
         // scores and checks the rank at once, before the first timed check (60 s); the first check of a run shows it.
         Ship.ins.Upgrade(20, 0);
@@ -209,7 +199,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void OptionsMuteSwitchLanguageAndOpenLinks()
     {
-        GuestGame();
+        Play.NewGuestGame();
         Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
         Play.Wait(1);
         Play.Press<UiOption>("BtnBGM");
@@ -227,8 +217,8 @@ public class AccountTests : IDisposable
         Play.Press<UiOption>("BtnLanguage");
         Play.Wait(1);
         Play.Press<UiOption_Language>("BtnSpanish");
-        Assert.Equal(global::Msg.LANGUAGE_CHANGED, Msg());
-        Assert.Equal(SystemLanguage.Spanish, LocalLanguage.currentLanguage);
+        Assert.Equal("Idioma cambiado.", Msg());
+        Assert.Equal("Velocidad de giro", UiInfo.ins.lbSpinSpeed.text);
         Answer("BtnYes");
 
         Play.Relaunch();
@@ -236,12 +226,19 @@ public class AccountTests : IDisposable
         Continue();
         Assert.True(PSoundManager.ins.muteBgm && PSoundManager.ins.muteEffect);
         Assert.Equal(SystemLanguage.Spanish, LocalLanguage.currentLanguage);
+        Assert.Equal("Velocidad de giro", UiInfo.ins.lbSpinSpeed.text);
+        Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
+        Play.Wait(1);
+        Play.Press<UiOption>("BtnLanguage");
+        Play.Wait(1);
+        Play.Press<UiOption_Language>("BtnEnglish");
+        Assert.Equal("Spin Speed", UiInfo.ins.lbSpinSpeed.text);
     }
 
     [Fact]
     public void ResetAsksFirstThenStartsOverAtTitle()
     {
-        GuestGame();
+        Play.NewGuestGame();
         PlayerInfo.Ins.SetGold(new BigInt("4444"));
         SaveManager.ins.Save();
         Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
@@ -258,7 +255,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void BackKeyClosesTheTopPopupThenAsksToSaveAndQuit()
     {
-        GuestGame();
+        Play.NewGuestGame();
         PlayerInfo.Ins.SetGold(new BigInt("3333"));
         Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
         Play.Wait(1);
@@ -286,7 +283,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void DebugPanelSetsValuesFromItsFields()
     {
-        GuestGame();
+        Play.NewGuestGame();
         Assert.Null(Play.Find<UiDebug>());
         PressOuter<UiDebug>("BtnToggle");
         Play.Wait(1);
@@ -343,7 +340,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void GuestCannotOpenTheLeaderboardWithoutLinking()
     {
-        GuestGame();
+        Play.NewGuestGame();
         Play.Press<UiSimpleBtn>("BtnOpenLeaderBoardUI");
         EngineHost.PressKey(KeyCode.Escape);
         Play.Wait(2);

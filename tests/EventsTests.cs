@@ -9,37 +9,6 @@ using Xunit;
 
 static class Ev
 {
-    public const string GuestKey = "guestwoemdo2dfa";	// the key SaveManager writes a guest save under
-
-    /// <summary>The tutorial steps in the order TutorialManager runs them.</summary>
-    public static readonly string[] Steps = { "tutorial_how_to", "tutorial_weapon_upgrade", "tutorial_trooper_buy", "tutorial_bombing_buy",
-        "tutorial_spin_speed_upgrade", "tutorial_desc_archievement", "tutorial_pingpong", "tutorial_shop", "tutorial_meteor", "tutorial_inbound",
-        "tutorial_star_using", "tutorial_fever_show", "tutorial_ultrafeverActive" };
-
-    /// <summary>Marks the first n tutorial steps done in a save, as GameFlag writes them.</summary>
-    public static void Done(PSaveKit kit, int n) => kit.SetObject(DataKey.Falg_Saved, Steps.Take(n).ToList());
-
-    /// <summary>Quits the running game (it saves on quit), lets edit change the save it wrote, and launches the same guest again.</summary>
-    public static void Relaunch(Action<PSaveKit> edit = null)
-    {
-        EngineHost.SendApplicationQuit();
-        var kit = new PSaveKit();
-        Assert.True(kit.LoadFromPlayerPrefs(GuestKey), "guest save");
-        edit?.Invoke(kit);
-        kit.SaveToPlayerPrefs(GuestKey);
-        Play.Relaunch();
-        Play.Title();
-        Play.TouchToFight();
-        Play.Wait(1);
-    }
-
-    /// <summary>A guest whose save has every tutorial step done, plus the given changes, back in scene Game.</summary>
-    public static void Veteran(Action<PSaveKit> edit = null, int steps = 13)
-    {
-        Play.NewGuestGame();
-        Relaunch(k => { Done(k, steps); edit?.Invoke(k); });
-    }
-
     /// <summary>Calls a button handler on this object, as its NGUI button does, then runs a frame.</summary>
     public static void Press(object target, string method)
     {
@@ -62,13 +31,6 @@ static class Ev
     {
         for (int i = 0; i < n && !done(); i++) Play.Drag(800, 0, 800, 1900);
         return done();
-    }
-
-    /// <summary>Taps the tutorial page until it closes (the first tap may only finish the typing).</summary>
-    public static void ClosePage()
-    {
-        for (int i = 0; i < 3 && Play.Find<UiTutorial>() != null; i++) { Play.Press<UiTutorial>("BtnCancel"); Play.Wait(0.5f); }
-        Assert.Null(Play.Find<UiTutorial>());
     }
 
     public static ScrollItemUpgrade Row(EItemType type) =>
@@ -103,7 +65,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void InboundAtStage30GivesStarsResetsTheRunAndKeepsTheWeaponWithATimeMachine()
     {
-        Ev.Veteran(k =>
+        Play.Veteran(k =>
         {
             k.SetInt(DataKey.MonsterIndex, 31); k.SetInt(DataKey.MonsterIndexBossFail, 31); k.SetInt(DataKey.MonsterLastestIndex, 31);
             k.SetString(DataKey.PlayerCoin, "5000"); k.SetInt(DataKey.SpinAtkIndex, 2); k.SetInt(DataKey.SpinAtkIncrease, 3);
@@ -128,7 +90,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void InboundIsRefusedBelowItsStage()
     {
-        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 29); k.SetInt(DataKey.MonsterIndexBossFail, 21); k.SetInt(DataKey.MonsterLastestIndex, 29); });
+        Play.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 29); k.SetInt(DataKey.MonsterIndexBossFail, 21); k.SetInt(DataKey.MonsterLastestIndex, 29); });
         Play.Press<PBtnGroup>("BtnClick");
         Ev.Press(Ev.Row(EItemType.Inbound), "BtnNormalUpgrade");
         Play.Wait(1);
@@ -140,7 +102,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void InboundWithoutATimeMachineResetsTheWeapon()
     {
-        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 31); k.SetInt(DataKey.MonsterLastestIndex, 31); k.SetInt(DataKey.SpinAtkIndex, 2); });
+        Play.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 31); k.SetInt(DataKey.MonsterLastestIndex, 31); k.SetInt(DataKey.SpinAtkIndex, 2); });
         var before = GameManager.ins;
         GameManager.ins.InBound();
         EngineHost.Step();
@@ -154,7 +116,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void SpinsFillTheFeverWhichFiresFeverMissilesForThirtySeconds()
     {
-        Ev.Veteran(k => k.SetInt(DataKey.SpinSpeedIndex, 10));	// 150 rpm: fast enough to outrun the drain below 600 deg/s
+        Play.Veteran(k => k.SetInt(DataKey.SpinSpeedIndex, 10));	// 150 rpm: fast enough to outrun the drain below 600 deg/s
         Assert.True(Ev.SpinUntil(() => FeverManager.ins.isFever), "fever reached by spinning");
         Assert.Equal("100%", UiFever.ins.lbGauge.text);
         bool missile = false;
@@ -164,6 +126,8 @@ public class EventsTests : IDisposable
             missile = Ev.All<FeverMissile>().Any();
         }
         Assert.True(missile, "a fever missile flies");
+        var first = Ev.All<FeverMissile>().First();
+        Assert.True(Play.Until(() => first == null, 3), "the fever missile hits the monster");
         Assert.True(Play.Until(() => !FeverManager.ins.isFever, 31), "fever ends after 30 s");
         Assert.Equal("0%", UiFever.ins.lbGauge.text);
     }
@@ -171,7 +135,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void FeverPanelListsTheLevelsAndOpenByJewelIsRefusedUnpaid()
     {
-        Ev.Veteran();
+        Play.Veteran();
         Play.Press<UiFever>("BtnCallDescPanel");
         Play.Wait(1);
         var desc = Play.Find<UiFeverDesc>();
@@ -184,21 +148,21 @@ public class EventsTests : IDisposable
         Ev.Press(desc, "BtnOpenByJewel");
         Ev.Answer(true);	// the store's refusal
         Assert.Equal(1, FeverManager.ins.feverLevel);
-        Ev.Relaunch();
+        Play.Reopen();
         Assert.Equal(1, FeverManager.ins.feverLevel);
     }
 
     [Fact]
     public void FeverOpenByJewelPaidOpensTheNextLevelAndSavesIt()
     {
-        Ev.Veteran();
+        Play.Veteran();
         Play.Press<UiFever>("BtnCallDescPanel");
         Play.Wait(1);
         StandInStore.Paid = true;
         Ev.Press(UiFeverDesc.ins, "BtnOpenByJewel");
         Play.Wait(1);
         Assert.Equal(2, FeverManager.ins.feverLevel);
-        Ev.Relaunch();
+        Play.Reopen();
         Assert.Equal(2, FeverManager.ins.feverLevel);
     }
 
@@ -207,7 +171,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void MeteorComesAfterSixtySecondsAndATapOnItPaysARewardAfterTheAd()
     {
-        Ev.Veteran();
+        Play.Veteran();
         Play.Wait(55);
         Assert.False(Meteor.ins.isTouchAble);
         Assert.True(Play.Until(() => Meteor.ins.isTouchAble, 10), "meteor flies");
@@ -231,7 +195,7 @@ public class EventsTests : IDisposable
     /// <summary>The tutorial's ping-pong step brings the ping-pong monster; the page is closed.</summary>
     static void PingPongOnScreen(int jewels)
     {
-        Ev.Veteran(k =>
+        Play.Veteran(k =>
         {
             k.SetObject(DataKey.Trooper, new System.Collections.Generic.Dictionary<int, int> { [1] = 1 });
             k.SetInt(DataKey.PlayerJewl, jewels);
@@ -240,7 +204,7 @@ public class EventsTests : IDisposable
         Assert.True(Ev.SpinUntil(() => Monster.ins.IsPingpongMonster(), 60), "ping-pong monster");
         Assert.True(Play.Until(() => Play.Find<UiTutorial>() != null, 10), "ping-pong page");
         Assert.True(Play.Until(() => Ship.ins.spinObject.curSpinPerSec == 0, 60), "ship stopped");
-        Ev.ClosePage();
+        Play.ClosePage();
     }
 
     [Fact]
@@ -257,7 +221,7 @@ public class EventsTests : IDisposable
         Play.Wait(5);
         Assert.Matches("\\d", UiBreakPingPong.ins.lbRemain.text);
         Assert.True(Ev.Hp != hp || !Monster.ins.IsPingpongMonster(), "troopers hit");
-        Ev.Relaunch();
+        Play.Reopen();
         Assert.True(BreakPingPongStick.ins.isActive);
         Assert.Equal(10, Ev.Jewel);
     }
@@ -265,7 +229,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void PaddleBreakWithTooFewJewelsIsRefused()
     {
-        Ev.Veteran(k => k.SetInt(DataKey.PlayerJewl, 19));
+        Play.Veteran(k => k.SetInt(DataKey.PlayerJewl, 19));
         Play.Press<UiBreakPingPong>("BtnBuy");
         Ev.Answer(true);
         Assert.Equal(Msg.Error_LackJewel, Ev.Answer(true));
@@ -281,7 +245,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void AutoSpinWithJewelsSpinsForItsTime()
     {
-        Ev.Veteran(k => k.SetInt(DataKey.PlayerJewl, 15));
+        Play.Veteran(k => k.SetInt(DataKey.PlayerJewl, 15));
         Ev.Press(AutoButton(ItemJemAutoSpin.AutoType.Jem), "BtnJemAutoSpin");
         Ev.Answer(true);
         Assert.True(AutoSpin.ins.isPlaying);
@@ -297,7 +261,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void AutoSpinByAdRunsSixtySecondsThenWaitsForItsCooldown()
     {
-        Ev.Veteran();
+        Play.Veteran();
         var btn = AutoButton(ItemJemAutoSpin.AutoType.Gold);
         Ev.Press(btn, "BtnJemAutoSpin");
         Ev.Answer(true);
@@ -313,7 +277,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void AutopilotBoughtRunsUntilItsEndDateAndIsRestoredAtStart()
     {
-        Ev.Veteran();
+        Play.Veteran();
         Play.Press<UiSimpleBtn>("BtnOpenTresureBox");
         Play.Wait(1);
         StandInStore.Paid = true;
@@ -327,7 +291,7 @@ public class EventsTests : IDisposable
         Assert.True(Mathf.Abs(Ship.ins.spinObject.curSpinPerSec) > 0.9f * Ship.ins.spinObject.spinPerSec, "held at full speed");
 
         // Restored at start from the saved end date, and off once it has passed.
-        Ev.Relaunch(k => k.SetObject(160, Ev.Now.AddSeconds(20)));
+        Play.Reopen(k => k.SetObject(160, Ev.Now.AddSeconds(20)));
         Assert.True(AutoSpin70.ins.active);
         Assert.NotNull(Play.Find<UiBuff70AutoSpin>());
         Assert.True(Play.Until(() => !AutoSpin70.ins.active, 25), "ends at its date");
@@ -340,7 +304,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void FinishedAchievementPaysItsRewardOnce()
     {
-        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 11); k.SetInt(DataKey.MonsterLastestIndex, 11); });
+        Play.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 11); k.SetInt(DataKey.MonsterLastestIndex, 11); });
         Assert.True(Archivement.ins.IsComplete(Const.ACHIVEMENT_INDEX_STAGE_CLEAR));
         Assert.True(UiArchieveRewardMard.ins.gameObject.activeInHierarchy, "reward mark");
         int jewel = Ev.Jewel;
@@ -356,7 +320,7 @@ public class EventsTests : IDisposable
         Ev.Press(item, "BtnGainReward");
         Ev.Answer(true);
         Assert.Equal(jewel + 10, Ev.Jewel);
-        Ev.Relaunch();
+        Play.Reopen();
         Assert.Equal(jewel + 10, Ev.Jewel);
         Assert.Equal(2, Archivement.ins.GetStep(Const.ACHIVEMENT_INDEX_STAGE_CLEAR));
         Assert.False(Archivement.ins.IsComplete(Const.ACHIVEMENT_INDEX_STAGE_CLEAR));
@@ -366,13 +330,13 @@ public class EventsTests : IDisposable
 
     static void Away(TimeSpan away, int stage = 1)
     {
-        Ev.Relaunch(k => { k.SetString(101, (Ev.Now - away - TimeSpan.FromSeconds(30)).ToString()); k.SetInt(DataKey.MonsterIndex, stage); });
+        Play.Reopen(k => { k.SetString(101, (Ev.Now - away - TimeSpan.FromSeconds(30)).ToString()); k.SetInt(DataKey.MonsterIndex, stage); });
     }
 
     [Fact]
     public void OfflineRewardPaysGoldForTheTimeAwayAndDoublesAfterAnAd()
     {
-        Ev.Veteran();
+        Play.Veteran();
         Away(TimeSpan.FromHours(2));
         Assert.NotNull(Play.Find<UiHomework>());
         var reward = Homework.ins.rewardGold;
@@ -393,7 +357,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void OfflineRewardIsCappedAtADayAndNotDoubledAfterSixHours()
     {
-        Ev.Veteran();
+        Play.Veteran();
         Away(TimeSpan.FromDays(3));
         Assert.Equal(new BigInt(1440), Homework.ins.rewardGold);
         Assert.False(Homework.ins.isDoubleGain);
@@ -414,7 +378,7 @@ public class EventsTests : IDisposable
         Play.NewGuestGame();
         Assert.True(Play.Until(() => Play.Find<UiTutorial>() != null, 10), "page 1");
         Assert.Equal(DicLng.Data(DicTutorial.Data(1).desc_code).Replace("\\n", "\n"), UiTutorial.ins.lbDesc.text);
-        Ev.ClosePage();
+        Play.ClosePage();
         Assert.True(Play.Until(() => Controller.ins.activeHandGuide, 5), "hand guide");
         Assert.True(PObjectHolder.Get("handGuide").activeSelf);
         Play.Wait(1);
@@ -426,7 +390,7 @@ public class EventsTests : IDisposable
         // Step 2 waits for the gold of the first weapon upgrade, then the hand leads to it.
         Assert.True(Ev.SpinUntil(() => Play.Find<UiTutorial>() != null, 150), "page 2");
         Assert.Equal(DicLng.Data(DicTutorial.Data(2).desc_code).Replace("\\n", "\n"), UiTutorial.ins.lbDesc.text);
-        Ev.ClosePage();
+        Play.ClosePage();
         Play.Wait(1);
         Assert.NotNull(Play.Find<UiHandGuide>());
         Play.Press<PBtnGroup>("BtnClick");
@@ -436,7 +400,7 @@ public class EventsTests : IDisposable
         Assert.Null(Play.Find<UiHandGuide>());
         Assert.True(GameFlag.ins.HasSavedFlag("tutorial_weapon_upgrade"));
 
-        Ev.Relaunch();
+        Play.Reopen();
         Play.Wait(5);
         Assert.True(GameFlag.ins.HasSavedFlag("tutorial_how_to") && GameFlag.ins.HasSavedFlag("tutorial_weapon_upgrade"));
         Assert.Null(Play.Find<UiTutorial>());
@@ -449,7 +413,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void RadioButtonPlaysTheNextTrack()
     {
-        Ev.Veteran();
+        Play.Veteran();
         var label = UiRadio.ins.transform.Find("Anim/Label").GetComponent<UILabel>();
         string was = label.text;
         Play.Press<UiRadio>("BtnChangeBGM");
@@ -460,7 +424,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void RatingPromptAsksOnceAtStage51()
     {
-        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 51); k.SetInt(DataKey.MonsterLastestIndex, 50); k.SetInt(DataKey.MonsterIndexBossFail, 51);
+        Play.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 51); k.SetInt(DataKey.MonsterLastestIndex, 50); k.SetInt(DataKey.MonsterIndexBossFail, 51);
             k.SetInt(DataKey.SpinAtkIndex, 12); });
         string url = null;
         var log = EngineHost.Log;
@@ -468,7 +432,7 @@ public class EventsTests : IDisposable
         Assert.True(Ev.SpinUntil(() => Play.Find<UiMsg>() != null, 100), "rating asked");
         Assert.Equal(Msg.ASK_RATING_PLEASE, Ev.Answer(true));
         Assert.NotNull(url);
-        Ev.Relaunch();
+        Play.Reopen();
         Assert.True(Ev.SpinUntil(() => Monster.ins.lastestIndex >= 53, 100));
         Assert.Null(Play.Find<UiMsg>());
     }
@@ -476,7 +440,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void NewMarksLightWhenTheFirstUpgradeIsAffordableAndTheMenuBadgeClearsOnceSeen()
     {
-        Ev.Veteran();
+        Play.Veteran();
         var badge = UiMenuBtns.ins.btnFighter.transform.Find("newMark").gameObject;
         Assert.False(badge.activeSelf, "nothing affordable yet");
         GameCore.ins.PlusGold(1000);
@@ -495,7 +459,7 @@ public class EventsTests : IDisposable
     [Fact]
     public void FeverLevelUpAtItsStageShowsTheFeverPanelAsANotice()
     {
-        Ev.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 21); k.SetInt(DataKey.MonsterLastestIndex, 21); k.SetInt(DataKey.MonsterIndexBossFail, 21);
+        Play.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 21); k.SetInt(DataKey.MonsterLastestIndex, 21); k.SetInt(DataKey.MonsterIndexBossFail, 21);
             k.SetInt(DataKey.SpinAtkIndex, 6); });
         Assert.Equal(1, FeverManager.ins.feverLevel);
         Assert.True(Ev.SpinUntil(() => Monster.ins.lastestIndex >= 22, 100));

@@ -12,6 +12,7 @@ public class FightTests
     {
         Play.Fresh();
         var kit = new PSaveKit();
+        Play.Done(kit, Play.Steps.Length);	// no tutorial page over the fight
         prepare(kit);
         kit.SaveToPlayerPrefs(LoginHelper.SAVE_KEY);
         LoginHelper.Mode = LoginMode.GUEST;
@@ -23,6 +24,7 @@ public class FightTests
     {
         Play.Title();
         Play.TouchToFight();
+        Play.CloseShop();
     }
 
     /// <summary>Fast upward drags on the right of the ship (positive spin) until the condition holds.</summary>
@@ -41,6 +43,7 @@ public class FightTests
     public void GameStartsOnANewGuestSaveAndOnTheSavedOne()
     {
         Play.NewGuestGame();
+        Play.ClosePage();
         Assert.False(SaveManager.ins.saveLock);
         Assert.Equal("0", UiTopMenu.ins.goldDisplay.lbCoin.text);
         Assert.Equal("1", UiLevel.ins.lbLevel.text);
@@ -69,6 +72,7 @@ public class FightTests
     public void DragsAndTapsSpinTheFighterButNotDragsStartingOnTheUi()
     {
         Play.NewGuestGame();
+        Play.ClosePage();
         var spinner = Ship.ins.spinObject;
         Assert.Equal(0f, spinner.curSpinPerSec);
 
@@ -102,6 +106,7 @@ public class FightTests
     public void EachTurnFiresAMissileThatHitsTheMonster()
     {
         Play.NewGuestGame();
+        Play.ClosePage();
         int turns = 0;
         Ship.ins.spinObject.onOneSpin += () => turns++;
         string dmg = Ship.ins.Dmg.ToString();
@@ -129,6 +134,7 @@ public class FightTests
     public void AKillGivesExpThenGoldAsTheCoinsLandAndTheNextMonster()
     {
         Play.NewGuestGame();
+        Play.ClosePage();
         string goldAtDeath = null, expAtDeath = null;
         Monster.ins.onDead += () => { goldAtDeath = PlayerInfo.Ins.Gold.ToString(); expAtDeath = UserLevel.ins.mExp.ToString(); };
 
@@ -173,9 +179,10 @@ public class FightTests
         Assert.True(Play.Find<UiBossTimer>() != null && Play.Find<UiBossGauge>() != null, "boss timer and gauge");
         Assert.True(UiBossCall.ins.goBtnOut.activeSelf && !UiBossCall.ins.goBtnStart.activeSelf);
 
-        Play.Wait(20);
+        float left = BossTimer.ins.remainTime;
+        Play.Wait(18);
         Assert.Equal(10, Stage);
-        Assert.InRange(BossTimer.ins.remainTime, 9f, 10.5f);
+        Assert.InRange(BossTimer.ins.remainTime, left - 18.5f, left - 17.5f);
         Assert.Equal(BossTimer.ins.ToGameDisplay(), UiBossTimer.ins.lbTime.text);
         Assert.Equal(BossTimer.ins.gauge, UiBossGauge.ins.stGauge.fillAmount, 3);
         Assert.True(Play.Until(() => Monster.ins.bossFail, 11), "time out");
@@ -247,6 +254,7 @@ public class FightTests
     {
         // Locked on a first run: no gauge, spins do not charge it.
         Play.NewGuestGame();
+        Play.ClosePage();
         Assert.True(SideWinder.ins.lockByInbound);
         Assert.Null(Play.Find<SideWinder>());
         Assert.True(UiBlaster.ins.transform.Find("DescOpenTimming").gameObject.activeSelf);
@@ -321,6 +329,7 @@ public class FightTests
     public void CriticalHitsAdd13PercentAndOnlyForTheFighter()
     {
         SavedGuestGame(kit => { kit.SetInt(DataKey.MonsterIndex, 99); kit.SetInt(DataKey.MonsterLastestIndex, 99); });
+        BreakPingPongStick.ins.Active(1);	// the stage's monster may be a ping-pong one, which parries trooper shots
         Play.Wait(1);
         int crits = 0, normals = 0;
         for (int i = 0; i < 300; i++)
@@ -353,6 +362,8 @@ public class FightTests
         var shots = new System.Collections.Generic.List<float>();
         first.onFired += () => shots.Add(Time.time);
 
+        Play.Until(() => !TrooperSkillAtkSpdUp.ins.activeTrooperAtkSpdUp, 31);	// a proc while the shop closed runs out first
+        shots.Clear();
         Assert.True(Play.Until(() => TrooperSkillAtkSpdUp.ins.activeTrooperAtkSpdUp, 400), "speed proc");
         float start = Time.time;
         Assert.True(Play.Until(() => !TrooperSkillAtkSpdUp.ins.activeTrooperAtkSpdUp, 31), "ends");

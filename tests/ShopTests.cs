@@ -3,39 +3,16 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ShopTests : IDisposable
 {
-    static readonly string[] Tutorials = { "how_to", "weapon_upgrade", "trooper_buy", "bombing_buy", "spin_speed_upgrade",
-        "desc_archievement", "pingpong", "shop", "meteor", "inbound", "star_using", "fever_show", "ultrafeverActive" };
-
     readonly string player = Environment.GetEnvironmentVariable("GPG_PLAYER");
 
     public void Dispose()
     {
         StandInStore.Paid = false;
         Environment.SetEnvironmentVariable("GPG_PLAYER", player);
-    }
-
-    /// <summary>A guest game past every tutorial (every menu button shows), reloaded, the first-run special shop seen.</summary>
-    static void ShopGame()
-    {
-        Play.NewGuestGame();
-        foreach (var t in Tutorials) GameFlag.ins.AddSavedFlag("tutorial_" + t);
-        SaveManager.ins.Save();
-        var first = GameManager.ins;
-        SceneManager.LoadScene("Game");
-        Assert.True(Play.Until(() => GameManager.ins != null && GameManager.ins != first && Controller.ins.active), "game restarted");
-        Play.Wait(1);
-    }
-
-    /// <summary>The app closed (saving) and started again on the same data: Title, touch, scene Game.</summary>
-    static void Reopen()
-    {
-        Play.Reopen();
-        Play.Wait(1);
     }
 
     static void OpenShop()
@@ -68,7 +45,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void AdRowGivesItsRewardThenStaysLockedUntilItsCooldownEndsAcrossAReload()
     {
-        ShopGame();
+        Play.Veteran();
         OpenShop();
         Func<BigInt> reward = () => GmCalc.GoldUpByStar(Monster.ins.monsterGold * DicShop.Data(1).reward);
         BigInt gold = reward();
@@ -80,7 +57,7 @@ public class ShopTests : IDisposable
         Assert.Equal(Msg.AD_NOT_READY, Buy(1));
         Answer();
 
-        Reopen();
+        Play.Reopen();
         OpenShop();
         Assert.False(AdTimer.ins.IsReady(1));
         Assert.Equal(Msg.AD_NOT_READY, Buy(1));
@@ -102,7 +79,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void SkillResetRowSpendsJewelsAndEndsEveryCooldown()
     {
-        ShopGame();
+        Play.Veteran();
         PlayerInfo.Ins.PlusGold(1000);
         Play.Find<UiMenuBtns>().btnFighter.GetComponent<PBtnGroup>().BtnClick();
         Play.Wait(1);
@@ -132,7 +109,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void AutoJewelRowSpendsJewelsAndStartsTheAutoSpin()
     {
-        ShopGame();
+        Play.Veteran();
         OpenShop();
         SetJewels(9);
         Buy(3);
@@ -159,7 +136,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void ExchangeRowTradesJewelsForGoldByTheMonstersGold()
     {
-        ShopGame();
+        Play.Veteran();
         OpenShop();
         SetJewels(15);
         BigInt before = PlayerInfo.Ins.Gold;
@@ -179,14 +156,14 @@ public class ShopTests : IDisposable
     [Fact]
     public void PingPongRowBuysThePaddleBreakAndSavesIt()
     {
-        ShopGame();
+        Play.Veteran();
         OpenShop();
         SetJewels(25);
         Buy(12);
         Answer();
         Assert.Equal(5, (int)PlayerInfo.Ins.Jewel);
         Assert.True(BreakPingPongStick.ins.isActive);
-        Reopen();
+        Play.Reopen();
         Assert.True(BreakPingPongStick.ins.isActive);
         Assert.Equal(5, (int)PlayerInfo.Ins.Jewel);
         OpenShop();
@@ -197,7 +174,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void CashRowIsRefusedUnpaidAndGrantsOnlyWhenPaid()
     {
-        ShopGame();
+        Play.Veteran();
         OpenShop();
         SetJewels(3);
         Assert.Equal("PaymentDeclined", Buy(5));
@@ -224,14 +201,14 @@ public class ShopTests : IDisposable
     [Fact]
     public void SpecialShopOpensOnTheFirstRunAndFromItsButtonAndIsRefusedUnpaid()
     {
-        Play.NewGuestGame();
+        Play.NewGuestGame(keepShop: true);
         Assert.True(Play.Until(() => SpecialShopOpen, 5), "opens by itself");
         Assert.Equal(DicSpecialShop.dicData.Count, UiSpecialShop.ins.items.Count);
         Play.Press<UiSpecialShop>("BtnCancel");
         Play.Wait(2);
         Assert.False(SpecialShopOpen);
 
-        Reopen();
+        Play.Reopen();
         Assert.False(SpecialShopOpen, "only on the first run");
         Play.Press<UiSimpleBtn>("BtnOpenTresureBox");
         Play.Wait(1);
@@ -245,7 +222,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void SpecialShopGoodsAreGrantedAndSavedWhenPaid()
     {
-        Play.NewGuestGame();
+        Play.NewGuestGame(keepShop: true);
         Assert.True(Play.Until(() => SpecialShopOpen, 5), "opens by itself");
         StandInStore.Paid = true;
         string Bought(int index) => string.Format(Msg.SUCCESS_BUY_X, DicLng.Data(DicSpecialShop.Data(index).nameCode));
@@ -259,7 +236,7 @@ public class ShopTests : IDisposable
         Assert.Equal("x1", UiSpecialShop.ins.mLbTimeMahcineCount.text);
         StandInStore.Paid = false;
 
-        Reopen();
+        Play.Reopen();
         Assert.Equal(100, (int)PlayerInfo.Ins.Star);
         Assert.True(AutoSpin70.ins.active && AutoSpin70.ins.endTime > PRealDate.Time.AddHours(23));
         Assert.True(BreakPingPongStick.ins.isActive);

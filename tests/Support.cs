@@ -86,8 +86,11 @@ public static class Play
         EngineHost.SetMouse(false, to); EngineHost.Step();
     }
 
-    /// <summary>Launch to the login choice, pick guest, accept the warning (no save yet), touch to fight: scene Game.</summary>
-    public static void NewGuestGame()
+    /// <summary>
+    /// Launch to the login choice, pick guest, accept the warning (no save yet), touch to fight: scene Game; then the
+    /// special shop that opens on the first run is closed, unless keepShop.
+    /// </summary>
+    public static void NewGuestGame(bool keepShop = false)
     {
         Fresh();
         Title();
@@ -96,6 +99,37 @@ public static class Play
         Assert.True(Until(() => Find<UiMsg>() != null), "guest warning");
         Press<UiMsg>("BtnYes");
         TouchToFight();
+        if (!keepShop) CloseShop();
+    }
+
+    /// <summary>Closes the special shop that the first run of the game opens over the fight, if it opens.</summary>
+    public static void CloseShop()
+    {
+        if (Until(() => Find<UiSpecialShop>() != null, 2)) Press<UiSpecialShop>("BtnCancel");
+        Wait(2);
+    }
+
+    /// <summary>Taps the tutorial page, once it shows, until it closes (the first tap may only finish the typing).</summary>
+    public static void ClosePage()
+    {
+        Assert.True(Until(() => Find<UiTutorial>() != null, 5), "tutorial page");
+        for (int i = 0; i < 3 && Find<UiTutorial>() != null; i++) { Press<UiTutorial>("BtnCancel"); Wait(0.5f); }
+        Assert.Null(Find<UiTutorial>());
+    }
+
+    /// <summary>The tutorial steps in the order TutorialManager runs them.</summary>
+    public static readonly string[] Steps = { "tutorial_how_to", "tutorial_weapon_upgrade", "tutorial_trooper_buy", "tutorial_bombing_buy",
+        "tutorial_spin_speed_upgrade", "tutorial_desc_archievement", "tutorial_pingpong", "tutorial_shop", "tutorial_meteor", "tutorial_inbound",
+        "tutorial_star_using", "tutorial_fever_show", "tutorial_ultrafeverActive" };
+
+    /// <summary>Marks the first n tutorial steps done in a save, as GameFlag writes them.</summary>
+    public static void Done(PSaveKit kit, int n) => kit.SetObject(DataKey.Falg_Saved, Steps.Take(n).ToList());
+
+    /// <summary>A guest whose save has the first steps of the tutorial done (all by default), plus the given changes, in scene Game.</summary>
+    public static void Veteran(Action<PSaveKit> edit = null, int steps = 13)
+    {
+        NewGuestGame();
+        Reopen(k => { Done(k, steps); edit?.Invoke(k); });
     }
 
     /// <summary>Touch to fight: waits for the prompt, taps, and waits until scene Game runs.</summary>
@@ -107,12 +141,20 @@ public static class Play
         Assert.True(Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game started");
     }
 
-    /// <summary>The app closed (it saves on quit) and launched again on the same data, back in scene Game.</summary>
-    public static void Reopen()
+    /// <summary>The app closed (it saves on quit), edit given the guest save it wrote, and launched again on the same data, back in scene Game.</summary>
+    public static void Reopen(Action<PSaveKit> edit = null)
     {
         EngineHost.SendApplicationQuit();
+        if (edit != null)
+        {
+            var kit = new PSaveKit();
+            Assert.True(kit.LoadFromPlayerPrefs(LoginHelper.SAVE_KEY), "guest save");
+            edit(kit);
+            kit.SaveToPlayerPrefs(LoginHelper.SAVE_KEY);
+        }
         Relaunch();
         Title();
         TouchToFight();
+        Wait(1);
     }
 }

@@ -4,26 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class UpgradeTests
 {
-    static readonly string[] Tutorials = { "how_to", "weapon_upgrade", "trooper_buy", "bombing_buy", "spin_speed_upgrade",
-        "desc_archievement", "pingpong", "shop", "meteor", "inbound", "star_using", "fever_show", "ultrafeverActive" };
-
-    /// <summary>A new guest game whose tutorial is done (flags saved, scene reloaded), so every bottom menu is open to the player.</summary>
-    static void Ready()
-    {
-        Play.NewGuestGame();
-        foreach (var t in Tutorials) GameFlag.ins.AddSavedFlag("tutorial_" + t);
-        SaveManager.ins.Save();
-        SceneManager.LoadScene("Game");
-        EngineHost.Step();
-        Assert.True(Play.Until(() => GameManager.ins != null && Controller.ins != null && Controller.ins.active), "game restarted");
-        Play.Wait(1);
-    }
-
     /// <summary>Presses a bottom menu button by its menu name, as its NGUI button does.</summary>
     static void OpenMenu(string name)
     {
@@ -59,7 +43,7 @@ public class UpgradeTests
     [Fact]
     public void BottomMenusOpenAndCountModeCyclesCosts()
     {
-        Ready();
+        Play.Veteran();
         OpenMenu("MenuFighter");
         Assert.True(UiMenuFighter.ins.gameObject.activeInHierarchy);
         var atk = Row(EItemType.WeaponAtk);
@@ -88,7 +72,7 @@ public class UpgradeTests
     [Fact]
     public void SpinnerAttackAndSpeedUpgradesPayGold()
     {
-        Ready();
+        Play.Veteran();
         OpenMenu("MenuFighter");
         var atk = Row(EItemType.WeaponAtk);
         BigInt dmg = Ship.ins.Dmg;
@@ -104,6 +88,11 @@ public class UpgradeTests
         Assert.True(Ship.ins.Dmg > dmg);
         Assert.Equal(1, Ship.ins.spinAtkIncrease);
         Assert.Contains("LV.1/", atk.lbName.text);
+        while (Ship.ins.spinAtkIncrease < DicSpinAtk.Data(1).maxLevel) Press(atk);
+        dmg = Ship.ins.Dmg;
+        Press(atk);                                        // past the last level: the next weapon, from level 0
+        Assert.Equal(2, Ship.ins.spinAtkIndex);
+        Assert.True(Ship.ins.Dmg > dmg);
 
         var spd = Row(EItemType.WeaponSpeed);
         float rate = Ship.ins.spinObject.spinPerMin;
@@ -118,7 +107,7 @@ public class UpgradeTests
 
         var kit = Saved();
         Assert.Equal(index + 1, kit.GetInt(DataKey.SpinSpeedIndex, 0));
-        Assert.Equal(1, kit.GetInt(DataKey.SpinAtkIncrease, 0));
+        Assert.Equal(2, kit.GetInt(DataKey.SpinAtkIndex, 0));
     }
 
     static UiSkillItem SkillButton(int index) =>
@@ -136,7 +125,7 @@ public class UpgradeTests
     [Fact]
     public void FighterSkillIsBoughtThenUpgradedAndGetsItsButton()
     {
-        Ready();
+        Play.Veteran();
         OpenMenu("MenuFighter");
         var bomb = Row(EItemType.SKill, 1);
         Assert.Equal("Buy", bomb.lbNormalUpgrade.text);
@@ -164,7 +153,7 @@ public class UpgradeTests
     [Fact]
     public void EachSkillActsThenCoolsDown()
     {
-        Ready();
+        Play.Veteran();
         BuyAllSkills();
         // Bomb: the clip's DropBombReal events hit the monster.
         int stage = Monster.ins.lastestIndex; float hp = Monster.ins.hpPersent;
@@ -202,7 +191,7 @@ public class UpgradeTests
     [Fact]
     public void CoolingSkillIsResetByAdOrByJewels()
     {
-        Ready();
+        Play.Veteran();
         BuyAllSkills();
         SkillButton(2).BtnAction();
         Assert.True(Play.Until(() => SkillManager.ins.GetSkill(2).IsCooldown, 20));
@@ -239,7 +228,7 @@ public class UpgradeTests
     [Fact]
     public void TroopersAreBoughtAppearFireAndUnlockPassives()
     {
-        Ready();
+        Play.Veteran();
         OpenMenu("MenuUnit");
         var first = Row(EItemType.Trooper, 1);
         Assert.Single(UiMenu.ins.GetComponentsInChildren<ScrollItemUpgrade>().Where(r => r.infoBase.type == EItemType.Trooper));
@@ -284,7 +273,7 @@ public class UpgradeTests
     [Fact]
     public void ShipAndSpinnerAreBoughtWithPiecesAndEquipped()
     {
-        Ready();
+        Play.Veteran();
         OpenMenu("MenuShipUpgrade");
         UiItemUpgrade Item(int index) => UiMenuShipUpgrade.ins.GetComponentsInChildren<UiItemUpgrade>().First(i => i.index == index);
         var ship2 = Item(2);
@@ -337,7 +326,7 @@ public class UpgradeTests
     [Fact]
     public void StarSkillsSpendStarsAndAttackUpReachesShipDamage()
     {
-        Ready();
+        Play.Veteran();
         OpenMenu("MenuStar");
         var atk = Row(EItemType.Star, 1);
         Press(atk);                                         // no stars
@@ -370,7 +359,7 @@ public class UpgradeTests
     [Fact]
     public void GachaSpendsFiftyJewelsForPieces()
     {
-        Ready();
+        Play.Veteran();
         Play.Press<UiSimpleBtn>("BtnCallGacha");
         Play.Wait(1);
         Assert.True(UiGacha.ins.gameObject.activeSelf);
@@ -399,7 +388,7 @@ public class UpgradeTests
     [Fact]
     public void BulkModeChargesEachStepAndStopsWhenGoldRunsOut()
     {
-        Ready();
+        Play.Veteran();
         OpenMenu("MenuFighter");
         Play.Press<UiMenu>("BtnToggleUpgradeCountMode");    // x10
         var spd = Row(EItemType.WeaponSpeed);
@@ -433,7 +422,7 @@ public class UpgradeTests
     [Fact]
     public void PurchasesAreRefusedWithTheirMessageAndChargeNothing()
     {
-        Ready();
+        Play.Veteran();
         var core = GameCore.ins;
         Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyOrUpgrade(DicSpinAtk.Data(1), 1, cb)).msg);
         Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyOrUpgrade(DicSpinSpeed.Data(1), 1, cb)).msg);
@@ -471,7 +460,7 @@ public class UpgradeTests
     [Fact]
     public void PurchasesSurviveARelaunch()
     {
-        Ready();
+        Play.Veteran();
         GameCore.ins.PlusGold(200000);
         GameCore.ins.PlusPiece(10);
         GameCore.ins.PlusStar(2);
@@ -502,7 +491,7 @@ public class UpgradeTests
     [Fact]
     public void EveryStarSkillReachesWhatItRaises()
     {
-        Ready();
+        Play.Veteran();
         GameCore.ins.PlusStar(10);
         OpenMenu("MenuStar");
         var (homing, copy, auto) = (DicSkill.Data(2), DicSkill.Data(3), DicSkill.Data(4));
