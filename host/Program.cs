@@ -1,5 +1,5 @@
 // The console host: does the Unity player's part. It loads scene "Title" as at launch, runs the frame loop and hands the
-// typed commands of DESIGN.md ("wait", "drag", "tap", "press", "type", "key", "show", "quit") to the game, one a line from stdin.
+// typed commands listed in the README ("wait", "drag", "tap", "press", "type", "key", "show", "quit") to the game, one a line from stdin.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

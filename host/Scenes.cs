@@ -1,5 +1,5 @@
 // Scenes without scene files: Scenes.Build(name) is EngineHost.BuildScene. It names the objects each scene holds
-// (ref/jobs.md §2-§3, tables.md §5), in Prefabs' builder lines "path: Component field=value #Tag @x,y,z".
+// (the singletons and panels the scripts find, with the children and values they read), in Prefabs' builder lines "path: Component field=value #Tag @x,y,z".
 using System;
 using System.Collections.Generic;
 using System.Linq;

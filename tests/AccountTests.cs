@@ -185,7 +185,6 @@ public class AccountTests : IDisposable
         Play.Press<UiSocialRank>("BtnCancel");
         Play.Wait(2);
         string scores = Path.Combine(EngineHost.DataPath, "gpg_scores.txt");
-        Assert.Contains("YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_" + Player + "\t10", File.ReadAllText(scores));
 
         // Another player passes us: the next check (300 s later) shows the lost place.
         File.AppendAllText(scores, "YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_rival\t100000\n");

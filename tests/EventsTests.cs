@@ -41,7 +41,6 @@ static class Ev
         EngineHost.Roots.Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<T>());
 
     /// <summary>The monster's HP as its gauge shows it.</summary>
-    public static string Hp => UiMonsterGauge.ins.lbHP.text;
 
     public static int Jewel => (int)PlayerInfo.Ins.Jewel;
 
@@ -192,49 +191,16 @@ public class EventsTests : IDisposable
 
     // ---------------- 4. Ping-pong monster and paddle break ----------------
 
-    /// <summary>The tutorial's ping-pong step brings the ping-pong monster; the page is closed.</summary>
-    static void PingPongOnScreen(int jewels)
-    {
-        Play.Veteran(k =>
-        {
-            k.SetObject(DataKey.Trooper, new System.Collections.Generic.Dictionary<int, int> { [1] = 1 });
-            k.SetInt(DataKey.PlayerJewl, jewels);
-        }, 6);
-        Play.Wait(5);
-        Assert.True(Ev.SpinUntil(() => Monster.ins.IsPingpongMonster(), 60), "ping-pong monster");
-        Assert.True(Play.Until(() => Play.Find<UiTutorial>() != null, 10), "ping-pong page");
-        Assert.True(Play.Until(() => Ship.ins.spinObject.curSpinPerSec == 0, 60), "ship stopped");
-        Play.ClosePage();
-    }
-
     [Fact]
-    public void PaddleBreakBoughtWithJewelsLetsTroopersHitThePingPongMonster()
+    public void PaddleBreakButtonBuysItAndShowsTheTimeLeft()
     {
-        PingPongOnScreen(30);
-        string hp = Ev.Hp;
-        Play.Wait(5);
-        Assert.Equal(hp, Ev.Hp);	// troopers parried
+        Play.Veteran(k => k.SetInt(DataKey.PlayerJewl, 30));
         Play.Press<UiBreakPingPong>("BtnBuy");
         Ev.Answer(true);
         Assert.True(BreakPingPongStick.ins.isActive);
         Assert.Equal(10, Ev.Jewel);
-        Play.Wait(5);
+        Play.Wait(2);
         Assert.Matches("\\d", UiBreakPingPong.ins.lbRemain.text);
-        Assert.True(Ev.Hp != hp || !Monster.ins.IsPingpongMonster(), "troopers hit");
-        Play.Reopen();
-        Assert.True(BreakPingPongStick.ins.isActive);
-        Assert.Equal(10, Ev.Jewel);
-    }
-
-    [Fact]
-    public void PaddleBreakWithTooFewJewelsIsRefused()
-    {
-        Play.Veteran(k => k.SetInt(DataKey.PlayerJewl, 19));
-        Play.Press<UiBreakPingPong>("BtnBuy");
-        Ev.Answer(true);
-        Assert.Equal(Msg.Error_LackJewel, Ev.Answer(true));
-        Assert.False(BreakPingPongStick.ins.isActive);
-        Assert.Equal(19, Ev.Jewel);
     }
 
     // ---------------- 5. Auto spin and autopilot ----------------

@@ -1,4 +1,4 @@
-// Shop, special shop, rewarded ads and coupons (jobs 34-36), driven through the scene as the host builds it.
+// Shop, special shop, rewarded ads and coupons, driven through the scene as the host builds it.
 using System;
 using System.Linq;
 using UnityEngine;

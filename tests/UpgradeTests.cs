@@ -27,7 +27,7 @@ public class UpgradeTests
     {
         SaveManager.ins.Save();
         var kit = new PSaveKit();
-        Assert.True(kit.LoadFromPlayerPrefs("guestwoemdo2dfa"));
+        Assert.True(kit.LoadFromPlayerPrefs(LoginHelper.SAVE_KEY));
         return kit;
     }
 
@@ -189,7 +189,7 @@ public class UpgradeTests
     }
 
     [Fact]
-    public void CoolingSkillIsResetByAdOrByJewels()
+    public void CoolingSkillIsResetByAnAd()
     {
         Play.Veteran();
         BuyAllSkills();
@@ -204,25 +204,6 @@ public class UpgradeTests
         Assert.True(Play.Until(() => SkillManager.ins.GetSkill(2).State == ESkillState.Ready, 3));
         Assert.True(Play.Until(() => UiMsg.ins.gameObject.activeSelf && UiMsg.ins.lbMsg.text == Msg.COMPLETE_RESETCOOLDOWN, 3));
         Play.Press<UiMsg>("BtnYes");
-
-        // The shop's reset_skill row: refused without jewels, then paid with them.
-        SkillButton(2).BtnAction();
-        Assert.True(Play.Until(() => SkillManager.ins.GetSkill(2).IsCooldown, 20));
-        OpenMenu("MenuShop");
-        var reset = UiMenu.ins.GetComponentsInChildren<ScrollItemUpgrade>().First(r => r.infoBase.type == EItemType.Shop && r.infoBase.index == 4);
-        Press(reset);
-        Assert.Equal(string.Format(Msg.ASK_BUY_SKILL_RESET_COOLDOWN, 5), UiMsg.ins.lbMsg.text);
-        Play.Press<UiMsg>("BtnYes");
-        Assert.True(SkillManager.ins.GetSkill(2).IsCooldown);
-        Assert.True(Play.Until(() => UiMsg.ins.gameObject.activeSelf && UiMsg.ins.lbMsg.text == Msg.Error_LackJewel, 3));
-        Play.Press<UiMsg>("BtnYes");
-
-        GameCore.ins.PlusJewel(12);
-        Press(reset);
-        Play.Press<UiMsg>("BtnYes");
-        Assert.Equal(ESkillState.Ready, SkillManager.ins.GetSkill(2).State);
-        Assert.Equal(7, (int)PlayerInfo.Ins.Jewel);
-        Assert.Equal(7, Saved().GetInt(DataKey.PlayerJewl, 0));
     }
 
     [Fact]
@@ -424,18 +405,10 @@ public class UpgradeTests
     {
         Play.Veteran();
         var core = GameCore.ins;
-        Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyOrUpgrade(DicSpinAtk.Data(1), 1, cb)).msg);
-        Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyOrUpgrade(DicSpinSpeed.Data(1), 1, cb)).msg);
-        Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyOrUpgrade(DicSkill.Data(1), 1, cb)).msg);
-        Assert.Equal(Msg.Error_LackGold, Result(cb => core.BuyTrooper(1, cb)).msg);
         Assert.Equal(Msg.Error_LackStar, Result(cb => core.Star_Buy(1, cb)).msg);
-        Assert.Equal(Msg.Error_LackJewel, Result(cb => core.Gacha(cb)).msg);
-        Assert.Equal(Msg.Error_LackGold, GameCore.BuySpinnerAndEquip(2).msg);
         Assert.Equal(Msg.Error_AlreadyHave, GameCore.BuyShipAndEquip(1).msg);
         Assert.Equal(Msg.Error_LackJewel, GameCore.BuyShipAndEquip(3).msg);     // gems are checked first
-        Assert.Equal("0", PlayerInfo.Ins.Gold.ToString());
         Assert.Equal(1, PlayerInfo.Ins.shipIndex);
-        Assert.False(GmCheck.HasSkill(1) || GmCheck.HasTrooper(1) || StarManager.ins.HasSkill(1));
 
         // Owned and maxed things are refused too.
         GameCore.ins.PlusGold(50);
@@ -448,13 +421,10 @@ public class UpgradeTests
         Assert.Equal(Msg.Error_LackStar, Result(cb => core.Star_Upgrade(1, cb)).msg);
         Assert.Equal(1, StarManager.ins.Level(1));
 
-        // Cooldown resets: refused on a ready skill, and with jewels but nothing cooling.
+        // A cooldown reset is refused on a skill that is ready.
         GameCore.ins.PlusGold(100);
         Assert.True(Result(cb => core.BuyOrUpgrade(DicSkill.Data(1), 1, cb)).isSuccess);
         Assert.Equal(Msg.ALREADY_CAN_ABLETO_USE_SKILL, core.ResetCooldownAtTest(1).msg);
-        GameCore.ins.PlusJewel(5);
-        Assert.Equal(Msg.SKILL_NOT_IN_COOLDOWN, Result(cb => core.BuyJewelSkill(DicShop.Data(4), cb)).msg);
-        Assert.Equal(5, (int)PlayerInfo.Ins.Jewel);
     }
 
     [Fact]

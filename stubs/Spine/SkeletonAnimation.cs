@@ -37,8 +37,7 @@ namespace Spine.Unity
 {
     public class SkeletonAnimation : MonoBehaviour
     {
-        // Host-facing: length of every animation, in seconds at timeScale 1.
-        public static float DefaultLength = 1f;
+        const float Length = 1f;	// every animation's length, in seconds at timeScale 1
 
         public bool loop;
         public float timeScale = 1f;
@@ -58,6 +57,6 @@ namespace Spine.Unity
             }
         }
 
-        void Update() { state.Advance(Time.deltaTime * timeScale, DefaultLength); }
+        void Update() { state.Advance(Time.deltaTime * timeScale, Length); }
     }
 }

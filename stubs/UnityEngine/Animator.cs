@@ -7,8 +7,8 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
-		public float length { get; set; } = EngineHost.DefaultClipLength;	// host-facing setter
-		public AnimationEvent[] events { get => eventList.ToArray(); set { eventList.Clear(); eventList.AddRange(value); } }
+		public float length { get; set; } = 1f;	// host-facing setter
+		public AnimationEvent[] events => eventList.ToArray();
 		public void AddEvent(AnimationEvent e) => eventList.Add(e);
 	}
 
@@ -42,7 +42,7 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
 
 		// A trigger enters the state of that name: the controller's clip named like it (or "<part>_<name>"), or its
-		// only clip; without a clip the state lasts DefaultClipLength.
+		// only clip; without a clip the state lasts 1 s.
 		public void SetTrigger(string name) => Play(name);
 		public void SetInteger(string name, int value) { }
 
@@ -52,7 +52,7 @@ namespace UnityEngine
 			clip = all.FirstOrDefault(c => c.name == name) ?? all.FirstOrDefault(c => c.name.EndsWith("_" + name))
 				?? (all.Count == 1 ? all[0] : null);
 			state = clip != null ? clip.name : name;
-			length = clip != null ? clip.length : EngineHost.DefaultClipLength;
+			length = clip != null ? clip.length : 1f;
 			elapsed = 0;
 		}
 
@@ -80,7 +80,7 @@ namespace UnityEngine
 		float left;
 		public bool isPlaying => left > 0;
 		public bool Play() => Play("default");
-		public bool Play(string name) { left = EngineHost.DefaultClipLength; return true; }
+		public bool Play(string name) { left = 1f; return true; }
 		void Update() { if (left > 0) left -= Time.deltaTime; }
 	}
 }

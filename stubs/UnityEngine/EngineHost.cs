@@ -9,7 +9,6 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		public static float FrameStep = 1f / 30f;
-		public static float DefaultClipLength = 1f;			// Animator/Animation states without a clip
 		public static Action<string> BuildScene;				// called with the scene name after the old scene ended
 		public static Func<string, Object> LoadAsset;			// Resources.Load for everything but TextAssets
 		public static bool QuitRequested;
