@@ -45,6 +45,7 @@ public class AutoSpin : MonoBehaviour {
 
     void SetStartSkill()
     {
+        StopAllCoroutines();
         isReady = false;
         isPlaying = true;
         Ship.ins.spinObject.skillSpin = true;

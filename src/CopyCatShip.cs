@@ -36,6 +36,7 @@ public class CopyCatShip : MonoBehaviour {
 	public void StartAttack(BigInt dmg, float shootTic) {
 		mDmg = dmg;
 		mShootTic = shootTic;
+		mSeqOut.Pause();
 
 		if (mSeqIn != null) {
 			mSeqIn.Restart();
@@ -49,11 +50,12 @@ public class CopyCatShip : MonoBehaviour {
 
 	System.Action mOnFinishOut;
 	/// <summary>
-	/// Stopping the coroutines ends firing before the exit path plays. onFinish runs when the exit
-	/// sequence completes.
+	/// Stopping the coroutines and the entry path ends firing before the exit path plays. onFinish
+	/// runs when the exit sequence completes.
 	/// </summary>
 	public void StopAttack(Action onFinish) {
 		StopAllCoroutines();
+		mSeqIn.Pause();
 		mOnFinishOut = onFinish;
 
 		if (mSeqOut != null) {

@@ -81,10 +81,10 @@ public class GameCore : MonoBehaviour
 
 		InfoSpinAtk info = DicSpinAtk.Data(Ship.ins.spinAtkIndex);
 		int currentNoChangeLevel = Ship.ins.spinAtkIncrease;
-		// Example: maxLevel 5 with increase 2 gives 3, returned whatever wantCount was.
+		// Example: maxLevel 5 with increase 2 leaves 3, so wantCount 10 gives 3 and wantCount 2 gives 2.
 		int maxUpgradeCount = info.maxLevel - currentNoChangeLevel;
 
-		return maxUpgradeCount;
+		return Mathf.Min(maxUpgradeCount, wantCount);
 	}
 
 

@@ -154,6 +154,8 @@ public class ItemJemAutoSpin : MonoBehaviour {
             yield return new WaitForSeconds(1f);
         }
 
+        SetReadyMode();
+
         // After an ad-based spin the ad cooldown timer takes over the label. The Jem type simply
         // hides it.
         if (autoType == AutoType.Gold) {

@@ -81,9 +81,9 @@ public class Javis : MonoBehaviour {
 
     void Try_Use_AdsAutoSpin_OnAdsResult(ResultBox rbox) {
         PUiSuperBlind.ins.DissMiss(gameObject);
-        // Auto spin starts and the ad timer restarts only if no auto spin began meanwhile; the ad
-        // result is passed on either way.
-        if (!AutoSpin.ins.isPlaying) {
+        // Auto spin starts and the ad timer restarts only if the ad was watched and no auto spin
+        // began meanwhile; the ad result is passed on either way.
+        if (rbox.isSuccess && !AutoSpin.ins.isPlaying) {
             AdTimer.ins.WatchedAd(13);
             // Fixed 60 seconds, matching the ad auto spin time in GameSetting.
             AutoSpin.ins.StartSkill(60);                //광고시간 1분

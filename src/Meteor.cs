@@ -124,6 +124,7 @@ public class Meteor : MonoBehaviour
 	public bool lockByTutorial;
 	public void StartTimer()
 	{
+		StopAllCoroutines();
 		StartCoroutine(StartTimerRoutine());
 	}
 
@@ -180,8 +181,8 @@ public class Meteor : MonoBehaviour
 				mRandomTable.Add(sum);
 			}
 		}
-		// The int overload excludes the upper bound, so rand is 1..99.
-		int rand = UnityEngine.Random.Range(1, 100);
+		// The int overload excludes the upper bound, so rand is 0..99.
+		int rand = UnityEngine.Random.Range(0, 100);
 
 		// Slot i is the first bound above rand, which maps to the i-th entry assuming keys run
 		// from 1 in order; if nothing is found, reward 1 is used.

@@ -129,7 +129,7 @@ public abstract class Skill : MonoBehaviour {
 	{
 		CalRemainTime();
 		
-		CooldownPersent = Mathf.Max(RemainTime / mMaxTime);
+		CooldownPersent = Mathf.Max(0f, RemainTime / mMaxTime);
 		if(onOnChangedCoolDown != null)
 			onOnChangedCoolDown(CooldownPersent, RemainTime);
 		
@@ -141,7 +141,7 @@ public abstract class Skill : MonoBehaviour {
 			// one more tick than the counter suggests.
 			RemainTime--;
 			
-			CooldownPersent = Mathf.Max(RemainTime / mMaxTime);
+			CooldownPersent = Mathf.Max(0f, RemainTime / mMaxTime);
 			if(onOnChangedCoolDown != null)
 				onOnChangedCoolDown(CooldownPersent, RemainTime);
 
@@ -152,7 +152,7 @@ public abstract class Skill : MonoBehaviour {
 		}
 		
 		State = ESkillState.Ready;
-		if (onOnChangedCoolDown != null)
+		if (onFinishedCoolDown != null)
 		{
 			onFinishedCoolDown();	
 		}

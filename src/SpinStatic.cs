@@ -13,7 +13,7 @@ public class SpinStatic : MonoBehaviour
     /// Static, so every instance shares one rotation and a newly loaded one resumes where the
     /// previous one stopped.
     /// </summary>
-    private static Quaternion mRotate;
+    private static Quaternion mRotate = Quaternion.identity;
 
 
     private void Awake()

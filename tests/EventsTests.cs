@@ -219,6 +219,8 @@ public class EventsTests : IDisposable
         Play.Wait(5);
         Assert.True(Mathf.Abs(Ship.ins.spinObject.curSpinPerSec) > 0.9f * Ship.ins.spinObject.spinPerSec, "held at full speed");
         Assert.True(Play.Until(() => !AutoSpin.ins.isPlaying, 60), "stops after its time");
+        Play.Wait(1);
+        Assert.Equal(Color.white, AutoButton(ItemJemAutoSpin.AutoType.Jem).stColorBg.color);  // back in ready mode
         Ev.Press(AutoButton(ItemJemAutoSpin.AutoType.Jem), "BtnJemAutoSpin");
         Assert.Equal(Msg.Error_LackJewel, Ev.Answer(true));
         Assert.False(AutoSpin.ins.isPlaying);
@@ -229,6 +231,11 @@ public class EventsTests : IDisposable
     {
         Play.Veteran();
         var btn = AutoButton(ItemJemAutoSpin.AutoType.Gold);
+        // A skipped ad starts nothing and keeps the ad ready.
+        var skipped = new ResultBox(); skipped.SetFail(GameResult.Fail, Msg.Error_Skipped);
+        typeof(Javis).GetMethod("Try_Use_AdsAutoSpin_OnAdsResult", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Javis.ins, new object[] { skipped });
+        Assert.False(AutoSpin.ins.isPlaying);
+        Assert.True(AdTimer.ins.IsReady(Const.INDEX_SHOP_AD_AUTOSPIN));
         Ev.Press(btn, "BtnJemAutoSpin");
         Ev.Answer(true);
         Assert.True(AutoSpin.ins.isPlaying);

@@ -178,6 +178,14 @@ public class UpgradeTests
         Assert.True(HeroCopyCat.ins.gameObject.activeSelf);
         Assert.True(Play.Until(() => Monster.ins.lastestIndex > stage || Monster.ins.hpPersent < hp, 8), "copy ships hit");
         Assert.True(Play.Until(() => SkillManager.ins.GetSkill(3).IsCooldown && HeroCopyCat.ins.isReady, 30));
+        // Stopped while still flying in, they leave without firing.
+        HeroCopyCat.ins.StartAttack(Ship.ins.Dmg, 0.1f);
+        Play.Wait(0.5f);
+        HeroCopyCat.ins.StopAttack();
+        stage = Monster.ins.lastestIndex; hp = Monster.ins.hpPersent;
+        Assert.True(Play.Until(() => HeroCopyCat.ins.isReady, 5));
+        Play.Wait(2);
+        Assert.True(Monster.ins.lastestIndex == stage && Monster.ins.hpPersent == hp, "no copy ship hit");
 
         // Auto spin keeps the spinner going.
         SkillButton(4).BtnAction();
@@ -377,6 +385,7 @@ public class UpgradeTests
         BigInt ten = GameCore.ins.Cost_SpinSpeed(10);
         Assert.Equal($"gold {ten.ToGameDisplay()}", spd.lbNormalGold.text);
         Assert.Equal($"{DicSpinSpeed.Data(index + 10).spinSpeed} / min", spd.lbNormalUpgrade.text);
+        Assert.Equal(2, GameCore.ins.UpgradeAbleCount_SpinAtk(2));  // a count below the weapon's levels left is kept
 
         // Gold for the first three steps only: three are paid and kept.
         BigInt three = GameCore.ins.Cost_SpinSpeed(3);
