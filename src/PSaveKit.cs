@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 public class PSaveKit
 {
@@ -166,6 +167,7 @@ public class PSaveKit
         try
         {
             bf = new BinaryFormatter();
+            bf.Binder = new SaveBinder();
             ms = new MemoryStream(byteData);
             dataBox = (Dictionary<int, object>)bf.Deserialize(ms);
 
@@ -195,6 +197,7 @@ public class PSaveKit
         {
             fs = new FileStream(GetPath(fileName), FileMode.Open);
             bf = new BinaryFormatter();
+            bf.Binder = new SaveBinder();
 
             dataBox = (Dictionary<int, object>)bf.Deserialize(fs);
 
@@ -246,6 +249,7 @@ public class PSaveKit
             {
 
                 bf = new BinaryFormatter();
+                bf.Binder = new SaveBinder();
                 ms = new MemoryStream(Convert.FromBase64String(base64));
 
                 dataBox = (Dictionary<int, object>)bf.Deserialize(ms);
@@ -285,7 +289,7 @@ public class PSaveKit
 
             bf.Serialize(ms, dataBox);
 
-            PlayerPrefs.SetString(saveKey, System.Convert.ToBase64String(ms.GetBuffer()));
+            PlayerPrefs.SetString(saveKey, System.Convert.ToBase64String(ms.ToArray()));
             PlayerPrefs.Save();
         }
         catch (Exception)
@@ -352,7 +356,7 @@ public class PSaveKit
 
             bf.Serialize(ms, dataBox);
 
-            byteData = ms.GetBuffer();
+            byteData = ms.ToArray();
         }
         catch (Exception)
         {
@@ -367,4 +371,31 @@ public class PSaveKit
         return byteData;
     }
 
+    // A save holds only primitives, strings and dates, arrays of them, and lists and dictionaries of them:
+    // any other type in the data is refused before it is made.
+    private class SaveBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName, false);
+            if (type == null || IsSaveType(type) == false)
+                throw new SerializationException("Not a save type: " + typeName);
+            return type;
+        }
+
+        static bool IsSaveType(Type type)
+        {
+            if (type.IsArray)
+                return IsSaveType(type.GetElementType());
+            if (type.IsPrimitive || type == typeof(string) || type == typeof(DateTime) || type == typeof(object))
+                return true;
+            if (type.IsGenericType == false)
+                return false;
+
+            Type def = type.GetGenericTypeDefinition();
+            return (def == typeof(List<>) || def == typeof(Dictionary<,>) || def == typeof(KeyValuePair<,>)
+                || def == typeof(IEqualityComparer<>) || def == EqualityComparer<int>.Default.GetType().GetGenericTypeDefinition())
+                && Array.TrueForAll(type.GetGenericArguments(), IsSaveType);
+        }
+    }
 }
