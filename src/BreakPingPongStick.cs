@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -35,8 +36,8 @@ public class BreakPingPongStick : MonoBehaviour {
     public void Init(PSaveKit kit)
     {
         // The default is an hour in the past, so a fresh save opens in buy mode.
-        string s = kit.GetString(120, PRealDate.Time.AddHours(-1).ToString());
-        mEndTime = DateTime.Parse(s);
+        string s = kit.GetString(120, PRealDate.Time.AddHours(-1).ToString(CultureInfo.InvariantCulture));
+        mEndTime = DateTime.Parse(s, CultureInfo.InvariantCulture);
 
         if (canReActive)
         {
@@ -50,7 +51,7 @@ public class BreakPingPongStick : MonoBehaviour {
 
     public void Save(PSaveKit kit, bool inbound)
     {
-        kit.SetString(120, mEndTime.ToString());
+        kit.SetString(120, mEndTime.ToString(CultureInfo.InvariantCulture));
     }
 
     /// <summary>

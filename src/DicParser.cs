@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -79,9 +80,8 @@ public class DicParser
 
     public float GetFloat(string key)
     {
-        // float.Parse uses the current culture, so a comma-decimal locale can read "1.5"
-        // differently.
-        return float.Parse(mListDatas[mIndex][mKeyIndex[key]]);
+        // The tables use dot decimals whatever the device's locale.
+        return float.Parse(mListDatas[mIndex][mKeyIndex[key]], CultureInfo.InvariantCulture);
     }
 
     private Dictionary<string, int> mKeyIndex;

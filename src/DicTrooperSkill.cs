@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -56,9 +57,9 @@ public class DicTrooperSkill
         tmp.openLevel = openLv;
         // An unknown name becomes TrooperSkillType.NULL instead of throwing.
         tmp.skillType = DicUtil.ToTrooperSkillType(strs[0]);
-        // A cell with no '_' throws IndexOutOfRangeException, and float.Parse depends on the
-        // current culture's decimal separator.
-        tmp.value = float.Parse(strs[1]);
+        // A cell with no '_' throws IndexOutOfRangeException; the value has a dot decimal
+        // whatever the device's locale.
+        tmp.value = float.Parse(strs[1], CultureInfo.InvariantCulture);
 
         return tmp;
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -185,7 +186,7 @@ public class PlayerInfo : MonoBehaviour
 		this.skillUsedTime = kit.GetObject<Dictionary<int, DateTime>>(DataKey.SkillUsedTime, new Dictionary<int, DateTime>());
 		this.skillLevel = kit.GetObject<Dictionary<int, int>>(DataKey.SkillLevel, new Dictionary<int, int>());
 		// A missing start time defaults to now, so a new save starts total playtime at zero.
-		this.dateTimeGameStarted = DateTime.Parse(kit.GetString(DataKey.DateTimeGameStarted, PRealDate.Time.ToString()));
+		this.dateTimeGameStarted = DateTime.Parse(kit.GetString(DataKey.DateTimeGameStarted, PRealDate.Time.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 		this.monsterKillCount = new SInt(kit.GetInt(DataKey.PlayerMonsterKillCount, 0));
 		this.meteorGetCount = new SInt(kit.GetInt(DataKey.PlayerStarGetCount, 0));
 		this.finishedTutorial = kit.GetBool(DataKey.Tutorial_Finish, false);
@@ -243,7 +244,7 @@ public class PlayerInfo : MonoBehaviour
 		kit.SetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, this.spinnerIndex);
 		kit.SetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, this.hasShipIndex);
 		kit.SetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SPINNER_INDEX, this.hasSpinnerIndex);
-		kit.SetString(DataKey.DateTimeGameStarted, this.dateTimeGameStarted.ToString());
+		kit.SetString(DataKey.DateTimeGameStarted, this.dateTimeGameStarted.ToString(CultureInfo.InvariantCulture));
 	}
 
 	private void AddEvent()
