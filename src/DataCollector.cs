@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps lifetime jewel and star totals that are saved, fed by PlayerInfo events.
+/// Keeps lifetime gold, jewel and star totals that are saved, fed by PlayerInfo events.
 /// </summary>
 public class DataCollector : MonoBehaviour {
 
@@ -32,6 +32,7 @@ public class DataCollector : MonoBehaviour {
 		if (!addEvent) {
 			addEvent = true;
 
+			PlayerInfo.Ins.onPlusGold += OnGoldPlus;
 			PlayerInfo.Ins.ActionPlusJewel += OnJewelPlus;
 			PlayerInfo.Ins.ActionPlusStar += OnStarPlus;
 		}
@@ -43,6 +44,7 @@ public class DataCollector : MonoBehaviour {
 
 			// PlayerInfo may already be gone during teardown.
 			if (PlayerInfo.Ins != null) {
+				PlayerInfo.Ins.onPlusGold -= OnGoldPlus;
 				PlayerInfo.Ins.ActionPlusJewel -= OnJewelPlus;
 				PlayerInfo.Ins.ActionPlusStar -= OnStarPlus;
 			}
@@ -50,11 +52,13 @@ public class DataCollector : MonoBehaviour {
 	}
 
 	void LoadData(PSaveKit data) {
+		mAmountGold = new BigInt(data.GetString(DataKey.DataCollector_AmountGold, "0"));
 		mAmountJewel = data.GetInt(DataKey.DataCollector_AmountJewel, 0);
 		mAmountStar = data.GetInt(DataKey.DataCollector_AmountStar, 0);
 	}
 
 	public void Save(PSaveKit data, bool inbound) {
+		data.SetString(DataKey.DataCollector_AmountGold, mAmountGold.ToString());
 		data.SetInt(DataKey.DataCollector_AmountJewel, mAmountJewel);
 		data.SetInt(DataKey.DataCollector_AmountStar, mAmountStar);
 	}
