@@ -296,10 +296,12 @@ public class PGoogleGame : MonoBehaviour
         }
 
         // The description uses the server based time when available, otherwise the device clock.
+        var cover = Screenshot();
         var update = new SavedGameMetadataUpdate.Builder();
         update = update.WithUpdatedPlayedTime(totalPlaytime)
                         .WithUpdatedDescription("Saved game at " + PRealDate.Time)
-                        .WithUpdatedPngCoverImage(Screenshot().EncodeToPNG());
+                        .WithUpdatedPngCoverImage(cover.EncodeToPNG());
+        Destroy(cover);
 
         var metaUpdate = update.Build();
         savedGame.CommitUpdate(game, metaUpdate, savedData, (status, committedGame) =>
@@ -319,11 +321,11 @@ public class PGoogleGame : MonoBehaviour
 
     Texture2D Screenshot()
     {
-        // The texture is only 50 by 50, so ReadPixels writes from the bottom left corner into that
-        // size.
-        var texture2d = new Texture2D(50, 50);
-        // Integer division: any width under 1024 gives a height of 0, and 1080 gives 700.
-        texture2d.ReadPixels(new Rect(0, 0, Screen.width, Screen.width / 1024 * 700), 0, 0);
+        // The texture holds the screen's width by 700/1024 of it, read from the bottom left corner:
+        // 1080 wide gives 738 high.
+        int height = Screen.width * 700 / 1024;
+        var texture2d = new Texture2D(Screen.width, height);
+        texture2d.ReadPixels(new Rect(0, 0, Screen.width, height), 0, 0);
         return texture2d;
     }
     #endregion

@@ -118,7 +118,8 @@ public class SocialRankObserver : MonoBehaviour
         PRank upper = null;
 
         // Allrank 가 상위 -> 하위 순인것을 전제로 한다.
-        for (int i = 0; i < allRanker.Count; i++)
+        // Walked from the bottom, so the first one ranked above the player is the nearest.
+        for (int i = allRanker.Count - 1; i >= 0; i--)
         {
             if (allRanker[i].Id == player.Id)       continue;
 
