@@ -47,6 +47,14 @@ public class HungryAppCoupon : MonoBehaviour
 		if (netResult.Result == true)
 		{
 			Dictionary<string, object> data = MiniJson.Deserialize(netResult.Text) as Dictionary<string, object>;
+			if (data == null)
+			{
+				// A reply that is not a JSON object is an unknown failure.
+				result.Result = false;
+				result.ErrorCode = CouponErrorCode.UNKONWN;
+				Toss(result);
+				return;
+			}
 
 			int code = int.Parse(data["result"].ToString());
 			if (code == 1)

@@ -373,8 +373,9 @@ public class PUtil
         {
             sb.Append(str[i]);
             j++;
-            // The index check keeps a trailing comma off the last digit.
-            if (i < str.Length - 1 && j % 3 == 0)
+            // The index check keeps a trailing comma off the last digit, the sign check one off a
+            // leading minus.
+            if (i < str.Length - 1 && j % 3 == 0 && str[i] != '-')
                 sb.Append(',');
         }
         return sb.ToString();
@@ -627,7 +628,8 @@ public class PUtil
     {
         // The multiplier keeps two decimals: x of 1.255 becomes 125, so v is scaled by 1.25;
         // integer division drops any remainder.
-        var mul = (int)(x * 100);
+        // Through decimal, which keeps the float's digits as written: 0.29f gives 29, not 28.
+        var mul = (int)((decimal)x * 100);
         return v * (BigInt)mul / (BigInt)100;
     }
 
@@ -663,12 +665,12 @@ public class PUtil
         {
             var temps1 = versionServer.Split('.');
             var temps2 = versionClient.Split('.');
-            // Only the server's parts are walked; a shorter client string throws on the index and
-            // ends up returning false.
+            // Only the server's parts are walked; a part the client lacks counts as 0, so 1.2.1 is
+            // newer than 1.2.
             for (int i = 0, n = temps1.Length; i < n; ++i)
             {
                 var n1 = int.Parse(temps1[i]);
-                var n2 = int.Parse(temps2[i]);
+                var n2 = i < temps2.Length ? int.Parse(temps2[i]) : 0;
                 if (n1 > n2)
                 {
                     return true;

@@ -35,6 +35,7 @@ public class PWebTextLoader : MonoBehaviour {
 		if (string.IsNullOrEmpty (_url)) {
 			result.State = PWebTextLoaderState.FailBadUrl;
 			ReturnResult(result);
+			Destroy (this.gameObject);
 			yield break;
 		}
 

@@ -70,8 +70,9 @@ public class SuperManager : MonoBehaviour
 		else
 		{
 			// On failure the saving overlay is closed and the game stays open with the error
-			// shown.
+			// shown, saving on its own again.
 			UiSaving.ins.DissMiss();
+			SaveManager.ins.AutoSave();
 			UiMsg.ins.BringIn(rbox.ErrorMesage, null, EMessageType.JustYes);
 		}
 

@@ -53,7 +53,7 @@ public class UserLevel : UnityEngine.MonoBehaviour
     {
         // Inbound saves zero the experience in memory as well as in the stored value.
         if (inbound)
-            mExp = new BigInt(0);
+            SetExp(new BigInt(0));
 
         kit.SetInt(DataKey.Level, level);
         kit.SetString(DataKey.Exp, mExp.ToString() );
