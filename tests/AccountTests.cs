@@ -93,6 +93,18 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
+    public void ASaveHoldingAnotherKindOfObjectIsNotLoaded()
+    {
+        Play.Fresh();
+        var kit = new PSaveKit();
+        kit.SetObject(1, new Version(1, 2));
+        Assert.True(kit.SaveToPlayerPrefs("other") && kit.Save("other.bin"));
+        Assert.False(new PSaveKit().LoadFromPlayerPrefs("other"));
+        Assert.False(new PSaveKit().Load("other.bin"));
+        Assert.False(new PSaveKit().Load(kit.ToByteArray()));
+    }
+
+    [Fact]
     public void GooglePlayStartOffersGuestOrCloudDataAndKeepsTheChoice()
     {
         Play.NewGuestGame();
@@ -193,6 +205,24 @@ public class AccountTests : IDisposable
         Assert.True(Play.Until(() => Play.Find<UiSocialRank>() != null, 20), "rank change shown");
         Assert.Contains("Rank : 2", Play.Find<UiSocialRank>().mLbRank.text);
         Assert.Contains("▼1", Play.Find<UiSocialRank>().mLbRank.text);
+
+        // A second one passes us: the popup names the nearest player above (rank 2), not the top one.
+        Play.Press<UiSocialRank>("BtnCancel");
+        File.AppendAllText(scores, "YOUR_LEADERBOARD_ID_MONSTER_KILL\tlocal_neighbour\t500\n");
+        Play.Wait(290);
+        Assert.True(Play.Until(() => Play.Find<UiSocialRank>() != null, 20), "second change shown");
+        Assert.Contains("Rank : 3", Play.Find<UiSocialRank>().mLbRank.text);
+        Assert.Equal(string.Format(global::Msg.UPPER_RANKER_X, "neighbour"), Play.Find<UiSocialRank>().mLbDesc.text);
+    }
+
+    [Fact]
+    public void GoldGainedCountsForTheLeaderboardAcrossLaunches()
+    {
+        Play.NewGuestGame();
+        PlayerInfo.Ins.PlusGold(new BigInt(123456));
+        Assert.Equal(12, DataCollector.ins.AmountGoldForLeaderboard);
+        Play.Reopen();
+        Assert.Equal(12, DataCollector.ins.AmountGoldForLeaderboard);
     }
 
     [Fact]

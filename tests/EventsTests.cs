@@ -1,6 +1,7 @@
 // Jobs beside the fight: prestige (inbound), fever, meteor, ping-pong paddle break, auto spin and autopilot, achievements,
 // offline reward, tutorial, marks/notices, radio and the rating prompt; each driven through the scene as the host builds it.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -201,6 +202,24 @@ public class EventsTests : IDisposable
         Assert.Equal(10, Ev.Jewel);
         Play.Wait(2);
         Assert.Matches("\\d", UiBreakPingPong.ins.lbRemain.text);
+    }
+
+    [Fact]
+    public void PaddleBreakAndTheQuitTimeLoadAfterTheLocaleChanges()
+    {
+        Play.Veteran(k => k.SetInt(DataKey.PlayerJewl, 30));
+        Play.Press<UiBreakPingPong>("BtnBuy");
+        Ev.Answer(true);
+        var end = BreakPingPongStick.ins.mEndTime;
+        // Saved on quit under a Korean locale, loaded under another.
+        CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+        try { EngineHost.SendApplicationQuit(); }
+        finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
+        Play.Relaunch();
+        Play.Title();
+        Play.TouchToFight();
+        Assert.True(BreakPingPongStick.ins.isActive);
+        Assert.Equal(end, BreakPingPongStick.ins.mEndTime, TimeSpan.FromSeconds(1));
     }
 
     // ---------------- 5. Auto spin and autopilot ----------------

@@ -1,5 +1,6 @@
 // Rules the jobs rest on: BigInt arithmetic and display, DicParser's table format, and the shipped data tables.
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -57,6 +58,22 @@ public class DataTableTests
         Assert.Equal("two", p.GetString("name"));
         Assert.False(p.GetBool("ok"));
         Assert.False(p.Next());
+    }
+
+    [Fact]
+    public void FractionsReadTheSameOnACommaDecimalLocale()
+    {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var p = DicParser.Read("DataTable/level");
+            p.Next(); p.Next();
+            Assert.Equal(0.5f, p.GetFloat("RPM"));
+            DicTrooperSkill.dicData = null;
+            DicTrooperSkill.Ready("DataTable/trooper_skill");
+            Assert.Equal(0.5f, DicTrooperSkill.Data(1).skillSetAll[5].value);	// fever-atk_0.5
+        }
+        finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
     }
 
     [Fact]
