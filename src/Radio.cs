@@ -48,6 +48,7 @@ public class Radio : MonoBehaviour
 		PSoundManager.ins.BGMLoop = false;
 		PSoundManager.ins.PlayBgm(this.currentBgm.clipBgm);
 		UiRadio.ins.ChangedBGM();
+		base.StopAllCoroutines();
 		base.StartCoroutine(this.WaitNextTime());
 	}
 
@@ -88,6 +89,7 @@ public class Radio : MonoBehaviour
 
 	public void StopRadio()
 	{
+		base.StopAllCoroutines();
 		PSoundManager.ins.StopBGM();
 	}
 

@@ -305,6 +305,14 @@ public class EventsTests : IDisposable
         Play.Veteran();
         Away(TimeSpan.FromHours(2));
         Assert.NotNull(Play.Find<UiHomework>());
+        Assert.False(UiHomework.ins.goBlind.activeSelf, "double offered");
+        Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
+        Play.Wait(1);
+        Play.Press<UiOption>("BtnLanguage");
+        Play.Wait(1);
+        Play.Press<UiOption_Language>("BtnEnglish");
+        Ev.Answer(true);
+        Assert.False(UiHomework.ins.goBlind.activeSelf, "still offered after a language change");
         var reward = Homework.ins.rewardGold;
         Assert.Equal(new BigInt(120), reward);	// 1 gold a minute at stage 1
         var gold = PlayerInfo.Ins.Gold;
@@ -385,6 +393,18 @@ public class EventsTests : IDisposable
         Play.Press<UiRadio>("BtnChangeBGM");
         Assert.NotEqual(was, label.text);
         Assert.Equal(Radio.ins.currentBgm.name, label.text);
+
+        // However often it is pressed, one track follows the last one: of ten, two presses and one track end take three.
+        Radio.ins.radioBgms = Enumerable.Repeat(Radio.ins.currentBgm, 10).ToArray();
+        Radio.ins.playList.Clear();
+        Play.Press<UiRadio>("BtnChangeBGM");
+        Play.Press<UiRadio>("BtnChangeBGM");
+        Play.Wait(5.5f);
+        Assert.Equal(7, Radio.ins.playList.Count);
+        Radio.ins.StopRadio();	// as on the way back to Title: it stays off
+        Play.Wait(6);
+        Assert.Equal(7, Radio.ins.playList.Count);
+        Assert.False(PSoundManager.ins.isPlayingBgm);
     }
 
     [Fact]
@@ -432,5 +452,18 @@ public class EventsTests : IDisposable
         Play.Wait(1);	// the next monster comes after the fade
         Assert.Equal(2, FeverManager.ins.feverLevel);
         Assert.True(Play.Until(() => Play.Find<UiFeverDesc>() != null, 5), "fever notice");
+    }
+
+    [Fact]
+    public void FeverNoticeShowsAgainAtTheNextLevelUp()
+    {
+        Play.Veteran(k => { k.SetInt(DataKey.MonsterIndex, 41); k.SetInt(DataKey.MonsterLastestIndex, 41); k.SetInt(DataKey.MonsterIndexBossFail, 41);
+            k.SetInt(DataKey.SpinAtkIndex, 12); });
+        Assert.True(Ev.SpinUntil(() => FeverManager.ins.feverLevel == 2, 100));
+        Assert.True(Play.Until(() => Play.Find<UiFeverDesc>() != null, 5), "first notice");
+        Play.Press<UiFeverDesc>("BtnCancel");
+        Play.Wait(2);
+        Assert.True(Ev.SpinUntil(() => FeverManager.ins.feverLevel == 3, 100));
+        Assert.True(Play.Until(() => Play.Find<UiFeverDesc>() != null, 5), "second notice");
     }
 }
