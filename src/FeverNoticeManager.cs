@@ -43,11 +43,11 @@ public class FeverNoticeManager : MonoBehaviour {
 
 	Coroutine coBringIn_UiFeverDesc;
 	void Start_BringIn_UiFeverDesc() {
-		// The coroutine handle is never cleared, so the panel is brought in at most once per
-		// lifetime of this object.
-		if (coBringIn_UiFeverDesc == null) {
-			coBringIn_UiFeverDesc = StartCoroutine(BringIn_UiFeverDesc_Routine());
+		// A notice still waiting to be shown is replaced, so the panel is brought in once.
+		if (coBringIn_UiFeverDesc != null) {
+			StopCoroutine(coBringIn_UiFeverDesc);
 		}
+		coBringIn_UiFeverDesc = StartCoroutine(BringIn_UiFeverDesc_Routine());
 	}
 
 	IEnumerator BringIn_UiFeverDesc_Routine() {
