@@ -88,7 +88,7 @@ public class UiHomework : MonoBehaviour, PAwake
         {
             goBlind.SetActive(false);
         }
-        else if(goBlind.activeSelf == false)
+        else if(Homework.ins.isDoubleGain == false && goBlind.activeSelf == false)
         {
             goBlind.SetActive(true);
         }
