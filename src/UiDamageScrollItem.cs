@@ -34,6 +34,7 @@ public class UiDamageScrollItem : MonoBehaviour
         gameObject.SetActive(true);
         transform.localPosition = Vector3.zero;
         animAlpha.alpha = 1f;
+        mAlphaFactor = 1f;
         // Items are reused from the pool, so any running sequence is killed before the new one
         // starts.
         PUtil.KillSeq(ref mSeq);
@@ -47,7 +48,7 @@ public class UiDamageScrollItem : MonoBehaviour
     public void OnChangedAlpha(float a)
     {
         // The factor scales the whole fade. Once WeakAlpha has run, the label never goes above
-        // 40%.
+        // 40% until Play shows it again.
         animAlpha.alpha = mAlphaFactor * a;
     }
 

@@ -130,6 +130,34 @@ public class FightTests
         Assert.Equal(hp.ToString(), UiMonsterGauge.ins.lbHP.text);
     }
 
+    /// <summary>Hits until a damage number shows, and returns it (the newest draws on top).</summary>
+    static UiDamageScrollItem ShowDamage()
+    {
+        var scroll = Play.Find<UiDamageScroll>();
+        int top = scroll.GetComponentsInChildren<UiDamageScrollItem>(true).Max(i => i.lbDamage.depth);
+        UiDamageScrollItem shown = null;
+        while (shown == null)
+        {
+            scroll.Play(new DamageInfo(1, Who.Player));
+            shown = scroll.GetComponentsInChildren<UiDamageScrollItem>().FirstOrDefault(i => i.lbDamage.depth > top);
+        }
+        return shown;
+    }
+
+    [Fact]
+    public void ADamageNumberTakenAgainFromThePoolIsNotDimmed()
+    {
+        Play.NewGuestGame();
+        Play.ClosePage();
+        var first = ShowDamage();
+        Play.Wait(0.5f);
+        ShowDamage();	// dims the first
+        Play.Wait(1.1f);	// the first is done and back in the pool
+        Assert.Same(first, ShowDamage());
+        Play.Wait(0.5f);
+        Assert.True(first.animAlpha.alpha > 0.5f, "the newest number is not dimmed");	// 0.2 s into its fade: about 0.7
+    }
+
     [Fact]
     public void AKillGivesExpThenGoldAsTheCoinsLandAndTheNextMonster()
     {
