@@ -47,6 +47,7 @@ public class PSoundBox : MonoBehaviour
         mAudioSource.playOnAwake = false;
         mAudioSource.loop = false;
         mAudioSource.mute = PSoundManager.ins.muteEffect;
+        mAudioSource.volume = PSoundManager.ins.volumeEffect;
 
         PSoundManager.ins.onChangedMute += OnChangedMute;   //음소거 값 변경에따라 변동가능하도록.
         PSoundManager.ins.onChangedEffectVolume += OnChangedVolume; //볼륨 변화에 따라서도 변경할 수 있도록

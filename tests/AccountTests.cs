@@ -219,11 +219,13 @@ public class AccountTests : IDisposable
         Assert.Equal("Idioma cambiado.", Msg());
         Assert.Equal("Velocidad de giro", UiInfo.ins.lbSpinSpeed.text);
         Answer("BtnYes");
+        PSoundManager.ins.volumeEffect = 0.5f;	// a stored effect volume of half
 
         Play.Relaunch();
         Play.Title();
         Continue();
         Assert.True(PSoundManager.ins.muteBgm && PSoundManager.ins.muteEffect);
+        Assert.Equal(0.5f, Ship.ins.spinObject.GetComponentInChildren<PSoundBox>().GetComponent<AudioSource>().volume);
         Assert.Equal(SystemLanguage.Spanish, LocalLanguage.currentLanguage);
         Assert.Equal("Velocidad de giro", UiInfo.ins.lbSpinSpeed.text);
         Play.Press<UiSimpleBtn>("BtnOpenOptionUI");
