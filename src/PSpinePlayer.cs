@@ -32,8 +32,7 @@ public class PSpinePlayer : MonoBehaviour {
 	IEnumerator DelayTimeScaleZero(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		// Freezes the skeleton after delay; nothing here sets timeScale back, so later Play calls
-		// stay frozen until it is reset.
+		// Freezes the skeleton after delay; Play and PlayLoop stop this wait and set timeScale back.
 		mSkeletonAnimation.timeScale				= 0f;
 	}
 
@@ -41,6 +40,8 @@ public class PSpinePlayer : MonoBehaviour {
 	{
 		if(mSkeletonAnimation == null)
 			return;
+		StopAllCoroutines();
+		mSkeletonAnimation.timeScale			= 1f;
 		mHaveNext					= false;
 		mSkeletonAnimation.loop				= false;
 		mSkeletonAnimation.AnimationName		= animName;
@@ -50,6 +51,8 @@ public class PSpinePlayer : MonoBehaviour {
 	{
 		if(mSkeletonAnimation == null)
 			return;
+		StopAllCoroutines();
+		mSkeletonAnimation.timeScale			= 1f;
 		mHaveNext					= false;
 		mSkeletonAnimation.loop				= true;
 		mSkeletonAnimation.AnimationName		= animName;
@@ -59,6 +62,8 @@ public class PSpinePlayer : MonoBehaviour {
 	{
 		if(mSkeletonAnimation == null)
 			return;
+		StopAllCoroutines();
+		mSkeletonAnimation.timeScale			= 1f;
 		// After animName completes once, the Complete handler switches to animAfter and loops it.
 		mNextAnimationName				= animAfter;
 		mNextLoop					= true;
