@@ -31,6 +31,7 @@ public class ItemNewMarkParent : MonoBehaviour
 
     public void Init()
     {
+        ItemNewMark.onChanged -= OnChanged;
         ItemNewMark.onChanged += OnChanged;
         AddBringInEvent();
     }
