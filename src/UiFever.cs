@@ -127,9 +127,10 @@ public class UiFever : MonoBehaviour, PAwake
 
         SetManAnimation("man_normal");
         animMsg.Play("msg_init");
+        if (FeverManager.ins.isFever) UpdateDisplay();
 
-        // The gauge is reset to empty on every BringIn.
-        SetGauge(0f);
+        // The gauge shows the current amount on every BringIn.
+        SetGauge(FeverManager.ins.feverAmount);
     }
 
     public void AddEvent()
