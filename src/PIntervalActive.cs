@@ -38,6 +38,7 @@ public class PIntervalActive : MonoBehaviour
                 target.SetActive(true);
                 yield return new WaitForSeconds(avtiveTime);
                 target.SetActive(false);
+                yield return new WaitForSeconds(avtiveTime);
             }
         }
     }
