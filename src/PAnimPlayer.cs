@@ -69,10 +69,11 @@ public class PAnimPlayer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stops every anim regardless of group.
+	/// Stops every anim regardless of group, and any Play still waiting to call its onFinish.
 	/// </summary>
 	public void Stop()
 	{
+		StopAllCoroutines();
 		foreach(PAnim a in anims) {
 			a.Stop();
 		}

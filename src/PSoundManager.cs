@@ -217,9 +217,9 @@ public class PSoundManager : MonoBehaviour
 
         float fadeValume = 0;
 
-        while(fadeValume < volumeBgm)
+        while(fadeValume < 1)
         {
-            fadeValume += Time.deltaTime / FADE_TIME;
+            fadeValume += Time.unscaledDeltaTime / FADE_TIME;
             mAudioBgm.volume = fadeValume * mVolumeBgm;
 
             yield return null;

@@ -35,6 +35,7 @@ public class UiLevelUpNow : MonoBehaviour, PAwake
         // level.
         UpdateDisplay();
         gameObject.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(BringInRoutine());
     }
 

@@ -256,12 +256,12 @@ public class UiMenuShipUpgrade : MonoBehaviour, PAwake, PGroupEvent {
         yield return null;
 
         // set position
-        float pos = PlayerInfo.Ins.shipIndex;
+        float pos = new List<int>(mDicShipUpgradeItems.Keys).IndexOf(PlayerInfo.Ins.shipIndex) + 1;
         float minPos = 1;
-        float maxPos = DicShipUpgrade.dicData.Count;
+        float maxPos = mDicShipUpgradeItems.Count;
 
-        // Maps indices starting at 1 onto 0..1; with 10 ships and ship 4 equipped, (4-1)/(10-1)
-        // gives about 0.33. A table with one entry divides by zero.
+        // Maps row positions starting at 1 onto 0..1; with 10 rows and the 4th equipped,
+        // (4-1)/(10-1) gives about 0.33. A list with one row divides by zero.
         if (minPos > 0) {
             maxPos -= minPos;
             pos -= minPos;

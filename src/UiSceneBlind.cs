@@ -38,6 +38,7 @@ public class UiSceneBlind : MonoBehaviour, PAwake
     /// </summary>
     public void BringInNow()
     {
+        PUtil.KillSeq(ref mSeq);
         gameObject.SetActive(true);
         animAlpha.alpha = 1;
         tnSpinner.localPosition = Vector3.zero;
