@@ -28,20 +28,20 @@ public class DicParser
 
         string line = sr.ReadLine();
         // A duplicate column name in the header makes Add throw.
-        string[] arr = line.Split('\t');
-        for (int i = 0; i < arr.Length; i++) mKeyIndex.Add(arr[i], i);
+        string[] keys = line.Split('\t');
+        for (int i = 0; i < keys.Length; i++) mKeyIndex.Add(keys[i], i);
 
-        string l = null;
-        List<string> list = null;
+        string row = null;
+        List<string> cells = null;
         while (true)
         {
-            l = sr.ReadLine();
+            row = sr.ReadLine();
             // The first empty line ends parsing, so any rows after a blank line are ignored.
-            if (string.IsNullOrEmpty(l)) break;
+            if (string.IsNullOrEmpty(row)) break;
             // Rows starting with "//" are comments and are skipped.
-            if (l.StartsWith("//")) continue;
-            list = new List<string>(l.Split('\t'));
-            mListDatas.Add(list);
+            if (row.StartsWith("//")) continue;
+            cells = new List<string>(row.Split('\t'));
+            mListDatas.Add(cells);
         }
 
         sr.Close();

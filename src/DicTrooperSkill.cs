@@ -52,15 +52,15 @@ public class DicTrooperSkill
     /// </summary>
     static TrooperSkillSet ParseSkillSet(DicParser parser, int openLv)
     {
-        TrooperSkillSet tmp = new TrooperSkillSet();
-        string[] strs = parser.GetString("skill_" + openLv).Split('_');
-        tmp.openLevel = openLv;
+        TrooperSkillSet skillSet = new TrooperSkillSet();
+        string[] nameAndValue = parser.GetString("skill_" + openLv).Split('_');
+        skillSet.openLevel = openLv;
         // An unknown name becomes TrooperSkillType.NULL instead of throwing.
-        tmp.skillType = DicUtil.ToTrooperSkillType(strs[0]);
+        skillSet.skillType = DicUtil.ToTrooperSkillType(nameAndValue[0]);
         // A cell with no '_' throws IndexOutOfRangeException; the value has a dot decimal
         // whatever the device's locale.
-        tmp.value = float.Parse(strs[1], CultureInfo.InvariantCulture);
+        skillSet.value = float.Parse(nameAndValue[1], CultureInfo.InvariantCulture);
 
-        return tmp;
+        return skillSet;
     }
 }
