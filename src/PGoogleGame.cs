@@ -88,17 +88,17 @@ public class PGoogleGame : MonoBehaviour
     /// <summary>
     /// Logs in first, then retries the load; a failed login is passed straight to the caller.
     /// </summary>
-    void LoginFirstForLoad(Action<PResult> onSomeone)
+    void LoginFirstForLoad(Action<PResult> onLoad)
     {
         Login(rbox =>
         {
             if (rbox.Result)
             {
-                LoadGameData(onSomeone);
+                LoadGameData(onLoad);
             }
             else
             {
-                PResult.Toss(onSomeone, rbox);
+                PResult.Toss(onLoad, rbox);
             }
         });
     }
@@ -231,17 +231,17 @@ public class PGoogleGame : MonoBehaviour
     /// <summary>
     /// Same login then retry pattern as loading, carrying the data and playtime along.
     /// </summary>
-    void LoginFirstForSave(Action<PResult> onSomeone, byte[] data, TimeSpan totalPlaytime)
+    void LoginFirstForSave(Action<PResult> onSaved, byte[] data, TimeSpan totalPlaytime)
     {
         Login(rbox =>
         {
             if (rbox.Result)
             {
-                SaveGameData(onSomeone, data, totalPlaytime);
+                SaveGameData(onSaved, data, totalPlaytime);
             }
             else
             {
-                PResult.Toss(onSomeone, rbox);
+                PResult.Toss(onSaved, rbox);
             }
         });
     }
