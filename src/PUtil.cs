@@ -265,19 +265,19 @@ public class PUtil
         // Builds running totals: weights {10, 30, 60} become {10, 40, 100}, and a roll of 0..99
         // picks index 0 below 10, 1 below 40, otherwise 2.
         var sum = 0;
-        var tempList = new List<int>();
+        var runningTotals = new List<int>();
         for (var i = 0; i < listChance.Count; i++)
         {
             sum += listChance[i];
-            tempList.Add(sum);
+            runningTotals.Add(sum);
         }
         // With an empty list or all-zero weights the sum is 0, Range(0, 0) returns 0, and the
         // result falls back to index 0.
         var rnd = UnityEngine.Random.Range(0, sum);
         var grab = 0;
-        for (var i = 0; i < tempList.Count; i++)
+        for (var i = 0; i < runningTotals.Count; i++)
         {
-            if (rnd < tempList[i])
+            if (rnd < runningTotals[i])
             {
                 grab = i;
                 break;
@@ -553,15 +553,15 @@ public class PUtil
     public static string FloatToHourMin(float time)
     {
         time = Mathf.CeilToInt(time);
-        // 3725s gives t = 62 minutes and h = 1, then t becomes 2, so "01:02".
-        var t = (int)(time / 60f);
-        var h = (int)(t / 60f);
-        t -= h * 60;
+        // 3725s gives min = 62 and hour = 1, then min becomes 2, so "01:02".
+        var min = (int)(time / 60f);
+        var hour = (int)(min / 60f);
+        min -= hour * 60;
 
         var sb = new StringBuilder();
-        sb.Append(h.ToString("00"));
+        sb.Append(hour.ToString("00"));
         sb.Append(':');
-        sb.Append(t.ToString("00"));
+        sb.Append(min.ToString("00"));
         return sb.ToString();
     }
 
@@ -663,19 +663,19 @@ public class PUtil
     {
         try
         {
-            var temps1 = versionServer.Split('.');
-            var temps2 = versionClient.Split('.');
+            var serverParts = versionServer.Split('.');
+            var clientParts = versionClient.Split('.');
             // Only the server's parts are walked; a part the client lacks counts as 0, so 1.2.1 is
             // newer than 1.2.
-            for (int i = 0, n = temps1.Length; i < n; ++i)
+            for (int i = 0, n = serverParts.Length; i < n; ++i)
             {
-                var n1 = int.Parse(temps1[i]);
-                var n2 = i < temps2.Length ? int.Parse(temps2[i]) : 0;
-                if (n1 > n2)
+                var serverPart = int.Parse(serverParts[i]);
+                var clientPart = i < clientParts.Length ? int.Parse(clientParts[i]) : 0;
+                if (serverPart > clientPart)
                 {
                     return true;
                 }
-                else if (n2 > n1)
+                else if (clientPart > serverPart)
                 {
                     return false;
                 }
