@@ -191,12 +191,12 @@ public class PSoundManager : MonoBehaviour
             yield break;
         }
 
-        float elapsedTime = mAudioBgm.volume / volumeBgm;
+        float fadeVolume = mAudioBgm.volume / volumeBgm;
 
-        while (elapsedTime > 0)
+        while (fadeVolume > 0)
         {
-            elapsedTime -= Time.unscaledDeltaTime / FADE_TIME;
-            mAudioBgm.volume = elapsedTime * volumeBgm;
+            fadeVolume -= Time.unscaledDeltaTime / FADE_TIME;
+            mAudioBgm.volume = fadeVolume * volumeBgm;
 
             yield return null;
         }
@@ -215,12 +215,12 @@ public class PSoundManager : MonoBehaviour
         mAudioBgm.clip = _clip;
         mAudioBgm.Play();
 
-        float fadeValume = 0;
+        float fadeVolume = 0;
 
-        while(fadeValume < 1)
+        while(fadeVolume < 1)
         {
-            fadeValume += Time.unscaledDeltaTime / FADE_TIME;
-            mAudioBgm.volume = fadeValume * mVolumeBgm;
+            fadeVolume += Time.unscaledDeltaTime / FADE_TIME;
+            mAudioBgm.volume = fadeVolume * mVolumeBgm;
 
             yield return null;
         }
