@@ -65,9 +65,9 @@ public class PRealDate : MonoBehaviour
             var timeZoneIdx = dateString.IndexOf("GMT") + 3;
             // Keeps text up to and including GMT, for example "Mon, 01 Jan 2024 00:00:00 GMT".
             dateString = dateString.Substring(0, timeZoneIdx);
-            DateTime dateVar = DateTime.Parse(dateString).ToUniversalTime();
+            DateTime serverDate = DateTime.Parse(dateString).ToUniversalTime();
             // Shifted nine hours ahead of UTC, and the elapsed startup time is taken off.
-            _serverTime = dateVar.AddHours(9).AddSeconds(-UnityEngine.Time.realtimeSinceStartup);
+            _serverTime = serverDate.AddHours(9).AddSeconds(-UnityEngine.Time.realtimeSinceStartup);
             IsReady = true;
         }
         else

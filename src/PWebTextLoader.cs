@@ -13,8 +13,8 @@ public class PWebTextLoader : MonoBehaviour {
 	public static void Download (Action<PWebTextLoaderReault> onLoadText, string url, float timeOut)
 	{
 		GameObject goLoader = new GameObject ("PWebTextLoader");
-		var my = goLoader.AddComponent<PWebTextLoader> ();
-		my.DownloadStart (onLoadText, url,timeOut);
+		var loader = goLoader.AddComponent<PWebTextLoader> ();
+		loader.DownloadStart (onLoadText, url,timeOut);
 	}
 
 	Action<PWebTextLoaderReault> _onLoadText;
@@ -41,7 +41,7 @@ public class PWebTextLoader : MonoBehaviour {
 
 		var www = new WWW (_url);
 
-		var realTimeForTimeOut = Time.realtimeSinceStartup + timeOut;;
+		var realTimeForTimeOut = Time.realtimeSinceStartup + timeOut;
 
 		while (!www.isDone && Time.realtimeSinceStartup < realTimeForTimeOut && string.IsNullOrEmpty(www.error)) {
 			yield return new WaitForSeconds (0.2f);
