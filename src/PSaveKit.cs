@@ -346,7 +346,7 @@ public class PSaveKit
     public byte[] ToByteArray()
     {
         BinaryFormatter bf = null;
-        MemoryStream ms = null; ;
+        MemoryStream ms = null;
         byte[] byteData = null;
 
         try
