@@ -27,7 +27,7 @@ public class DicShipUpgrade
 			info.iconName = dp.GetString("icon_name");
 			info.nameCode = dp.GetInt("name_code");
 			info.gold = new BigInt(dp.GetString("gold"));
-			info.gem = (SInt) dp.GetInt("gem");
+			info.gem = dp.GetInt("gem");
 			info.piece = new BigInt(dp.GetString("piece"));
 			// These four stat values are the numbers that GameDesc puts into the upgrade
 			// descriptions.

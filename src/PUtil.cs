@@ -630,7 +630,7 @@ public class PUtil
         // integer division drops any remainder.
         // Through decimal, which keeps the float's digits as written: 0.29f gives 29, not 28.
         var mul = (int)((decimal)x * 100);
-        return v * (BigInt)mul / (BigInt)100;
+        return v * mul / 100;
     }
 
     public static void Toss(Action<BigInt> o, BigInt v)
