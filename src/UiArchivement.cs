@@ -190,8 +190,7 @@ public class UiArchivement : MonoBehaviour, PAwake
 		// screen.
 		if (LoginHelper.ModeCached == LoginMode.GUEST)
 		{
-			string msg = string.Empty;
-			msg = Msg.LEADERBOARD_NOT_ACTIVE_IN_GUEST_AOS;
+			string msg = Msg.LEADERBOARD_NOT_ACTIVE_IN_GUEST_AOS;
 
 			UiMsg.ins.BringIn( msg,
 							   GuestConnectToGooglePlay,

@@ -268,8 +268,7 @@ public class UiMenuShipUpgrade : MonoBehaviour, PAwake, PGroupEvent {
             minPos = 0;
         }
 
-        float newPos = (pos / maxPos);
-        scrollBar_shipUpgrade.value = newPos;
+        scrollBar_shipUpgrade.value = pos / maxPos;
     }
 
     IEnumerator SetScrollPosition_Spinner_Routine() {
@@ -286,7 +285,6 @@ public class UiMenuShipUpgrade : MonoBehaviour, PAwake, PGroupEvent {
             minPos = 0;
         }
 
-        float newPos = (pos / maxPos);
-        scrollBar_spinnerUpgrade.value = newPos;
+        scrollBar_spinnerUpgrade.value = pos / maxPos;
     }
 }

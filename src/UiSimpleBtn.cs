@@ -16,8 +16,7 @@ public class UiSimpleBtn : MonoBehaviour
 		PUi.ins.PlayAudioClick ();
 
 		if (LoginHelper.ModeCached == LoginMode.GUEST) {
-			string ment = string.Empty;
-			ment = Msg.LEADERBOARD_NOT_ACTIVE_IN_GUEST_AOS;
+			string ment = Msg.LEADERBOARD_NOT_ACTIVE_IN_GUEST_AOS;
 			UiMsg.ins.BringIn (ment, GuestConnectToGooglePlay, EMessageType.JustYes);
 
 		} else {
