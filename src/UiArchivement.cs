@@ -136,15 +136,15 @@ public class UiArchivement : MonoBehaviour, PAwake
 			if (!mItems.ContainsKey(item.index))
 			{
 				GameObject goAchieve = PUtil.InstanceGameObject(mResItem, mGrid.transform);
-				UiAchievementItem uiTemp = goAchieve.GetComponent<UiAchievementItem>();
-				uiTemp.SetInfo(item);
+				UiAchievementItem uiItem = goAchieve.GetComponent<UiAchievementItem>();
+				uiItem.SetInfo(item);
 				goAchieve.SetActive(true);
 				
 				// Two digit names such as "03" keep the grid's name order matching the index order
 				// up to 99.
 				goAchieve.name = item.index.ToString("00");
 
-				mItems.Add(item.index, uiTemp);
+				mItems.Add(item.index, uiItem);
 			}
 		}
 

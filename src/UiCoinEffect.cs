@@ -56,8 +56,8 @@ public class UiCoinEffect : MonoBehaviour, PAwake
     {
         // The world point goes through the game camera to the screen, then through the UI camera
         // into UI space. z is zeroed to sit on the UI plane.
-        var topPos = PGameCam.ins.cam.WorldToScreenPoint(worldPos);
-        var camPos = PUiCam.ins.cam.ScreenToWorldPoint(topPos);
+        var screenPos = PGameCam.ins.cam.WorldToScreenPoint(worldPos);
+        var camPos = PUiCam.ins.cam.ScreenToWorldPoint(screenPos);
         camPos.z = 0;
 
         // Gold is split into equal shares, and the last coin also takes the remainder. Example: 10

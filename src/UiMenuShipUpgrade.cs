@@ -30,8 +30,8 @@ public class UiMenuShipUpgrade : MonoBehaviour, PAwake, PGroupEvent {
     /// Each flag lets the scroll bar jump to the equipped entry only on the first opening of its
     /// sub-panel, so later openings keep the player's own scroll position.
     /// </summary>
-    bool mFistOpenShipUpgrade = true;
-    bool mFistOpenSpinnerUpgrade = true;
+    bool mFirstOpenShipUpgrade = true;
+    bool mFirstOpenSpinnerUpgrade = true;
 
     /// <summary>
     /// Registers the singleton and starts hidden; BringIn is the only way this panel shows itself.
@@ -234,16 +234,16 @@ public class UiMenuShipUpgrade : MonoBehaviour, PAwake, PGroupEvent {
     }
 
     public void SetScrollPosition_Ship() {
-        if (mFistOpenShipUpgrade) {
-            mFistOpenShipUpgrade = false;
+        if (mFirstOpenShipUpgrade) {
+            mFirstOpenShipUpgrade = false;
 
             StartCoroutine(SetScrollPosition_Ship_Routine());
         }
     }
 
     public void SetScrollPosition_Spinner() {
-        if (mFistOpenSpinnerUpgrade) {
-            mFistOpenSpinnerUpgrade = false;
+        if (mFirstOpenSpinnerUpgrade) {
+            mFirstOpenSpinnerUpgrade = false;
 
             StartCoroutine(SetScrollPosition_Spinner_Routine());
         }

@@ -175,9 +175,9 @@ public class UiMenuShop : MonoBehaviour, PAwake {
             GameCore.ins.ExchangeJewelToGold(mCurrentInfo, (exchangeResult) => {
                 if (exchangeResult.isSuccess) {
                     string gold = (Monster.ins.monsterGold * mCurrentInfo.reward).ToGameDisplay();
-                    string msg2 = string.Format(Msg.EXCHANGE_SUCCESS_X, gold);
+                    string msg = string.Format(Msg.EXCHANGE_SUCCESS_X, gold);
 
-                    UiMsg.ins.BringIn(msg2, null, EMessageType.JustYes);
+                    UiMsg.ins.BringIn(msg, null, EMessageType.JustYes);
                 } else {
                     UiMsg.ins.BringIn(exchangeResult.msg, null, EMessageType.JustYes);
                 }

@@ -120,9 +120,9 @@ public class UiSocialRank : MonoBehaviour
         mLbDesc.text = string.Format(Msg.LOW_RANKER_X, low.Name);
     }
 
-    void SetText_DescLose(PRank uppler)
+    void SetText_DescLose(PRank upper)
     {
-        mLbDesc.text = string.Format(Msg.UPPER_RANKER_X, uppler.Name);
+        mLbDesc.text = string.Format(Msg.UPPER_RANKER_X, upper.Name);
     }
 
     void SetText_DescKeep()

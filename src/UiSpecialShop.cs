@@ -120,9 +120,9 @@ public class UiSpecialShop : MonoBehaviour, PAwake
 
         if (items.Count == 0)
         {
-            foreach(var df in DicSpecialShop.dicData)
+            foreach(var pair in DicSpecialShop.dicData)
             {
-                GameObject go = Instantiate(mResItem, GetGrid(df.Value.goodsType));
+                GameObject go = Instantiate(mResItem, GetGrid(pair.Value.goodsType));
                 go.SetActive(true);
 
                 UiSpecialShopItem uisi = go.GetComponent<UiSpecialShopItem>();
@@ -181,9 +181,9 @@ public class UiSpecialShop : MonoBehaviour, PAwake
     void UpdateItems()
     {
         int i = 0;
-        foreach (var df in DicSpecialShop.dicData)
+        foreach (var pair in DicSpecialShop.dicData)
         {
-            items[i].index = df.Value.index;
+            items[i].index = pair.Value.index;
             items[i].UpdateDisplay();
             i++;
         }
