@@ -43,7 +43,7 @@ public class UiBreakPingPong : MonoBehaviour, PAwake
 
 		lbRemain.gameObject.SetActive(false);
 
-		lbCost.text = "x" + GameCost.Shop(12);
+		lbCost.text = "x" + GameCost.Shop(Const.INDEX_SHOP_PINGPONG);
 	}
 
 	public void SetMode_RemainTime()

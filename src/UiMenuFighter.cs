@@ -244,7 +244,7 @@ public class UiMenuFighter : MonoBehaviour, PAwake
         foreach (ScrollItemUpgrade item in mListItems)
         {
             // Skill index 1 is the one unlocked here.
-            if (item.infoBase.type == EItemType.SKill && item.infoBase.index == 1)
+            if (item.infoBase.type == EItemType.SKill && item.infoBase.index == Const.INDEX_SKILL_BOMB)
             {
                 item.UnLock();
             }

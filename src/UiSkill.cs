@@ -85,7 +85,7 @@ public class UiSkill : MonoBehaviour
 	public Transform GetBombingSkillBackground()
 	{
 		foreach (KeyValuePair<int, UiSkillItem> item in mSkillItems) {
-			if(item.Value.mIndex == 1)
+			if(item.Value.mIndex == Const.INDEX_SKILL_BOMB)
 			{
 				return item.Value.stBg.transform;
 			}

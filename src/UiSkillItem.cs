@@ -123,7 +123,7 @@ public class UiSkillItem : MonoBehaviour
 		lbTimer.gameObject.SetActive (true);
 
 		// Skill index 4 shows the ad icon while on cooldown.
-		if (mIndex == 4) {
+		if (mIndex == Const.INDEX_SKILL_AUTO_GOLD) {
 			goAdIcon.SetActive (true);
 		}
 		else {
