@@ -21,8 +21,8 @@ public class AdTimer : MonoBehaviour
     {
         // Keys and their times are saved as two parallel lists under slots 61 and 62; the same
         // order must be kept in both.
-        var tempList = saveKit.GetObject<List<int>>(61, new List<int>());
-        var tempTimeList = saveKit.GetObject<List<DateTime>>(62, new List<DateTime>());
+        var tempList = saveKit.GetObject<List<int>>(DataKey.AdTimer_Index, new List<int>());
+        var tempTimeList = saveKit.GetObject<List<DateTime>>(DataKey.AdTimer_Time, new List<DateTime>());
         for (var i = 0; i < tempList.Count; i++)
         {
             // Add throws on a repeated key, so Init is meant to run once on an empty table.
@@ -39,8 +39,8 @@ public class AdTimer : MonoBehaviour
             tempList.Add(key);
             tempTimeList.Add(mNextWatchTime[key]);
         }
-        saveKit.SetObject(61, tempList);
-        saveKit.SetObject(62, tempTimeList);
+        saveKit.SetObject(DataKey.AdTimer_Index, tempList);
+        saveKit.SetObject(DataKey.AdTimer_Time, tempTimeList);
     }
 
     Dictionary<int, DateTime> mNextWatchTime = new Dictionary<int, DateTime>();

@@ -33,8 +33,8 @@ public class Archivement : MonoBehaviour
     /// </summary>
     public void Init(PSaveKit data)
     {
-        mDicStep = data.GetObject<Dictionary<int, int>>(71, new Dictionary<int, int>());
-        mDicComplete = data.GetObject<Dictionary<int, bool>>(72, new Dictionary<int, bool>());
+        mDicStep = data.GetObject<Dictionary<int, int>>(DataKey.Achivement_Step, new Dictionary<int, int>());
+        mDicComplete = data.GetObject<Dictionary<int, bool>>(DataKey.Achivement_Complete, new Dictionary<int, bool>());
 
         // Listeners are attached only after both dictionaries load, because AddEvent reads the
         // step and complete state.
@@ -43,8 +43,8 @@ public class Archivement : MonoBehaviour
 
     public void Save(PSaveKit data, bool inbound)
     {
-        data.SetObject(71, mDicStep);
-        data.SetObject(72, mDicComplete);
+        data.SetObject(DataKey.Achivement_Step, mDicStep);
+        data.SetObject(DataKey.Achivement_Complete, mDicComplete);
     }    
 
     public Action<int> onComplete;

@@ -26,12 +26,12 @@ public class AutoSpin70 : MonoBehaviour {
     public void Init(PSaveKit kit)
     {
         // The default end is an hour in the past, so a fresh save restores as inactive.
-        endTime = kit.GetObject<DateTime>(160, PRealDate.Time.AddHours(-1));
+        endTime = kit.GetObject<DateTime>(DataKey.AUTOSPIN70_END_DATE, PRealDate.Time.AddHours(-1));
         RestoreActive();
     }
     public void Save(PSaveKit kit, bool inbound)
     {
-        kit.SetObject(160, endTime);
+        kit.SetObject(DataKey.AUTOSPIN70_END_DATE, endTime);
     }
     void RestoreActive()
     {

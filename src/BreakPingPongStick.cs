@@ -36,7 +36,7 @@ public class BreakPingPongStick : MonoBehaviour {
     public void Init(PSaveKit kit)
     {
         // The default is an hour in the past, so a fresh save opens in buy mode.
-        string s = kit.GetString(120, PRealDate.Time.AddHours(-1).ToString(CultureInfo.InvariantCulture));
+        string s = kit.GetString(DataKey.BreakPingPong_EndTime, PRealDate.Time.AddHours(-1).ToString(CultureInfo.InvariantCulture));
         mEndTime = DateTime.Parse(s, CultureInfo.InvariantCulture);
 
         if (canReActive)
@@ -51,7 +51,7 @@ public class BreakPingPongStick : MonoBehaviour {
 
     public void Save(PSaveKit kit, bool inbound)
     {
-        kit.SetString(120, mEndTime.ToString(CultureInfo.InvariantCulture));
+        kit.SetString(DataKey.BreakPingPong_EndTime, mEndTime.ToString(CultureInfo.InvariantCulture));
     }
 
     /// <summary>

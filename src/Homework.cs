@@ -34,12 +34,12 @@ public class Homework : MonoBehaviour {
 
     public void Save(PSaveKit kit, bool inbound) {
         // Stores the quit time under key 101 as text on every save; the inbound flag is ignored.
-        kit.SetString(101, PRealDate.Time.ToString(CultureInfo.InvariantCulture));
+        kit.SetString(DataKey.Homework, PRealDate.Time.ToString(CultureInfo.InvariantCulture));
     }
 
     public void Init(PSaveKit kit) {
         // With no stored time the current time is used, giving a zero-minute gap and no reward.
-        string strTime = kit.GetString(101, PRealDate.Time.ToString(CultureInfo.InvariantCulture));
+        string strTime = kit.GetString(DataKey.Homework, PRealDate.Time.ToString(CultureInfo.InvariantCulture));
         mLastQuitDateTime = DateTime.Parse(strTime, CultureInfo.InvariantCulture);
         ProcessHomeworkReward();
     }

@@ -22,12 +22,12 @@ public class SocialRankObserver : MonoBehaviour
 
     public void Init(PSaveKit kit)
     {
-        mLastestRank = kit.GetInt(401, -1);
+        mLastestRank = kit.GetInt(DataKey.SOCIAL_LASTEST_RANK, -1);
     }
 
     public void Save(PSaveKit kit)
     {
-        kit.SetInt(401, mLastestRank);
+        kit.SetInt(DataKey.SOCIAL_LASTEST_RANK, mLastestRank);
     }
 
     /// <summary>

@@ -29,13 +29,13 @@ public class StarManager : MonoBehaviour
 	/// </summary>
 	public void Save(PSaveKit saveKit, bool inbound)
 	{
-		saveKit.SetObject(51, starData);
+		saveKit.SetObject(DataKey.StarLevel, starData);
 	}
 
 	public void Init(PSaveKit saveKit)
 	{
 		// Missing data loads as an empty dictionary, so a fresh save applies no skills.
-		starData = saveKit.GetObject(51, new Dictionary<int, int>());
+		starData = saveKit.GetObject(DataKey.StarLevel, new Dictionary<int, int>());
 
 		//깔려있는 스킬들 시전
 		foreach(KeyValuePair<int, int> pair in starData)
