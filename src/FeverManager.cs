@@ -216,7 +216,7 @@ public class FeverManager : MonoBehaviour {
 
 		// Uses level 6 data for the tutorial fever, then restores the real level's data once fever
 		// ends.
-		SetData(6);
+		SetData(Const.FEVER_LEVEL_ULTRA);
 		feverState = FeverState.Fever;
 		feverAmount = 1.0f;
 		PUtil.Toss(onChangedFeverAmount);

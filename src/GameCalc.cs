@@ -74,7 +74,7 @@ public class GameCalc
     public static float Skill_AutoJewl_ActiveTime()
     {
         // The base time comes from the reward value of shop entry 3.
-        int activeTime = DicShop.Data(3).reward;
+        int activeTime = DicShop.Data(Const.INDEX_SHOP_AUTO_SPIN).reward;
 
         if (StarManager.ins.autoTimeUp > 0)
             activeTime += StarManager.ins.autoTimeUp;

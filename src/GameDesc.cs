@@ -16,10 +16,10 @@ public class GameDesc
 	{
 		switch (info.index)
 		{
-			case 1: return SkillBtnDesc_Bomb(info, level);
-			case 2: return SkillBtnDesc_Homing(info, level);
-			case 3: return SkillBtnDesc_HeroCopy(info, level);
-			case 4: return SkillBtnDesc_AutoGold(info, level);
+			case Const.INDEX_SKILL_BOMB: return SkillBtnDesc_Bomb(info, level);
+			case Const.INDEX_SKILL_HOMING: return SkillBtnDesc_Homing(info, level);
+			case Const.INDEX_SKILL_HERO_COPY: return SkillBtnDesc_HeroCopy(info, level);
+			case Const.INDEX_SKILL_AUTO_GOLD: return SkillBtnDesc_AutoGold(info, level);
 		}
 		return Msg.Error_Unknown;
 	}
@@ -56,10 +56,10 @@ public class GameDesc
 	{
 		switch (info.index)
 		{
-			case 1: return SkillDesc_Bomb(info);
-			case 2: return SkillDesc_Homing(info);
-			case 3: return SkillDesc_HeroCopy(info);
-			case 4: return SkillDesc_AutoGold(info);
+			case Const.INDEX_SKILL_BOMB: return SkillDesc_Bomb(info);
+			case Const.INDEX_SKILL_HOMING: return SkillDesc_Homing(info);
+			case Const.INDEX_SKILL_HERO_COPY: return SkillDesc_HeroCopy(info);
+			case Const.INDEX_SKILL_AUTO_GOLD: return SkillDesc_AutoGold(info);
 		}
 		return Msg.Error_Unknown;
     }
@@ -178,8 +178,8 @@ public class GameDesc
     {
         switch(costType)
         {
-            case 1: return "gold";
-            case 2: return "jewl";
+            case Const.COST_TYPE_GOLD: return "gold";
+            case Const.COST_TYPE_JEWL: return "jewl";
         }
         return Msg.Error_Unknown;
     }
@@ -211,7 +211,7 @@ public class GameDesc
     /// </summary>
     public static string AskAutoSpecialUsing()
     {
-        InfoShop info = DicShop.Data(3);
+        InfoShop info = DicShop.Data(Const.INDEX_SHOP_AUTO_SPIN);
         float time = GmCalc.Skill_AutoJewl_ActiveTime();
         // The shop cost is truncated to an int for display.
         int cost = (int)GameCost.Shop(info);

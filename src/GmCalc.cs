@@ -174,7 +174,7 @@ public class GmCalc  {
     /// </summary>
     public static float Skill_AutoJewl_ActiveTime() {
         // Duration comes from the reward field of shop row 3.
-        int duration = DicShop.Data(3).reward;
+        int duration = DicShop.Data(Const.INDEX_SHOP_AUTO_SPIN).reward;
         return Skill_Auto_ActiveTime(duration);
     }
     /// <summary>

@@ -84,7 +84,7 @@ public class Javis : MonoBehaviour {
         // Auto spin starts and the ad timer restarts only if the ad was watched and no auto spin
         // began meanwhile; the ad result is passed on either way.
         if (rbox.isSuccess && !AutoSpin.ins.isPlaying) {
-            AdTimer.ins.WatchedAd(13);
+            AdTimer.ins.WatchedAd(Const.INDEX_SHOP_AD_AUTOSPIN);
             // Fixed 60 seconds, matching the ad auto spin time in GameSetting.
             AutoSpin.ins.StartSkill(60);                //광고시간 1분
         }
@@ -107,7 +107,7 @@ public class Javis : MonoBehaviour {
 
 public class JavisAsk {
     public static void Buy_PingpongBreak(System.Action<ResultBox> onfinish) {
-        InfoShop info = DicShop.Data(12);
+        InfoShop info = DicShop.Data(Const.INDEX_SHOP_PINGPONG);
         string itemName = DicLng.Data(info.nameCode);
         // The ask text is formatted with cost first, then the item name.
         string strAsk = string.Format(Msg.ASK_BUY_SKILL, info.cost, itemName);

@@ -27,7 +27,7 @@ public class JavisBuy : MonoBehaviour
 
     public static void Buy_PingpongBreak(System.Action onFinish)
     {
-        InfoShop info = DicShop.Data(12); // 핑퐁 부러뜨리기 
+        InfoShop info = DicShop.Data(Const.INDEX_SHOP_PINGPONG); // 핑퐁 부러뜨리기 
         GameCore.ins.BuyPingpongBreak(
             buyResult =>
             {
@@ -119,7 +119,7 @@ public class JavisBuy : MonoBehaviour
     {
         onResultBuyCooldown = onFinish;
 
-        int cost = (int)GameCost.Shop(4); // 스킬 쿨타임을 초기화 한다.
+        int cost = (int)GameCost.Shop(Const.INDEX_SHOP_RESETCOOLDOWN); // 스킬 쿨타임을 초기화 한다.
         string msg = string.Format(Msg.ASK_BUY_SKILL_RESET_COOLDOWN, cost);
 
         UiMsg.ins.BringIn(msg, OnResultAskBuyResetCooldown, EMessageType.YesOrNo);

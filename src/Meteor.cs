@@ -204,20 +204,20 @@ public class Meteor : MonoBehaviour
 		InfoMeteor info = DicMeteor.Data(index);
 		switch (index)
 		{
-			case 1:
+			case Const.INDEX_METEOR_GOLD:
 				GameManager.ins.GiveGold(info.reward, mTn.position, Random.Range(20, 30));
 				BigInt giveGold = GameManager.ins.CalGiveGold(info.reward);
 				UiToastMessage.ins.BringIn(UiToastMessage.MessageType.StarReward_Gold, giveGold);
 				break;
-			case 2:
+			case Const.INDEX_METEOR_JEWL:
 				GameManager.ins.GiveJewl(info.reward, mTn.position);
 				UiToastMessage.ins.BringIn(UiToastMessage.MessageType.StarReward_Jewl, info.reward);
 				break;
-			case 7:
+			case Const.INDEX_METEOR_STAR:
 				GameManager.ins.GiveStar(info.reward, mTn.position);
 				UiToastMessage.ins.BringIn(UiToastMessage.MessageType.StarReward_Star, info.reward);
 				break;
-			case 3:
+			case Const.INDEX_METEOR_BOMBING:
 				// Skill rewards fall back to reward 1 (gold) when that skill is not ready.
 				if (Bombing.ins.isReady)
 				{
@@ -227,18 +227,18 @@ public class Meteor : MonoBehaviour
 					UiToastMessage.ins.BringIn(UiToastMessage.MessageType.StarReward_Bombing);
 				}
 				else
-					ActiveSkill(1);
+					ActiveSkill(Const.INDEX_METEOR_GOLD);
 				break;
-			case 4:
+			case Const.INDEX_METEOR_HEROCOPYCAT:
 				if (HeroCopyCat.ins.isReady)
 				{
 					HeroCopyCat.ins.StartAttack(info.duration);
 					UiToastMessage.ins.BringIn(UiToastMessage.MessageType.StarReward_CopyCat);
 				}
 				else
-					ActiveSkill(1);
+					ActiveSkill(Const.INDEX_METEOR_GOLD);
 				break;
-			case 5:
+			case Const.INDEX_METEOR_AUTO:
 				if (AutoSpin.ins.isReady)
 				{
 					AutoSpin.ins.StartSkill(info.duration);
@@ -246,16 +246,16 @@ public class Meteor : MonoBehaviour
 					PObjectHolder.Get("ItemJemAutoSpin").GetComponent<ItemJemAutoSpin>().StartCooldown();
 				}
 				else
-					ActiveSkill(1);
+					ActiveSkill(Const.INDEX_METEOR_GOLD);
 				break;
-			case 6:
+			case Const.INDEX_METEOR_HOMMING:
 				if (Homming.ins.isReady)
 				{
 					Homming.ins.StartSkill(info.duration);
 					UiToastMessage.ins.BringIn(UiToastMessage.MessageType.StarReward_Homming);
 				}
 				else
-					ActiveSkill(1);
+					ActiveSkill(Const.INDEX_METEOR_GOLD);
 				break;
 		}
 	}

@@ -51,13 +51,13 @@ public class SkillManager : MonoBehaviour {
 	{
 		switch(index)
 		{
-		case 1:
+		case Const.INDEX_SKILL_BOMB:
 			return gameObject.AddComponent<Skill_Bomb> ();
-		case 2:
+		case Const.INDEX_SKILL_HOMING:
 			return gameObject.AddComponent<Skill_Homing>();
-		case 3:
+		case Const.INDEX_SKILL_HERO_COPY:
 			return gameObject.AddComponent<Skill_HeroCopy>();
-		case 4:
+		case Const.INDEX_SKILL_AUTO_GOLD:
 			return gameObject.AddComponent<Skill_AutoGold>();
 		}
 		return null;

@@ -92,13 +92,13 @@ public class StarManager : MonoBehaviour
 	{
 		switch(index)
 		{
-			case 1: fighterAtkUp = GmCalc.StarEffect(index); break;
-			case 2: bombingAtkUp = GmCalc.StarEffect(index); break;
-			case 3: criticalUp = GmCalc.StarEffect(index); break;
-			case 4: heroCopyCatUp = GmCalc.StarEffect(index); break;
-			case 5: autoTimeUp = GmCalc.StarEffect(index); break;
-			case 6: goldUp = GmCalc.StarEffect(index); break;
-			case 7: inboundUp = GmCalc.StarEffect(index); break;
+			case Const.STAR_SKILL_FIGHTER_ATK_UP: fighterAtkUp = GmCalc.StarEffect(index); break;
+			case Const.STAR_SKILL_BOMBING_ATK_UP: bombingAtkUp = GmCalc.StarEffect(index); break;
+			case Const.STAR_SKILL_CRITICAL_UP: criticalUp = GmCalc.StarEffect(index); break;
+			case Const.STAR_SKILL_ABATAR_UP: heroCopyCatUp = GmCalc.StarEffect(index); break;
+			case Const.STAR_SKILL_AUTO_UP: autoTimeUp = GmCalc.StarEffect(index); break;
+			case Const.STAR_SKILL_GOLD_UP: goldUp = GmCalc.StarEffect(index); break;
+			case Const.STAR_SKILL_INBOUND_UP: inboundUp = GmCalc.StarEffect(index); break;
 		}
 	}
 

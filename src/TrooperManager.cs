@@ -57,7 +57,7 @@ public class TrooperManager : MonoBehaviour
 		CalTrooperTotalDamage();
 
 		// Trooper 1 is the one the attack speed skill watches.
-		if(index == 1)
+		if(index == Const.BASE_TROOPER_INDEX)
 			TrooperSkillAtkSpdUp.ins.SetTargetTrooper(tr);
 
 		PUtil.Toss(onBuy);

@@ -227,7 +227,7 @@ public class TutorialManager : MonoBehaviour {
 
     IEnumerator Tutorial_TrooperBuy() {
 
-        if (GmCheck.HasTrooper(1)) {
+        if (GmCheck.HasTrooper(Const.BASE_TROOPER_INDEX)) {
 
             GameFlag.ins.AddSavedFlag("tutorial_trooper_buy");
 
@@ -248,7 +248,7 @@ public class TutorialManager : MonoBehaviour {
 
         yield return new WaitForSeconds(4f);
 
-        BigInt cost = GameCost.Cost_Trooper_Buy(1);
+        BigInt cost = GameCost.Cost_Trooper_Buy(Const.BASE_TROOPER_INDEX);
         yield return new WaitWhile(() => PlayerInfo.Ins.Gold < cost);
 
         yield return new WaitUntil(() => BlockingObject.nothingBlocking);
@@ -271,10 +271,10 @@ public class TutorialManager : MonoBehaviour {
 
             if (UiMenuTrooper.ins.gameObject.activeInHierarchy) {
 
-                UiHandGuide.ins.BringIn(UiMenuTrooper.ins.GetTrooperBtn(1).goBtnBG.transform);
+                UiHandGuide.ins.BringIn(UiMenuTrooper.ins.GetTrooperBtn(Const.BASE_TROOPER_INDEX).goBtnBG.transform);
             }
 
-            if (GmCheck.HasTrooper(1)) {
+            if (GmCheck.HasTrooper(Const.BASE_TROOPER_INDEX)) {
                 break;
             }
 
@@ -291,7 +291,7 @@ public class TutorialManager : MonoBehaviour {
 
     IEnumerator Tutorial_Bombing() {
         
-        if (GmCheck.HasSkill(1)) {
+        if (GmCheck.HasSkill(Const.INDEX_SKILL_BOMB)) {
 
             GameFlag.ins.AddSavedFlag("tutorial_bombing_buy");
 
@@ -314,7 +314,7 @@ public class TutorialManager : MonoBehaviour {
 
         // Tops gold up by the full cost when the player cannot afford it, so the wait below passes
         // at once and this step can never stall on gold.
-        BigInt cost = GameCost.Skill_BuyCost(1);
+        BigInt cost = GameCost.Skill_BuyCost(Const.INDEX_SKILL_BOMB);
 
         if (PlayerInfo.Ins.Gold < cost) {
             PlayerInfo.Ins.PlusGold(cost);
@@ -347,10 +347,10 @@ public class TutorialManager : MonoBehaviour {
                 UiMenuFighter.ins.ScrollToBombing();
                 UiMenuFighter.ins.LockScroll(true);
 
-                UiHandGuide.ins.BringIn(UiMenuFighter.ins.GetSkillItem(1).goBtnBG.transform);
+                UiHandGuide.ins.BringIn(UiMenuFighter.ins.GetSkillItem(Const.INDEX_SKILL_BOMB).goBtnBG.transform);
             }
 
-            if (GmCheck.HasSkill(1)) {
+            if (GmCheck.HasSkill(Const.INDEX_SKILL_BOMB)) {
                 break;
             }
 
