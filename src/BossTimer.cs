@@ -18,7 +18,7 @@ public class BossTimer : MonoBehaviour {
     }
 
     public Action onChangedTime;
-    public float remainTime = 30;
+    public float remainTime = GameSetting.BOSS_PLAY_TIME;
     
     public string ToGameDisplay()
     {
@@ -31,7 +31,7 @@ public class BossTimer : MonoBehaviour {
     {
         // Stopping any running timer first keeps a restart from running two countdowns at once.
         StopAllCoroutines();
-        remainTime = 30;
+        remainTime = GameSetting.BOSS_PLAY_TIME;
         StartCoroutine(TimerRoutine());
     }
 
@@ -50,7 +50,7 @@ public class BossTimer : MonoBehaviour {
             }
 
             // Gauge goes from 1 down to 0. Example: 15 s left gives 0.5.
-            gauge = remainTime / 30.0f;
+            gauge = remainTime / GameSetting.BOSS_PLAY_TIME;
 
             if (remainTime <= 0)
             {

@@ -95,8 +95,8 @@ public class FeverManager : MonoBehaviour {
 			yield return new WaitForSeconds(1.0f);
 			// Each second below 600 spins per second, in either direction, drains 0.05 from the
 			// meter; a full meter empties in 20 seconds.
-			if (Mathf.Abs(Ship.ins.spinObject.curSpinPerSec) < 600f) {
-				PlusFeverAmount(-0.05f);
+			if (Mathf.Abs(Ship.ins.spinObject.curSpinPerSec) < GameSetting.FEVER_DECREASE_LINE) {
+				PlusFeverAmount(-GameSetting.FEVER_DECREASE);
 				PUtil.Toss(onChangedFeverAmount);
 			}
 		}
@@ -244,7 +244,7 @@ public class FeverManager : MonoBehaviour {
 	bool activeFeverRoutine;
 	Coroutine coFeverRoutine;
 	IEnumerator StartFeverRoutine() {
-		yield return new WaitForSeconds(30f);
+		yield return new WaitForSeconds(GameSetting.FEVER_TIME);
 		FinishFever();
 	}
 
@@ -341,13 +341,13 @@ public class FeverManager : MonoBehaviour {
 	}
 
 	void ActiveFeverSkill_DropJewel() {
-		UiEffectHolder.ins.PlayUiEffectJewl(1, GetFeverPosition());
-		GameCore.ins.PlusJewel(1);
+		UiEffectHolder.ins.PlayUiEffectJewl(GameSetting.FEVER_DROP_JEWEL, GetFeverPosition());
+		GameCore.ins.PlusJewel(GameSetting.FEVER_DROP_JEWEL);
 	}
 
 	void ActiveFeverSkill_DropStar() {
-		UiEffectHolder.ins.PlayUiEffectStar(1, GetFeverPosition());
-		GameCore.ins.PlusStar(1);
+		UiEffectHolder.ins.PlayUiEffectStar(GameSetting.FEVER_DROP_STAR, GetFeverPosition());
+		GameCore.ins.PlusStar(GameSetting.FEVER_DROP_STAR);
 	}
 
 	Vector3 GetFeverPosition() {

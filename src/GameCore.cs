@@ -1015,7 +1015,7 @@ public class GameCore : MonoBehaviour
 	// 트루퍼 지원 공격에 대한 트루퍼 공속을 계산한다 직적접인 dps시간이 아니다
 	public static float CalTrooperAttackSpeed()
 	{
-		float n = 1.0f;
+		float n = GameSetting.TROOPER_BASE_ATTACK_SPEED;
 		float persent = DicShipUpgrade.Data(PlayerInfo.Ins.shipIndex).trooperAtkSpd;
 		float rate = persent * 0.01f;
 

@@ -163,7 +163,7 @@ public class GameDesc
                 break;
             case "auto_ad":
                 // The "auto_ad" text always receives the fixed value 60, not a table value.
-                s = string.Format(s, 60); 
+                s = string.Format(s, GameSetting.ADS_AUTOSPIN_TIME); 
                 break;                
             default:break;
         }

@@ -86,7 +86,7 @@ public class Javis : MonoBehaviour {
         if (rbox.isSuccess && !AutoSpin.ins.isPlaying) {
             AdTimer.ins.WatchedAd(Const.INDEX_SHOP_AD_AUTOSPIN);
             // Fixed 60 seconds, matching the ad auto spin time in GameSetting.
-            AutoSpin.ins.StartSkill(60);                //광고시간 1분
+            AutoSpin.ins.StartSkill(GameSetting.ADS_AUTOSPIN_TIME);                //광고시간 1분
         }
         PUtil.Toss(mOnTryUse_AdsAutoSpin, rbox);
     }

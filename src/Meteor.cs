@@ -142,7 +142,7 @@ public class Meteor : MonoBehaviour
 	{
 		while (true)
 		{
-			yield return new WaitForSeconds(60f);
+			yield return new WaitForSeconds(GameSetting.METEOR_LOOP_TIME);
 
 			while (true)
 			{

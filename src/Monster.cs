@@ -79,11 +79,11 @@ public class Monster : MonoBehaviour {
 	 */
 	DamagedType ProcessCritical(ref DamageInfo dmgInfo) {
 		if (dmgInfo.canCritical) {
-			int chance = 6;
+			int chance = GameSetting.CriticalBaseChance;
 			// Base critical chance is 6 percent, raised by the homing skill while it is active.
 			if(Homming.ins.isActive) { chance += Homming.ins.skillChance; }
 			if (PUtil.IsChance100(chance)) {
-				int percent = 13;
+				int percent = GameSetting.CriticalBaseEffect;
 				if(TrooperPassive.ins.criticalAtkUpPersent > 0) { percent += (int) TrooperPassive.ins.criticalAtkUpPersent; }
 				// Critical damage is integer BigInt math: base 13 percent plus passive bonus, e.g.
 				// dmg 1000 with 13 percent gives 1000 + 130 = 1130.
@@ -285,7 +285,7 @@ public class Monster : MonoBehaviour {
 
 		if (IsPingpongMonster(mMonsterPrefabName)) {
 			// Pingpong monsters get a quarter of the stage hp but pay five times the gold.
-			maxHp = PUtil.BigIntMulti(hp, 0.25f);
+			maxHp = PUtil.BigIntMulti(hp, GameSetting.PING_PONG_HP_REDUCE);
 			this.hp = maxHp;
 		} else {
 			maxHp = hp;
@@ -357,7 +357,7 @@ public class Monster : MonoBehaviour {
 	public BigInt monsterGold {
 		get {
 			if (IsPingpongMonster(mMonsterPrefabName)) {
-				return PUtil.BigIntMulti(GmCalc.MonsterDeadGold(currentMonsterIndex), 5);
+				return PUtil.BigIntMulti(GmCalc.MonsterDeadGold(currentMonsterIndex), GameSetting.PING_PONG_GOLD_MULTI);
 			}
 			return GmCalc.MonsterDeadGold(currentMonsterIndex);
 		}

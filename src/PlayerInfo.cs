@@ -421,7 +421,7 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	public void AddTrooper(int index)
 	{
-		this.troopers.Add(index, 1);
+		this.troopers.Add(index, GameSetting.BASE_TROOPER_LV);
 		PUtil.Toss(this.onBuyTrooer, new object[0]);
 	}
 

@@ -45,7 +45,7 @@ public class RatingGame : MonoBehaviour
 	{
 		// mRatingCount rises before the prompt shows, so the question is asked once whatever the
 		// answer.
-		if (this.mRatingCount == 0 && Monster.ins.lastestIndex >= 51)
+		if (this.mRatingCount == 0 && Monster.ins.lastestIndex >= GameSetting.RATING_VIEW_STAGE)
 		{
 			this.mRatingCount++;
 			UiMsg.ins.BringIn(Msg.ASK_RATING_PLEASE, new Action<ResultBox>(this.ReulstRatingAsk), EMessageType.YesOrNo);
