@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour
     void InitMonster()
     {
         // 핑퐁 튜토리얼을 완료했으면 핑퐁모드 허용
-        if (GameFlag.ins.HasSavedFlag("tutorial_pingpong"))
+        if (GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_PINGPONG))
             Monster.ins.allowedFightPingpong = true;
         else
             Monster.ins.allowedFightPingpong = false;
@@ -599,7 +599,7 @@ public class GameManager : MonoBehaviour
     void InitMeteor()
     {
         // 튜토리얼을 하면
-        if (GameFlag.ins.HasSavedFlag("tutorial_meteor"))
+        if (GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_METEOR))
         {
             Meteor.ins.lockByTutorial = false;
             Meteor.ins.StartTimer();

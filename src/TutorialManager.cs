@@ -37,67 +37,67 @@ public class TutorialManager : MonoBehaviour {
     /// </summary>
     void NextTutorial() {
 
-        if (!GameFlag.ins.HasSavedFlag("tutorial_how_to")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_HOW_TO)) {
             StartCoroutine(Tutorial_HowTo());
             return;
         }
 
-        if (!GameFlag.ins.HasSavedFlag("tutorial_weapon_upgrade")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_WEAPON_UPGRADE)) {
             StartCoroutine(Tutorial_WeaponUpgrade());
             return;
         }
 
-        if (!GameFlag.ins.HasSavedFlag("tutorial_trooper_buy")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_TROOPER_BUY)) {
             StartCoroutine(Tutorial_TrooperBuy());
             return;
         }
 
-        if (!GameFlag.ins.HasSavedFlag("tutorial_bombing_buy")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_BOMBING_BUY)) {
             StartCoroutine(Tutorial_Bombing());
             return;
         }
 
-        if (!GameFlag.ins.HasSavedFlag("tutorial_spin_speed_upgrade")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_SPIN_SPEED_UPGRADE)) {
             StartCoroutine(Tutorial_SpinSpeedBuy());
             return;
         }
         
-        if (!GameFlag.ins.HasSavedFlag("tutorial_desc_archievement")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_DESC_ARCHIEVEMENT)) {
             StartCoroutine(Tutorial_Archievement());
             return;
         }
         
-        if (!GameFlag.ins.HasSavedFlag("tutorial_pingpong")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_PINGPONG)) {
             StartCoroutine(Tutorial_PingPong());
             return;
         }
         
-        if (!GameFlag.ins.HasSavedFlag("tutorial_shop")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_SHOP)) {
             StartCoroutine(Tutorial_Shop());
             return;
         }
         
-        if (!GameFlag.ins.HasSavedFlag("tutorial_meteor")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_METEOR)) {
             StartCoroutine(Tutorial_Meteor());
             return;
         }
 
-        if (!GameFlag.ins.HasSavedFlag("tutorial_inbound")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_INBOUND)) {
             StartCoroutine(Tutorial_Inbound());
             return;
         }
         
-        if (!GameFlag.ins.HasSavedFlag("tutorial_star_using")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_STAR_USING)) {
             StartCoroutine(Tutorial_StarUsing());
             return;
         }
         
-        if (!GameFlag.ins.HasSavedFlag("tutorial_fever_show")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_FEVER_SHOW)) {
             StartCoroutine(Tutorial_FeverShow());
             return;
         }
         
-        if (!GameFlag.ins.HasSavedFlag("tutorial_ultrafeverActive")) {
+        if (!GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_ULTRA_FEVER_ACTIVE)) {
             StartCoroutine(Tutorial_UltraFeverActive());
             return;
         }
@@ -111,7 +111,7 @@ public class TutorialManager : MonoBehaviour {
 
         if (Monster.ins.lastestIndex > 1) {
 
-            GameFlag.ins.AddSavedFlag("tutorial_how_to");
+            GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_HOW_TO);
 
             NextTutorial();
             yield break;
@@ -143,7 +143,7 @@ public class TutorialManager : MonoBehaviour {
 
         yield return new WaitWhile(() => Controller.ins.activeHandGuide);
 
-        GameFlag.ins.AddSavedFlag("tutorial_how_to");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_HOW_TO);
 
         NextTutorial();
         yield break;
@@ -157,7 +157,7 @@ public class TutorialManager : MonoBehaviour {
 
         if (GameLevel.WeaponIndex >= 1 && GameLevel.WeaponLevel > 0) {
 
-            GameFlag.ins.AddSavedFlag("tutorial_weapon_upgrade");
+            GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_WEAPON_UPGRADE);
 
             NextTutorial();
             yield break;
@@ -213,7 +213,7 @@ public class TutorialManager : MonoBehaviour {
             yield return new WaitForSeconds(0.1f);
         }
 
-        GameFlag.ins.AddSavedFlag("tutorial_weapon_upgrade");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_WEAPON_UPGRADE);
 
         UiHandGuide.ins.DissMiss();
 
@@ -229,7 +229,7 @@ public class TutorialManager : MonoBehaviour {
 
         if (GmCheck.HasTrooper(Const.BASE_TROOPER_INDEX)) {
 
-            GameFlag.ins.AddSavedFlag("tutorial_trooper_buy");
+            GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_TROOPER_BUY);
 
             NextTutorial();
             yield break;
@@ -281,7 +281,7 @@ public class TutorialManager : MonoBehaviour {
             yield return new WaitForSeconds(0.1f);
         }
 
-        GameFlag.ins.AddSavedFlag("tutorial_trooper_buy");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_TROOPER_BUY);
 
         UiHandGuide.ins.DissMiss();
 
@@ -293,7 +293,7 @@ public class TutorialManager : MonoBehaviour {
         
         if (GmCheck.HasSkill(Const.INDEX_SKILL_BOMB)) {
 
-            GameFlag.ins.AddSavedFlag("tutorial_bombing_buy");
+            GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_BOMBING_BUY);
 
             NextTutorial();
             yield break;
@@ -380,7 +380,7 @@ public class TutorialManager : MonoBehaviour {
 
         UiHandGuide.ins.DissMiss();
 
-        GameFlag.ins.AddSavedFlag("tutorial_bombing_buy");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_BOMBING_BUY);
 
         UiMenuFighter.ins.LockScroll(false);
 
@@ -398,7 +398,7 @@ public class TutorialManager : MonoBehaviour {
         // skipped.
         if (GameLevel.SpinnerSpeedLevel() > 1) {
 
-            GameFlag.ins.AddSavedFlag("tutorial_spin_speed_upgrade");
+            GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_SPIN_SPEED_UPGRADE);
 
             NextTutorial();
             yield break;
@@ -456,7 +456,7 @@ public class TutorialManager : MonoBehaviour {
 
         UiHandGuide.ins.DissMiss();
 
-        GameFlag.ins.AddSavedFlag("tutorial_spin_speed_upgrade");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_SPIN_SPEED_UPGRADE);
 
         // This is the last step that restricts the fighter menu, so every item is unlocked here.
         UiMenuFighter.ins.UnLockAll();
@@ -510,7 +510,7 @@ public class TutorialManager : MonoBehaviour {
         
         UiHandGuide.ins.DissMiss();
         
-        GameFlag.ins.AddSavedFlag("tutorial_desc_archievement");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_DESC_ARCHIEVEMENT);
 
         NextTutorial();
         yield break;
@@ -558,7 +558,7 @@ public class TutorialManager : MonoBehaviour {
 
         Monster.ins.invincibility = false;
 
-        GameFlag.ins.AddSavedFlag("tutorial_pingpong");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_PINGPONG);
         NextTutorial();
         yield break;
     }
@@ -600,7 +600,7 @@ public class TutorialManager : MonoBehaviour {
 
         UiHandGuide.ins.DissMiss();
 
-        GameFlag.ins.AddSavedFlag("tutorial_shop");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_SHOP);
 
         NextTutorial();
         yield break;
@@ -632,7 +632,7 @@ public class TutorialManager : MonoBehaviour {
         
         yield return new WaitWhile(() => Meteor.ins.isTouchAble);
 
-        GameFlag.ins.AddSavedFlag("tutorial_meteor");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_METEOR);
 
         NextTutorial();
         yield break;
@@ -642,7 +642,7 @@ public class TutorialManager : MonoBehaviour {
         
         if ((int)PlayerInfo.Ins.inboundCount > 0) {
 
-            GameFlag.ins.AddSavedFlag("tutorial_inbound");
+            GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_INBOUND);
 
             NextTutorial();
             yield break;
@@ -699,7 +699,7 @@ public class TutorialManager : MonoBehaviour {
         
         // Only records the flag and does not call NextTutorial, so the following steps wait until
         // the next Init.
-        GameFlag.ins.AddSavedFlag("tutorial_inbound");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_INBOUND);
     }
     
     IEnumerator Tutorial_StarUsing() {
@@ -739,7 +739,7 @@ public class TutorialManager : MonoBehaviour {
 
         UiHandGuide.ins.DissMiss();
         
-        GameFlag.ins.AddSavedFlag("tutorial_star_using");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_STAR_USING);
 
         NextTutorial();
         yield break;
@@ -779,7 +779,7 @@ public class TutorialManager : MonoBehaviour {
 
         UiHandGuide.ins.DissMiss();
         
-        GameFlag.ins.AddSavedFlag("tutorial_fever_show");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_FEVER_SHOW);
 
         yield return new WaitWhile(() => UiFeverDesc.ins.gameObject.activeInHierarchy);
         
@@ -794,7 +794,7 @@ public class TutorialManager : MonoBehaviour {
     IEnumerator Tutorial_UltraFeverActive() {
         yield return new WaitUntil(() => BlockingObject.nothingBlocking);
         
-        GameFlag.ins.AddSavedFlag("tutorial_ultrafeverActive");
+        GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_ULTRA_FEVER_ACTIVE);
         
         UiMsg.ins.BringIn(Msg.TUTORIAL_ULTRAFEVER_ACTIVE, OnResultUltraFeverActive, EMessageType.JustYes);
         yield return null;
