@@ -50,7 +50,7 @@ public class SaveManager : MonoBehaviour
 	{
 		if (LoginHelper.ModeCached == LoginMode.GUEST)
 		{
-			return this.mSaveKit.LoadFromPlayerPrefs("guestwoemdo2dfa");
+			return this.mSaveKit.LoadFromPlayerPrefs(LoginHelper.SAVE_KEY);
 		}
 		return this.mSaveKit.LoadFromPlayerPrefs(PGoogleGame.ins.playerId);
 	}
@@ -106,7 +106,7 @@ public class SaveManager : MonoBehaviour
 		this.mSaveKit = new PSaveKit();
 		if (LoginHelper.ModeCached == LoginMode.GUEST)
 		{
-			this.mSaveKit.SaveToPlayerPrefs("guestwoemdo2dfa");
+			this.mSaveKit.SaveToPlayerPrefs(LoginHelper.SAVE_KEY);
 			PResult presult = new PResult();
 			presult.SetSuccess();
 			PResult.Toss(onSave, presult);
@@ -153,7 +153,7 @@ public class SaveManager : MonoBehaviour
 		this.mSaveKit.SetString(DataKey.SAVEMANAGER_DATETIME, PlayerInfo.Ins.totalPlaytime.ToString());
 		if (LoginHelper.ModeCached == LoginMode.GUEST)
 		{
-			this.mSaveKit.SaveToPlayerPrefs("guestwoemdo2dfa");
+			this.mSaveKit.SaveToPlayerPrefs(LoginHelper.SAVE_KEY);
 			presult.SetSuccess();
 			PResult.Toss(onSave, presult);
 		}

@@ -307,7 +307,7 @@ public class TitleManager : MonoBehaviour
 			// just before.
 			PSaveKit cloudData = SaveManager.ins.data;
 			PSaveKit guestData = new PSaveKit();
-			guestData.LoadFromPlayerPrefs("guestwoemdo2dfa");
+			guestData.LoadFromPlayerPrefs(LoginHelper.SAVE_KEY);
 			
 			//게스트 데이터는 없고, 클라우드것만 있다면?
 			if(guestData.IsEmptyData)
@@ -343,7 +343,7 @@ public class TitleManager : MonoBehaviour
 		if(mode == LoginMode.GUEST)
 		{
 			PSaveKit guestData = new PSaveKit();
-			guestData.LoadFromPlayerPrefs("guestwoemdo2dfa");
+			guestData.LoadFromPlayerPrefs(LoginHelper.SAVE_KEY);
 
 			// The guest save is made current and saved again, replacing the cloud copy.
 			SaveManager.ins.SetData(guestData);
