@@ -23,9 +23,9 @@ public class PlayerInfo : MonoBehaviour
 	{
 		if (PlayerInfo.Ins == null)
 		{
-			GameObject gameObject = new GameObject("PlayerInfo");
-			gameObject.transform.SetParent(PCore.ins.tn);
-			PlayerInfo.Ins = gameObject.AddComponent<PlayerInfo>();
+			GameObject go = new GameObject("PlayerInfo");
+			go.transform.SetParent(PCore.ins.tn);
+			PlayerInfo.Ins = go.AddComponent<PlayerInfo>();
 		}
 		return PlayerInfo.Ins;
 	}
@@ -331,32 +331,32 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	public bool AllSkillMaster()
 	{
-		int num = 0;
-		int num2 = 0;
-		foreach (KeyValuePair<int, InfoSkill> keyValuePair in DicSkill.dicData)
+		int fighterSkillCount = 0;
+		int masteredCount = 0;
+		foreach (KeyValuePair<int, InfoSkill> pair in DicSkill.dicData)
 		{
-			if (keyValuePair.Value.Category.Equals("fighter"))
+			if (pair.Value.Category.Equals("fighter"))
 			{
-				num++;
-				int maxLevel = keyValuePair.Value.maxLevel;
-				int num3 = GameLevel.SkillLevel(keyValuePair.Value.index);
-				if (num3 >= maxLevel)
+				fighterSkillCount++;
+				int maxLevel = pair.Value.maxLevel;
+				int level = GameLevel.SkillLevel(pair.Value.index);
+				if (level >= maxLevel)
 				{
-					num2++;
+					masteredCount++;
 				}
 			}
 		}
-		return num2 >= num;
+		return masteredCount >= fighterSkillCount;
 	}
 
 	private List<int> GetAllSkill()
 	{
 		List<int> list = new List<int>();
-		foreach (KeyValuePair<int, InfoSkill> keyValuePair in DicSkill.dicData)
+		foreach (KeyValuePair<int, InfoSkill> pair in DicSkill.dicData)
 		{
-			if (keyValuePair.Value.Category.Equals("fighter"))
+			if (pair.Value.Category.Equals("fighter"))
 			{
-				list.Add(keyValuePair.Value.index);
+				list.Add(pair.Value.index);
 			}
 		}
 		return list;
@@ -369,15 +369,15 @@ public class PlayerInfo : MonoBehaviour
 	public bool HasSkillAll()
 	{
 		List<int> allSkill = this.GetAllSkill();
-		int num = 0;
-		foreach (KeyValuePair<int, int> keyValuePair in this.skillLevel)
+		int ownedCount = 0;
+		foreach (KeyValuePair<int, int> pair in this.skillLevel)
 		{
-			if (keyValuePair.Value > 0)
+			if (pair.Value > 0)
 			{
-				num++;
+				ownedCount++;
 			}
 		}
-		return num == allSkill.Count;
+		return ownedCount == allSkill.Count;
 	}
 
 	/// <summary>
@@ -430,15 +430,15 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	public int GetTrooperCountOfLevel(int level)
 	{
-		int num = 0;
-		foreach (KeyValuePair<int, int> keyValuePair in this.troopers)
+		int count = 0;
+		foreach (KeyValuePair<int, int> pair in this.troopers)
 		{
-			if (keyValuePair.Value >= level)
+			if (pair.Value >= level)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>

@@ -18,9 +18,9 @@ public class SaveManager : MonoBehaviour
 	{
 		if (SaveManager.ins == null)
 		{
-			GameObject gameObject = new GameObject("SaveManager");
-			gameObject.transform.SetParent(PCore.ins.tn);
-			SaveManager.ins = gameObject.AddComponent<SaveManager>();
+			GameObject go = new GameObject("SaveManager");
+			go.transform.SetParent(PCore.ins.tn);
+			SaveManager.ins = go.AddComponent<SaveManager>();
 		}
 		return SaveManager.ins;
 	}
@@ -66,32 +66,32 @@ public class SaveManager : MonoBehaviour
 	/// </summary>
 	public void LoadAutoCompaire(byte[] data)
 	{
-		PSaveKit psaveKit = new PSaveKit();
-		psaveKit.Load(data);
-		int level = UserLevel.GetLevel(psaveKit);
+		PSaveKit cloudKit = new PSaveKit();
+		cloudKit.Load(data);
+		int level = UserLevel.GetLevel(cloudKit);
 		this.mSaveKit.LoadFromPlayerPrefs(GmSocial.PlayerId);
-		string @string = psaveKit.GetString(DataKey.SAVEMANAGER_DATETIME, string.Empty);
-		string string2 = this.mSaveKit.GetString(DataKey.SAVEMANAGER_DATETIME, string.Empty);
-		if (@string.Equals(string.Empty) && string2.Equals(string.Empty))
+		string cloudPlayTimeText = cloudKit.GetString(DataKey.SAVEMANAGER_DATETIME, string.Empty);
+		string localPlayTimeText = this.mSaveKit.GetString(DataKey.SAVEMANAGER_DATETIME, string.Empty);
+		if (cloudPlayTimeText.Equals(string.Empty) && localPlayTimeText.Equals(string.Empty))
 		{
-			this.mSaveKit = psaveKit;
+			this.mSaveKit = cloudKit;
 			return;
 		}
-		else if (@string.Equals(string.Empty) && !string2.Equals(string.Empty))
+		else if (cloudPlayTimeText.Equals(string.Empty) && !localPlayTimeText.Equals(string.Empty))
 		{
 			return;
 		}
-		else if (string2.Equals(string.Empty) && !@string.Equals(string.Empty))
+		else if (localPlayTimeText.Equals(string.Empty) && !cloudPlayTimeText.Equals(string.Empty))
 		{
-			this.mSaveKit = psaveKit;
+			this.mSaveKit = cloudKit;
 			return;
 		}
 		// TimeSpan.Parse throws on malformed text; on equal playtime the local save is kept.
-		TimeSpan value = TimeSpan.Parse(@string);
-		TimeSpan value2 = TimeSpan.Parse(string2);
-		if (value > value2)
+		TimeSpan cloudPlayTime = TimeSpan.Parse(cloudPlayTimeText);
+		TimeSpan localPlayTime = TimeSpan.Parse(localPlayTimeText);
+		if (cloudPlayTime > localPlayTime)
 		{
-			this.mSaveKit = psaveKit;
+			this.mSaveKit = cloudKit;
 			return;
 		}
 	}

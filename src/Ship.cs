@@ -87,9 +87,9 @@ public class Ship : MonoBehaviour
 			{
 				// Fever multiplies damage by 2 plus the trooper bonus, in hundredths: a 0.5 bonus
 				// gives 250, so 1000 becomes 2500.
-				float num = 2f + TrooperPassive.ins.fighterAtkWhenFeverPersent;
-				int num2 = (int)(num * 100f);
-				return this.mDmg * (BigInt)num2 / (BigInt)100;
+				float feverMultiplier = 2f + TrooperPassive.ins.fighterAtkWhenFeverPersent;
+				int multiplierPercent = (int)(feverMultiplier * 100f);
+				return this.mDmg * (BigInt)multiplierPercent / (BigInt)100;
 			}
 			return this.mDmg;
 		}
@@ -168,8 +168,8 @@ public class Ship : MonoBehaviour
 		}
 		InfoShipUpgrade infoShipUpgrade = DicShipUpgrade.Data(index);
 		string path = "Fighters/Fighter" + infoShipUpgrade.index.ToString("00");
-		GameObject gameObject = PUtil.InstanceGameObject(path, base.transform);
-		gameObject.name = "Body";
+		GameObject body = PUtil.InstanceGameObject(path, base.transform);
+		body.name = "Body";
 		this.tnBody = base.transform.Find("Body");
 		this.mShootPoint = base.transform.Find("Body").Find("shootPoint");
 	}
@@ -244,18 +244,18 @@ public class Ship : MonoBehaviour
 
 	private void ChangeBladeBody(int index)
 	{
-		string text = index.ToString();
+		string bodyName = index.ToString();
 		// Skips the rebuild when the same spinner body is requested again.
-		if (text.Equals(this.mOldBodyName))
+		if (bodyName.Equals(this.mOldBodyName))
 		{
 			return;
 		}
 		this.spinObject.DestroyBody();
-		this.mOldBodyName = text;
-		GameObject gameObject = PUtil.InstanceGameObject("SpinObject/" + text, this.spinObject.transform);
-		gameObject.name = "Body";
-		this.spinObject.Body = gameObject.transform;
-		this.spinObject.SetSpinAudio(gameObject.GetComponent<JustDataAudioClip>().clip);
+		this.mOldBodyName = bodyName;
+		GameObject body = PUtil.InstanceGameObject("SpinObject/" + bodyName, this.spinObject.transform);
+		body.name = "Body";
+		this.spinObject.Body = body.transform;
+		this.spinObject.SetSpinAudio(body.GetComponent<JustDataAudioClip>().clip);
 		this.FindBlades();
 	}
 
