@@ -81,14 +81,14 @@ public class GmChangeAccount : MonoBehaviour {
         if (kit.IsEmptyData) {
             CompaireData_Now_Result(LoginMode.GUEST);
         } else {
-            int guestLevel = UserLevel.GetLevel(kit);
-            int cloudLevel = UserLevel.GetLevel(nowKit);
-            TimeSpan spGuestPlayTime = PlayerInfo.GetTotalPlayTime(kit);
-            TimeSpan spCloudPlayTime = PlayerInfo.GetTotalPlayTime(nowKit);
-            // Labels are crossed on purpose by the caller: the loaded kit's values go to the cloud
-            // label and the current data's to the guest label.
-            UiAskResolveDataConflict.Ins.SetGuest(cloudLevel, spCloudPlayTime);
-            UiAskResolveDataConflict.Ins.SetCloud(guestLevel, spGuestPlayTime);
+            int cloudLevel = UserLevel.GetLevel(kit);
+            int guestLevel = UserLevel.GetLevel(nowKit);
+            TimeSpan spCloudPlayTime = PlayerInfo.GetTotalPlayTime(kit);
+            TimeSpan spGuestPlayTime = PlayerInfo.GetTotalPlayTime(nowKit);
+            // The loaded kit's values go to the cloud label and the current data's to the guest
+            // label.
+            UiAskResolveDataConflict.Ins.SetGuest(guestLevel, spGuestPlayTime);
+            UiAskResolveDataConflict.Ins.SetCloud(cloudLevel, spCloudPlayTime);
             UiAskResolveDataConflict.Ins.BringIn((mode) => CompaireData_Now_Result(mode));
         }
     }

@@ -75,10 +75,10 @@ public class GmSocial {
         } else {
             // ExtraData is expected as own score, score array and id-to-nickname map, in that
             // order.
-            object[] oo = (object[])result.ExtraData;
-            IScore rank = (IScore)oo[0];
-            IScore[] rankScoreArray = (IScore[])oo[1];
-            Dictionary<string, string> dicNickname = (Dictionary<string, string>)oo[2];
+            object[] extraData = (object[])result.ExtraData;
+            IScore rank = (IScore)extraData[0];
+            IScore[] rankScoreArray = (IScore[])extraData[1];
+            Dictionary<string, string> dicNickname = (Dictionary<string, string>)extraData[2];
 
             PRank pRank = new PRank();
             pRank.Id = rank.userID;
@@ -94,27 +94,27 @@ public class GmSocial {
 
             List<PRank> list = new List<PRank>();
             for (int i = 0; i < rankScoreArray.Length; i++) {
-                PRank tem = new PRank();
-                tem.Id = rankScoreArray[i].userID;
-                tem.Rank = rankScoreArray[i].rank;
+                PRank ranker = new PRank();
+                ranker.Id = rankScoreArray[i].userID;
+                ranker.Rank = rankScoreArray[i].rank;
                 // Any listed entry without a nickname fails the whole download rather than being
                 // skipped.
-                if (!dicNickname.ContainsKey(tem.Id)) {
+                if (!dicNickname.ContainsKey(ranker.Id)) {
                     result.SetFail(0, Msg.RANKING_INFOMATION_INCOREECT);
                     PResult.Toss(mOnDownloadSocialRank, result);
                     return;
                 }
-                tem.Name = dicNickname[tem.Id];
-                tem.OriginalData = rankScoreArray[i];
+                ranker.Name = dicNickname[ranker.Id];
+                ranker.OriginalData = rankScoreArray[i];
 
-                list.Add(tem);
+                list.Add(ranker);
             }
 
             // On success ExtraData is replaced with the own PRank and the PRank list.
-            oo = new object[2];
-            oo[0] = pRank;
-            oo[1] = list;
-            result.ExtraData = oo;
+            extraData = new object[2];
+            extraData[0] = pRank;
+            extraData[1] = list;
+            result.ExtraData = extraData;
             PResult.Toss(mOnDownloadSocialRank, result);
         }
     }
