@@ -195,9 +195,9 @@ public class GmCalc  {
     public static int GetAbleStar(int clearStage){
         // One star per ten cleared stages, plus inboundCount times that same amount; stage 57 with
         // 2 inbounds gives 5+10 = 15 before the star percent bonus.
-        int valueAbleGold = clearStage / 10;
+        int stageStars = clearStage / 10;
         int inboundAddValue = (int)(PlayerInfo.Ins.inboundCount * ((SInt)(clearStage/10)));
-        int result = valueAbleGold + inboundAddValue;
+        int result = stageStars + inboundAddValue;
         if (StarManager.ins.inboundUp > 0) {
             result += (int)(result * (StarManager.ins.inboundUp / 100f));
         }

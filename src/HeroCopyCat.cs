@@ -30,9 +30,9 @@ public class HeroCopyCat : MonoBehaviour {
     public void StartAttack(int duration) {                //스킬사용하면 전함과 동일하게 행동한다
         int level = GameLevel.SkillLevel(Const.INDEX_SKILL_HERO_COPY);
         InfoSkill info = DicSkill.Data(Const.INDEX_SKILL_HERO_COPY);
-        float shootTic = GmCalc.Skill_HeroCopy_ShootPerSec(info, level);
+        float shootPerSec = GmCalc.Skill_HeroCopy_ShootPerSec(info, level);
         // Interval in seconds between shots; a zero shoot rate would give infinity.
-        float interval = 1 / shootTic;
+        float interval = 1 / shootPerSec;
 
         StartAttack(Ship.ins.Dmg, interval);
         StartCoroutine( StopRoutine(duration));

@@ -174,11 +174,11 @@ public class ItemNewMark : MonoBehaviour
     private void SetCondition_Skill()
     {
         int index = infobase.index;
-        var bc = GameCost.Skill_BuyCost((InfoSkill)infobase);
+        var buyCost = GameCost.Skill_BuyCost((InfoSkill)infobase);
         var hasSkill = GmCheck.HasSkill(index);
         if (hasSkill == false)
         {
-            SetCondition_AddEvent(bc);
+            SetCondition_AddEvent(buyCost);
         }
         else
         {
@@ -194,8 +194,8 @@ public class ItemNewMark : MonoBehaviour
         int level = GameLevel.SpinnerSpeedLevel();
         if (level == 1)
         {
-            var wc = GameCost.WeaponSpeedUpgradeCost();
-            SetCondition_AddEvent(wc);
+            var upgradeCost = GameCost.WeaponSpeedUpgradeCost();
+            SetCondition_AddEvent(upgradeCost);
         }
         else
         {
@@ -210,9 +210,9 @@ public class ItemNewMark : MonoBehaviour
     {
         if (GameLevel.WeaponIndex == 1 && GameLevel.WeaponLevel == 0)
         {
-            var wc = GameCost.WeaponAtkUpgradeCost();
+            var upgradeCost = GameCost.WeaponAtkUpgradeCost();
 
-            SetCondition_AddEvent(wc);
+            SetCondition_AddEvent(upgradeCost);
         }
         else
         {

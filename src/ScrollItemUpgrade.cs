@@ -29,7 +29,7 @@ public class ScrollItemUpgrade : MonoBehaviour
     /// This holds the star cost or the inbound stage, used by the int-based checks, while
     /// mUpgradeCost holds the gold cost.
     /// </summary>
-    private int mSomeoneCost;
+    private int mIntCost;
 
     public UISprite[] trooperIoncs;
 
@@ -412,7 +412,7 @@ public class ScrollItemUpgrade : MonoBehaviour
         {
             // The stage is stored only when inbound is not yet possible; the blind for inbound
             // reads GmCheck.canInbound and not this value.
-            mSomeoneCost = GmCalc.nextInboundStage;
+            mIntCost = GmCalc.nextInboundStage;
             lbOneLine.text = string.Format(Msg.DESC_BTN_INBOUND, GmCalc.nextInboundStage);
         }
 
@@ -424,14 +424,14 @@ public class ScrollItemUpgrade : MonoBehaviour
         if (StarManager.ins.HasSkill(infoBase.index) == false)
         {
             lbNormalUpgrade.text = Msg.BUY;
-            mSomeoneCost = GameCost.Star_BuyCost(infoBase.index);
-            lbNormalGold.text = string.Format(Msg.X_STAR, mSomeoneCost);
+            mIntCost = GameCost.Star_BuyCost(infoBase.index);
+            lbNormalGold.text = string.Format(Msg.X_STAR, mIntCost);
         }
         else
         {
             lbNormalUpgrade.text = GameDesc.StarBtnDesc(infoBase.index);
-            mSomeoneCost = GameCost.Star_UpgradeCost(infoBase.index);
-            lbNormalGold.text = string.Format(Msg.X_STAR, mSomeoneCost);
+            mIntCost = GameCost.Star_UpgradeCost(infoBase.index);
+            lbNormalGold.text = string.Format(Msg.X_STAR, mIntCost);
         }
 
         DisplayUpgradeState();
@@ -631,7 +631,7 @@ public class ScrollItemUpgrade : MonoBehaviour
     private void DisplayUpgradeState_Star()
     {
         // Stars are cut down to int before the comparison with the cached star cost.
-        if ((int)PlayerInfo.Ins.Star >= mSomeoneCost)
+        if ((int)PlayerInfo.Ins.Star >= mIntCost)
         {
             if (goBlind.activeSelf)
             {
@@ -664,8 +664,8 @@ public class ScrollItemUpgrade : MonoBehaviour
         for (int i = 0; i < cnt; i++)
         {
             TrooperSkillSet skillSet = data.skillSetAll[i];
-            var st = trooperIoncs[i];
-            UpdateTrooperIcon(skillSet, st, trooperLevel);
+            var stIcon = trooperIoncs[i];
+            UpdateTrooperIcon(skillSet, stIcon, trooperLevel);
         }
     }
 

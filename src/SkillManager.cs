@@ -21,10 +21,10 @@ public class SkillManager : MonoBehaviour {
 	{
 		foreach (var it in DicSkill.dicData)
 		{
-			Skill spm = AddSkill(it.Value.index);
-			spm.Index = it.Value.index;
-			spm.Level = 0;
-			mSkills.Add(it.Key, spm);
+			Skill skill = AddSkill(it.Value.index);
+			skill.Index = it.Value.index;
+			skill.Level = 0;
+			mSkills.Add(it.Key, skill);
 		}
 		
 		foreach (var it in skillLevel)
