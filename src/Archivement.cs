@@ -557,7 +557,7 @@ public class Archivement : MonoBehaviour
         if (info.haveStep)
         {
             int steps = info.goals.Length;
-            return ((float)step / (float)steps)*100.0f;
+            return ((float)step / steps)*100.0f;
         }
         return 100;
     }

@@ -70,7 +70,7 @@ public class AutoSpin : MonoBehaviour {
             remainTime -= Time.deltaTime;
             // Goes from 1 down to 0 for the cooldown display. Example: 10 s duration with 2.5 s
             // left gives 0.25.
-            cooldownPersent = (float)remainTime / duration;
+            cooldownPersent = remainTime / duration;
 
             if (remainTime <= 0.0f)
             {

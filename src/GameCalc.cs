@@ -91,7 +91,7 @@ public class GameCalc
     {
         get
         {
-            int inboundCount = (int)PlayerInfo.Ins.inboundCount;
+            int inboundCount = PlayerInfo.Ins.inboundCount;
             // The cap rises by 30 per reset and is clamped to the last enemy index. For example, 2
             // resets gives a cap of 90.
             int nextStage = (inboundCount + 1) * 30;

@@ -26,7 +26,7 @@ public class GameCore : MonoBehaviour
 	// 우주선 공격. 우주선 스킬
 	public void MonsterHit(DamageInfo dmgInfo)
 	{
-		DamagedType type = (DamagedType)Monster.ins.Damaged(ref dmgInfo);
+		DamagedType type = Monster.ins.Damaged(ref dmgInfo);
 
 		ProcessCriticalDamageEffect(dmgInfo);
 		ProcessDmamgeScroll(dmgInfo);
@@ -37,7 +37,7 @@ public class GameCore : MonoBehaviour
 	// 메인 총알 발사하여 때리기
 	public void HitMissile(Missile missile, DamageInfo dmgInfo)
 	{
-		DamagedType type = (DamagedType)Monster.ins.Damaged(ref dmgInfo);
+		DamagedType type = Monster.ins.Damaged(ref dmgInfo);
 
 		ProcessCriticalDamageEffect(dmgInfo);
 		ProcessDmamgeScroll(dmgInfo);
@@ -1031,13 +1031,13 @@ public class GameCore : MonoBehaviour
 
 		// Skill multiplier on ship damage, then star bonus in percent; 1000 with bombingAtkUp 20
 		// gives 1200.
-		BigInt dmg = Ship.ins.Dmg * (BigInt)GmCalc.Skill_SkilBomb_Dmg(skill, level);
+		BigInt dmg = Ship.ins.Dmg * GmCalc.Skill_SkilBomb_Dmg(skill, level);
 		
 		// 스타
 		if (StarManager.ins.bombingAtkUp > 0)
 		{
 			// 보너스 데미지
-			dmg += (dmg * (BigInt)StarManager.ins.bombingAtkUp / (BigInt)100);
+			dmg += (dmg * StarManager.ins.bombingAtkUp / 100);
 		}
 
 		return dmg;

@@ -147,7 +147,7 @@ public class GameDesc
             case "gold":            
                 // A gold offer's amount scales with the current monster's gold, so the displayed
                 // value changes as the player progresses.
-                s = string.Format(s, (Monster.ins.monsterGold * (BigInt)info.reward).ToGameDisplay());
+                s = string.Format(s, (Monster.ins.monsterGold * info.reward).ToGameDisplay());
                 break;
             case "jewel":            
                 s = string.Format(s, info.reward);

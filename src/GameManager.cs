@@ -56,7 +56,7 @@ public class GameManager : MonoBehaviour
         // Follows StarManager per the ordering note above.
         TrooperPassive.ins.Init(PlayerInfo.Ins.troopers);
         Ship.ins.Init(SaveManager.ins.data, PlayerInfo.Ins.shipIndex, PlayerInfo.Ins.spinnerIndex);
-        SideWinder.ins.Init((int)PlayerInfo.Ins.inboundCount);
+        SideWinder.ins.Init(PlayerInfo.Ins.inboundCount);
 
         AutoSpin70.ins.Init(SaveManager.ins.data);
         UiBlaster.ins.Init();

@@ -181,7 +181,7 @@ public class GmCalc  {
     /// 다음도달 스테이지를 가져온다
     /// </summary>
     public static int nextInboundStage { get{
-            int count = (int)PlayerInfo.Ins.inboundCount;
+            int count = PlayerInfo.Ins.inboundCount;
             // Example: inboundCount 2 gives (3)*20+10 = 70; the result is capped at stage 100.
             int next = (count + 1) * 20 + 10; //공식 (Info.inboundCount + 1)* 20 + 10
     	    int result = Mathf.Min( 100, next); //100단계꺼머같은 값은 무시하고 100단계까지만 되도록 합니다
@@ -231,7 +231,7 @@ public class GmCalc  {
     public static BigInt GoldUpByStar(BigInt gold){
         if(StarManager.ins.goldUp > 0){
             // Integer percent: 250 gold with goldUp 10 gives 275; fractions are dropped.
-            gold += gold * (BigInt)StarManager.ins.goldUp / (BigInt)100;
+            gold += gold * StarManager.ins.goldUp / 100;
         }
         return gold;
     }

@@ -51,7 +51,7 @@ public class Homework : MonoBehaviour {
     public BigInt rewardGoldDouble {
         get {
             if (isDoubleGain) {
-                return rewardGold * (BigInt)2;
+                return rewardGold * 2;
             }else {
                 return rewardGold;
             }

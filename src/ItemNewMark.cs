@@ -159,7 +159,7 @@ public class ItemNewMark : MonoBehaviour
     /// </summary>
     private void SetCondition_Inbound()
     {
-        int count = (int)PlayerInfo.Ins.inboundCount;
+        int count = PlayerInfo.Ins.inboundCount;
         int inboundStage = GmCalc.nextInboundStage;
         
         if (count == 0)

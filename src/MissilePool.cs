@@ -38,7 +38,7 @@ public class MissilePool : MonoBehaviour {
 	 */
 	Missile CreateMissile() {
 		// New missiles are parented under the pool and start inactive; Shoot activates them.
-		var newGO = (GameObject)Instantiate(mRes.gameObject);
+		var newGO = Instantiate(mRes.gameObject);
 		newGO.transform.SetParent(this.transform);
 		newGO.SetActive(false);
 		return newGO.GetComponent<Missile>();

@@ -87,7 +87,7 @@ public class Monster : MonoBehaviour {
 				if(TrooperPassive.ins.criticalAtkUpPersent > 0) { percent += (int) TrooperPassive.ins.criticalAtkUpPersent; }
 				// Critical damage is integer BigInt math: base 13 percent plus passive bonus, e.g.
 				// dmg 1000 with 13 percent gives 1000 + 130 = 1130.
-				dmgInfo.dmg = dmgInfo.dmg + dmgInfo.dmg * (BigInt)percent / (BigInt)100;
+				dmgInfo.dmg = dmgInfo.dmg + dmgInfo.dmg * percent / 100;
 				dmgInfo.changedCriticalDamage = true;
 				return DamagedType.CriticalHit;
 			}
@@ -133,14 +133,14 @@ public class Monster : MonoBehaviour {
 
 		DamagedType damagedType = ProcessCritical(ref dmgInfo);
 		hp -= dmgInfo.dmg;
-		if (hp <= (BigInt)0) {
+		if (hp <= 0) {
 			// Clamped at zero so the gauge never shows negative health.
-			hp = (BigInt)0;
+			hp = 0;
 		}
 		// Ratio uses the double mirrors because BigInt cannot be divided to a fraction here.
 		hpPersent = (float)(fHp / fMaxHp);
 		UiMonsterGauge.ins.Gauge(hp.ToGameDisplay(), hpPersent);
-		if (hp <= (BigInt)0) {
+		if (hp <= 0) {
 			// mDead is set before onDead runs so further hits in the same frame are refused; it is
 			// cleared only at the end of ChangeMonsterBody.
 			mDead = true;
@@ -196,7 +196,7 @@ public class Monster : MonoBehaviour {
 		GameObject oldMonster = mMonsterHolder;
 
 		if (mMonsterHolder != null) {
-			spinePlayer.PlayStop("hit", (float)0.2);
+			spinePlayer.PlayStop("hit", 0.2f);
 			PSoundManager.ins.PlayOneShot(clipDeath);
 			DeathPtc.ins.Play(mHitPos);
 
@@ -280,7 +280,7 @@ public class Monster : MonoBehaviour {
 			int down = (int)(TrooperPassive.ins.monsterHpDownPersent * 100.0f);
 			// Passive reduction is in percent with two decimals kept: 12.5 percent gives down
 			// 1250, so hp 10000 loses 1250.
-			hp -= hp * (BigInt)down / (BigInt)10000;
+			hp -= hp * down / 10000;
 		}
 
 		if (IsPingpongMonster(mMonsterPrefabName)) {
@@ -370,10 +370,10 @@ public class Monster : MonoBehaviour {
 	public void Init (PSaveKit saveKit) {
 		InitAnimBlasterDamage();
 
-		monsterIndexForNomal = saveKit.GetInt((int)DataKey.MonsterIndex, 1);
-		monsterIndexForBossFail = saveKit.GetInt((int)DataKey.MonsterIndexBossFail, 1);
-		bossFail = saveKit.GetBool((int)DataKey.MonsterBossFail, false);
-		lastestIndex = saveKit.GetInt((int)DataKey.MonsterLastestIndex, 1);
+		monsterIndexForNomal = saveKit.GetInt(DataKey.MonsterIndex, 1);
+		monsterIndexForBossFail = saveKit.GetInt(DataKey.MonsterIndexBossFail, 1);
+		bossFail = saveKit.GetBool(DataKey.MonsterBossFail, false);
+		lastestIndex = saveKit.GetInt(DataKey.MonsterLastestIndex, 1);
 
 		// Guards against zero or negative saved indices; stages start at 1.
 		if (monsterIndexForNomal <= 0) {
@@ -401,15 +401,15 @@ public class Monster : MonoBehaviour {
 	public void Save(PSaveKit saveKit, bool inbound) {
 		if (inbound) {
 			// An inbound save writes starting values, discarding current progress.
-			saveKit.SetInt((int)DataKey.MonsterIndex, 1);
-			saveKit.SetInt((int)DataKey.MonsterIndexBossFail, 1);
-			saveKit.SetBool((int)DataKey.MonsterBossFail, false);
-			saveKit.SetInt((int)DataKey.MonsterLastestIndex, 1);
+			saveKit.SetInt(DataKey.MonsterIndex, 1);
+			saveKit.SetInt(DataKey.MonsterIndexBossFail, 1);
+			saveKit.SetBool(DataKey.MonsterBossFail, false);
+			saveKit.SetInt(DataKey.MonsterLastestIndex, 1);
 		} else {
-			saveKit.SetInt((int)DataKey.MonsterIndex, monsterIndexForNomal);
-			saveKit.SetInt((int)DataKey.MonsterIndexBossFail, monsterIndexForBossFail);
-			saveKit.SetBool((int)DataKey.MonsterBossFail, bossFail);
-			saveKit.SetInt((int)DataKey.MonsterLastestIndex, lastestIndex);
+			saveKit.SetInt(DataKey.MonsterIndex, monsterIndexForNomal);
+			saveKit.SetInt(DataKey.MonsterIndexBossFail, monsterIndexForBossFail);
+			saveKit.SetBool(DataKey.MonsterBossFail, bossFail);
+			saveKit.SetInt(DataKey.MonsterLastestIndex, lastestIndex);
 		}
 	}
 

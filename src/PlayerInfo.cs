@@ -119,13 +119,13 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	public void PlusGold(BigInt g)
 	{
-		if (g > (BigInt)0)
+		if (g > 0)
 		{
 			this.mGold += g;
 			PUtil.Toss(this.onPlusGold, g);
 			PUtil.Toss(this.onChangedGold, new object[0]);
 		}
-		else if (g < (BigInt)0)
+		else if (g < 0)
 		{
 			this.mGold += g;
 			PUtil.Toss(this.onChangedGold, new object[0]);
@@ -180,7 +180,7 @@ public class PlayerInfo : MonoBehaviour
 		this.SetJewel(new SInt(kit.GetInt(DataKey.PlayerJewl, 0)));
 		this.SetStar(new SInt(kit.GetInt(DataKey.PlayerStar, 0)));
 		this.SetPiece(new BigInt(kit.GetString(DataKey.PlayerShipPiece, "0")));
-		this.inboundCount = (SInt)kit.GetInt(DataKey.InboundCount, 0);
+		this.inboundCount = kit.GetInt(DataKey.InboundCount, 0);
 		this.spinSpeedIndex = kit.GetInt(DataKey.SpinSpeedIndex, 1);
 		this.troopers = kit.GetObject<Dictionary<int, int>>(DataKey.Trooper, new Dictionary<int, int>());
 		this.skillUsedTime = kit.GetObject<Dictionary<int, DateTime>>(DataKey.SkillUsedTime, new Dictionary<int, DateTime>());
@@ -190,7 +190,7 @@ public class PlayerInfo : MonoBehaviour
 		this.monsterKillCount = new SInt(kit.GetInt(DataKey.PlayerMonsterKillCount, 0));
 		this.meteorGetCount = new SInt(kit.GetInt(DataKey.PlayerStarGetCount, 0));
 		this.finishedTutorial = kit.GetBool(DataKey.Tutorial_Finish, false);
-		this.timeMacine = (SInt)kit.GetInt(DataKey.TIME_MACINE, 0);
+		this.timeMacine = kit.GetInt(DataKey.TIME_MACINE, 0);
 		this.shipIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, 1);
 		this.spinnerIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, 1);
 		this.hasShipIndex = kit.GetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, new List<int>());
@@ -233,13 +233,13 @@ public class PlayerInfo : MonoBehaviour
 			kit.SetObject<Dictionary<int, int>>(DataKey.SkillLevel, this.skillLevel);
 		}
 		kit.SetString(DataKey.PlayerShipPiece, this.piece.ToString());
-		kit.SetInt(DataKey.PlayerJewl, (int)this.Jewel);
-		kit.SetInt(DataKey.PlayerStar, (int)this.Star);
-		kit.SetInt(DataKey.InboundCount, (int)this.inboundCount);
-		kit.SetInt(DataKey.PlayerMonsterKillCount, (int)this.monsterKillCount);
-		kit.SetInt(DataKey.PlayerStarGetCount, (int)this.meteorGetCount);
+		kit.SetInt(DataKey.PlayerJewl, this.Jewel);
+		kit.SetInt(DataKey.PlayerStar, this.Star);
+		kit.SetInt(DataKey.InboundCount, this.inboundCount);
+		kit.SetInt(DataKey.PlayerMonsterKillCount, this.monsterKillCount);
+		kit.SetInt(DataKey.PlayerStarGetCount, this.meteorGetCount);
 		kit.SetBool(DataKey.Tutorial_Finish, this.finishedTutorial);
-		kit.SetInt(DataKey.TIME_MACINE, (int)this.timeMacine);
+		kit.SetInt(DataKey.TIME_MACINE, this.timeMacine);
 		kit.SetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, this.shipIndex);
 		kit.SetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, this.spinnerIndex);
 		kit.SetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, this.hasShipIndex);

@@ -89,7 +89,7 @@ public class Ship : MonoBehaviour
 				// gives 250, so 1000 becomes 2500.
 				float feverMultiplier = 2f + TrooperPassive.ins.fighterAtkWhenFeverPersent;
 				int multiplierPercent = (int)(feverMultiplier * 100f);
-				return this.mDmg * (BigInt)multiplierPercent / (BigInt)100;
+				return this.mDmg * multiplierPercent / 100;
 			}
 			return this.mDmg;
 		}
@@ -189,7 +189,7 @@ public class Ship : MonoBehaviour
 	{
 		get
 		{
-			return this.Dmg * (BigInt)this.spinObject.shootPerSec;
+			return this.Dmg * this.spinObject.shootPerSec;
 		}
 	}
 

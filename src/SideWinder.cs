@@ -115,7 +115,7 @@ public class SideWinder : MonoBehaviour {
 		// The passive bonus adds to the base multiplier, truncated to an int. For example, 10 +
 		// 25.7 gives 35 times the ship damage.
 		int mul = mDamageMulti + (int)TrooperPassive.ins.blasterAtkPersent;
-		return new DamageInfo(Ship.ins.Dmg * (BigInt)mul, Who.Blaster);
+		return new DamageInfo(Ship.ins.Dmg * mul, Who.Blaster);
 	}
 
 }

@@ -640,7 +640,7 @@ public class TutorialManager : MonoBehaviour {
     
     IEnumerator Tutorial_Inbound() {
         
-        if ((int)PlayerInfo.Ins.inboundCount > 0) {
+        if (PlayerInfo.Ins.inboundCount > 0) {
 
             GameFlag.ins.AddSavedFlag(Const.FLAG_TUTORIAL_INBOUND);
 
@@ -688,7 +688,7 @@ public class TutorialManager : MonoBehaviour {
                 UiHandGuide.ins.BringIn(UiMenuFighter.ins.InboundMenuItem().goBtnBG.transform);
             }
             
-            if ((int)PlayerInfo.Ins.inboundCount > 0) {
+            if (PlayerInfo.Ins.inboundCount > 0) {
                 break;
             }
             
