@@ -48,7 +48,7 @@ public class PlayerInfo : MonoBehaviour
 	public void SetStar(SInt v)
 	{
 		this.mStar = v;
-		PUtil.Toss(this.onChangedStar, new object[0]);
+		PUtil.Toss(this.onChangedStar);
 	}
 
 	[Header("업그레이드")]
@@ -75,7 +75,7 @@ public class PlayerInfo : MonoBehaviour
 				PUtil.Toss(this.ActionPlusStar, (int)(value - this.mStar));
 			}
 			this.mStar = value;
-			PUtil.Toss(this.onChangedStar, new object[0]);
+			PUtil.Toss(this.onChangedStar);
 		}
 	}
 
@@ -98,19 +98,19 @@ public class PlayerInfo : MonoBehaviour
 	public void SetPiece(BigInt g)
 	{
 		this.mPiece = g;
-		PUtil.Toss(this.onChangedShipPiece, new object[0]);
+		PUtil.Toss(this.onChangedShipPiece);
 	}
 
 	public void SetGold(BigInt g)
 	{
 		this.mGold = g;
-		PUtil.Toss(this.onChangedGold, new object[0]);
+		PUtil.Toss(this.onChangedGold);
 	}
 
 	public void PlusPiece(BigInt g)
 	{
 		this.mPiece += g;
-		PUtil.Toss(this.onChangedShipPiece, new object[0]);
+		PUtil.Toss(this.onChangedShipPiece);
 	}
 
 	/// <summary>
@@ -123,19 +123,19 @@ public class PlayerInfo : MonoBehaviour
 		{
 			this.mGold += g;
 			PUtil.Toss(this.onPlusGold, g);
-			PUtil.Toss(this.onChangedGold, new object[0]);
+			PUtil.Toss(this.onChangedGold);
 		}
 		else if (g < 0)
 		{
 			this.mGold += g;
-			PUtil.Toss(this.onChangedGold, new object[0]);
+			PUtil.Toss(this.onChangedGold);
 		}
 	}
 
 	public void SetJewel(SInt v)
 	{
 		this.mJewl = v;
-		PUtil.Toss(this.onChangedJewl, new object[0]);
+		PUtil.Toss(this.onChangedJewl);
 	}
 
 	public SInt Jewel
@@ -153,7 +153,7 @@ public class PlayerInfo : MonoBehaviour
 				PUtil.Toss(this.ActionPlusJewel, (int)(value - this.mJewl));
 			}
 			this.mJewl = value;
-			PUtil.Toss(this.onChangedJewl, new object[0]);
+			PUtil.Toss(this.onChangedJewl);
 		}
 	}
 
@@ -166,7 +166,7 @@ public class PlayerInfo : MonoBehaviour
 		set
 		{
 			this.mSpinSpeedIndex = value;
-			PUtil.Toss(this.onChangedSpinSpeedIndex, new object[0]);
+			PUtil.Toss(this.onChangedSpinSpeedIndex);
 		}
 	}
 
@@ -254,8 +254,8 @@ public class PlayerInfo : MonoBehaviour
 		if (!this.activeEvent)
 		{
 			this.activeEvent = true;
-			Monster.ins.onDead = (Action)Delegate.Combine(Monster.ins.onDead, new Action(this.OnDeadMonster));
-			Meteor.ins.onTouchedMeteor = (Action)Delegate.Combine(Meteor.ins.onTouchedMeteor, new Action(this.OnTouchedMeteor));
+			Monster.ins.onDead += this.OnDeadMonster;
+			Meteor.ins.onTouchedMeteor += this.OnTouchedMeteor;
 		}
 	}
 
@@ -267,11 +267,11 @@ public class PlayerInfo : MonoBehaviour
 			// The null checks let teardown run after Monster or Meteor is already gone.
 			if (Monster.ins != null)
 			{
-				Monster.ins.onDead = (Action)Delegate.Remove(Monster.ins.onDead, new Action(this.OnDeadMonster));
+				Monster.ins.onDead -= this.OnDeadMonster;
 			}
 			if (Meteor.ins != null)
 			{
-				Meteor.ins.onTouchedMeteor = (Action)Delegate.Remove(Meteor.ins.onTouchedMeteor, new Action(this.OnTouchedMeteor));
+				Meteor.ins.onTouchedMeteor -= this.OnTouchedMeteor;
 			}
 		}
 	}
@@ -295,7 +295,7 @@ public class PlayerInfo : MonoBehaviour
 		set
 		{
 			this.mMonsterKillCount = value;
-			PUtil.Toss(this.onChangedMonsterKill, new object[0]);
+			PUtil.Toss(this.onChangedMonsterKill);
 		}
 	}
 
@@ -308,7 +308,7 @@ public class PlayerInfo : MonoBehaviour
 		set
 		{
 			this.mStarGetCount = value;
-			PUtil.Toss(this.onChangedStarGetCount, new object[0]);
+			PUtil.Toss(this.onChangedStarGetCount);
 		}
 	}
 
@@ -321,7 +321,7 @@ public class PlayerInfo : MonoBehaviour
 		set
 		{
 			this.mInboundCount = value;
-			PUtil.Toss(this.onChangedInboundCount, new object[0]);
+			PUtil.Toss(this.onChangedInboundCount);
 		}
 	}
 
@@ -388,13 +388,13 @@ public class PlayerInfo : MonoBehaviour
 	{
 		this.skillUsedTime.Add(index, PRealDate.Time);
 		this.skillLevel.Add(index, 1);
-		PUtil.Toss(this.onBuySkill, new object[0]);
+		PUtil.Toss(this.onBuySkill);
 	}
 
 	public void UpgradeSkill(int index, int level)
 	{
 		this.skillLevel[index] = level;
-		PUtil.Toss(this.onUpgradeSkill, new object[0]);
+		PUtil.Toss(this.onUpgradeSkill);
 	}
 
 	public bool HasTrooper(int index)
@@ -413,7 +413,7 @@ public class PlayerInfo : MonoBehaviour
 	public void SetTrooperLevel(int index, int lv)
 	{
 		this.troopers[index] = lv;
-		PUtil.Toss(this.onUpgradeTrooper, new object[0]);
+		PUtil.Toss(this.onUpgradeTrooper);
 	}
 
 	/// <summary>
@@ -422,7 +422,7 @@ public class PlayerInfo : MonoBehaviour
 	public void AddTrooper(int index)
 	{
 		this.troopers.Add(index, GameSetting.BASE_TROOPER_LV);
-		PUtil.Toss(this.onBuyTrooer, new object[0]);
+		PUtil.Toss(this.onBuyTrooer);
 	}
 
 	/// <summary>

@@ -26,13 +26,13 @@ public class RatingGame : MonoBehaviour
 		}
 		if (Monster.ins != null)
 		{
-			Monster.ins.onChanged = (Action)Delegate.Remove(Monster.ins.onChanged, new Action(this.OnChangedMonster));
+			Monster.ins.onChanged -= this.OnChangedMonster;
 		}
 	}
 
 	public void Init(PSaveKit kit)
 	{
-		Monster.ins.onChanged = (Action)Delegate.Combine(Monster.ins.onChanged, new Action(this.OnChangedMonster));
+		Monster.ins.onChanged += this.OnChangedMonster;
 		this.mRatingCount = kit.GetInt(DataKey.RATING_COUNT, 0);
 	}
 
@@ -48,7 +48,7 @@ public class RatingGame : MonoBehaviour
 		if (this.mRatingCount == 0 && Monster.ins.lastestIndex >= GameSetting.RATING_VIEW_STAGE)
 		{
 			this.mRatingCount++;
-			UiMsg.ins.BringIn(Msg.ASK_RATING_PLEASE, new Action<ResultBox>(this.ReulstRatingAsk), EMessageType.YesOrNo);
+			UiMsg.ins.BringIn(Msg.ASK_RATING_PLEASE, this.ReulstRatingAsk, EMessageType.YesOrNo);
 		}
 	}
 

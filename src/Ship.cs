@@ -108,7 +108,7 @@ public class Ship : MonoBehaviour
 		set
 		{
 			this.mSpinAtkIndex = value;
-			PUtil.Toss(this.onChangedIndex, new object[0]);
+			PUtil.Toss(this.onChangedIndex);
 		}
 	}
 
@@ -150,7 +150,7 @@ public class Ship : MonoBehaviour
 		this._missilePool02.Load(this.resMissile02, 50, 10);
 		this.spinAtkIndex = saveKit.GetInt(DataKey.SpinAtkIndex, 1);
 		this.spinAtkIncrease = saveKit.GetInt(DataKey.SpinAtkIncrease, 0);
-		this.spinObject.onOneSpin = (Action)Delegate.Combine(this.spinObject.onOneSpin, new Action(this.OnOneSpin));
+		this.spinObject.onOneSpin += this.OnOneSpin;
 		this.spinObject.Init(PlayerInfo.Ins.spinSpeedIndex);
 		this.SetBlade(shipIndex, spinnerIndex);
 		this.SetShip(shipIndex);
@@ -177,7 +177,7 @@ public class Ship : MonoBehaviour
 	public void CalcDamage()
 	{
 		this.Dmg = GmCalc.CalDamage_ShipAtk();
-		PUtil.Toss(this.onChangedDamage, new object[0]);
+		PUtil.Toss(this.onChangedDamage);
 	}
 
 	public void CalcSpinSpeed()
