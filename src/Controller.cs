@@ -205,7 +205,7 @@ public class Controller : MonoBehaviour {
 
     public void ProcessGameObjectTouch(Collider2D col) {
         switch (col.tag) {
-            case "BigStar":
+            case Const.TAG_BIGSTAR:
                 GameManager.ins.TouchMeteor();
                 break;
         }

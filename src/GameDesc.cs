@@ -144,24 +144,24 @@ public class GameDesc
         string s = DicLng.Data(info.descCode);
         switch (info.subCategory)
         {
-            case "gold":            
+            case Const.CATEGORY_GOLD:            
                 // A gold offer's amount scales with the current monster's gold, so the displayed
                 // value changes as the player progresses.
                 s = string.Format(s, (Monster.ins.monsterGold * info.reward).ToGameDisplay());
                 break;
-            case "jewel":            
+            case Const.CATEGORY_JEWEL:            
                 s = string.Format(s, info.reward);
                 break;
-            case "auto_special":
+            case Const.CATEGORY_AUTO_SPECIAL:
                 s = string.Format(s, GmCalc.Skill_AutoJewl_ActiveTime());
                 break;
-            case "break":            
+            case Const.CATEGORY_BREAK:            
                 s = string.Format(s, info.reward);
                 break;
-            case "buy":
-            case "reset_skill":
+            case Const.CATEGORY_BUY:
+            case Const.CATEGORY_RESET_SKILL:
                 break;
-            case "auto_ad":
+            case Const.CATEGORY_AUTO_AD:
                 // The "auto_ad" text always receives the fixed value 60, not a table value.
                 s = string.Format(s, GameSetting.ADS_AUTOSPIN_TIME); 
                 break;                
@@ -190,9 +190,9 @@ public class GameDesc
     {
         switch (effectType)
         {
-            case "ratio":
+            case Const.EFFECT_TYPE_RATIO:
                 return "%";
-            case "sec":
+            case Const.EFFECT_TYPE_SEC:
                 return "sec";
         }
         return string.Empty;

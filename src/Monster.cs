@@ -126,7 +126,7 @@ public class Monster : MonoBehaviour {
 			// stick-breaking skill is active.
 			if (canDefenceTrooperAttack && !BreakPingPongStick.ins.isActive) {
 				PSoundManager.ins.PlayEffect_Mix(trooperDefender.clipDefense);
-				this.trooperDefender.PlayAnimDefense("IDLE");
+				this.trooperDefender.PlayAnimDefense(Const.MONSTER_ANIM_IDLE);
 				return DamagedType.Defence;
 			}
 		}
@@ -147,7 +147,7 @@ public class Monster : MonoBehaviour {
 			PUtil.Toss(onDead);
 		} else {
 			if (dmgInfo.canHitAnim) {
-				spinePlayer.PlayLoop("hit", "IDLE");
+				spinePlayer.PlayLoop(Const.MONSTER_ANIM_HIT, Const.MONSTER_ANIM_IDLE);
 				shakeBody.PlayShake();
 			}
 		}
@@ -196,7 +196,7 @@ public class Monster : MonoBehaviour {
 		GameObject oldMonster = mMonsterHolder;
 
 		if (mMonsterHolder != null) {
-			spinePlayer.PlayStop("hit", 0.2f);
+			spinePlayer.PlayStop(Const.MONSTER_ANIM_HIT, 0.2f);
 			PSoundManager.ins.PlayOneShot(clipDeath);
 			DeathPtc.ins.Play(mHitPos);
 
@@ -501,7 +501,7 @@ public class Monster : MonoBehaviour {
 		HitPosUi = PUtil.GamePosToUiPos (mHitPos);
 		InitTrooperDefender ();
 
-		spinePlayer.PlayLoop("IDLE");
+		spinePlayer.PlayLoop(Const.MONSTER_ANIM_IDLE);
 
 		// SetInfo must follow CalMonsterPrefabName because name and hp depend on the chosen
 		// prefab.

@@ -335,7 +335,7 @@ public class PlayerInfo : MonoBehaviour
 		int masteredCount = 0;
 		foreach (KeyValuePair<int, InfoSkill> pair in DicSkill.dicData)
 		{
-			if (pair.Value.Category.Equals("fighter"))
+			if (pair.Value.Category.Equals(Const.CATEGORY_FIGHTER))
 			{
 				fighterSkillCount++;
 				int maxLevel = pair.Value.maxLevel;
@@ -354,7 +354,7 @@ public class PlayerInfo : MonoBehaviour
 		List<int> list = new List<int>();
 		foreach (KeyValuePair<int, InfoSkill> pair in DicSkill.dicData)
 		{
-			if (pair.Value.Category.Equals("fighter"))
+			if (pair.Value.Category.Equals(Const.CATEGORY_FIGHTER))
 			{
 				list.Add(pair.Value.index);
 			}

@@ -143,7 +143,7 @@ public class ScrollItemUpgrade : MonoBehaviour
 
     private void UpdateDisplay_WeaponAtk()
     {
-        SetIcon("fighter_icon");
+        SetIcon(Const.ICON_FIGHTER);
 
         if (GameCore.ins.isMaxLevelSpinAtk)
         {
@@ -162,7 +162,7 @@ public class ScrollItemUpgrade : MonoBehaviour
 
     private void UpdateDisplay_WeaponSpeed()
     {
-        SetIcon("spin_icon");
+        SetIcon(Const.ICON_SPINNER);
 
         int spinSpeedLev = GameLevel.SpinnerSpeedLevel();
         var spinSpeed = DicSpinSpeed.Data(PlayerInfo.Ins.spinSpeedIndex);
@@ -703,16 +703,16 @@ public class ScrollItemUpgrade : MonoBehaviour
         {
             // When the ad is not ready, this returns an empty string and UpdateRemain_Shop fills
             // the label with the countdown.
-            case "ad":
+            case Const.CATEGORY_AD:
                 if (AdTimer.ins.IsReady(info.index))
                 {
                     PRemainTime.InActive(lbOneLine.gameObject);
                     ret = Msg.SEE_AD;
                 }
                 break;
-            case "exchange":
-            case "skill":
-                if(info.subCategory == "auto_ad")
+            case Const.CATEGORY_EXCHANGE:
+            case Const.CATEGORY_SKILL:
+                if(info.subCategory == Const.CATEGORY_AUTO_AD)
                 {
                     ret = Msg.SEE_AD;
                 }
@@ -721,10 +721,10 @@ public class ScrollItemUpgrade : MonoBehaviour
                     ret = string.Format(Msg.JEWEL_X, info.cost);
                 }
                 break;
-            case "cash":
+            case Const.CATEGORY_CASH:
                 ret = PUnityInApp.ins.GetLocalizedPurchasePriceString(info.productId);
                 break;
-            case "pingpong":
+            case Const.CATEGORY_PINGPONG:
                 ret = string.Format(Msg.JEWEL_X, info.cost);
                 break;
         }

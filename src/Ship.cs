@@ -265,7 +265,7 @@ public class Ship : MonoBehaviour
 		InfoSpinAtk infoSpinAtk = DicSpinAtk.Data(this.spinAtkIndex);
 		// Rainbow sets the first color and starts cycling; other colors stop any running cycle
 		// first.
-		if (infoSpinAtk.weaponColor.Equals("rainbow"))
+		if (infoSpinAtk.weaponColor.Equals(Const.COLOR_RAINBOW))
 		{
 			this.BladeColor(this.mMissileColor);
 			this.StartRainbowColor();
@@ -292,19 +292,19 @@ public class Ship : MonoBehaviour
 	{
 		switch (color)
 		{
-		case "white":
+		case Const.COLOR_WHITE:
 			return this.colorTable[0];
-		case "blue":
+		case Const.COLOR_BLUE:
 			return this.colorTable[1];
-		case "green":
+		case Const.COLOR_GREEN:
 			return this.colorTable[2];
-		case "yellow":
+		case Const.COLOR_YELLOW:
 			return this.colorTable[3];
-		case "red":
+		case Const.COLOR_RED:
 			return this.colorTable[4];
-		case "purple":
+		case Const.COLOR_PURPLE:
 			return this.colorTable[5];
-		case "rainbow":
+		case Const.COLOR_RAINBOW:
 			return this.colorTable[0];
 		default:
 			return this.colorTable[0];

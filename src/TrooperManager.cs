@@ -84,7 +84,7 @@ public class TrooperManager : MonoBehaviour
 		// Child objects tagged "Pos" must be named by their integer index. A non-numeric name or a
 		// repeated index throws.
 		foreach(var tn in tns)
-			if(tn.tag.Equals("Pos"))
+			if(tn.tag.Equals(Const.TAG_POS))
 				mTrooperPosition.Add(int.Parse(tn.name), tn);
 	}
 
