@@ -132,7 +132,7 @@ public class GameDesc
         int level = GameLevel.StarLevel(index);
         int nextLevelEffect = GmCalc.StarEffect(info, level + 1);
         int effect = GmCalc.StarEffect(info, level);
-        return string.Format("+ {0}{1}", nextLevelEffect - effect, EffectTypeToSymbol(info.effectType));
+        return string.Format(FixMsg.PLUS_X_X, nextLevelEffect - effect, EffectTypeToSymbol(info.effectType));
     }
 
     /// <summary>
@@ -178,8 +178,8 @@ public class GameDesc
     {
         switch(costType)
         {
-            case Const.COST_TYPE_GOLD: return "gold";
-            case Const.COST_TYPE_JEWL: return "jewl";
+            case Const.COST_TYPE_GOLD: return FixMsg.CostGold;
+            case Const.COST_TYPE_JEWL: return FixMsg.CostJewl;
         }
         return Msg.Error_Unknown;
     }
@@ -191,9 +191,9 @@ public class GameDesc
         switch (effectType)
         {
             case Const.EFFECT_TYPE_RATIO:
-                return "%";
+                return FixMsg.PERSENT;
             case Const.EFFECT_TYPE_SEC:
-                return "sec";
+                return FixMsg.SECOND;
         }
         return string.Empty;
     }
