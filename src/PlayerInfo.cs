@@ -191,19 +191,19 @@ public class PlayerInfo : MonoBehaviour
 		this.meteorGetCount = new SInt(kit.GetInt(DataKey.PlayerStarGetCount, 0));
 		this.finishedTutorial = kit.GetBool(DataKey.Tutorial_Finish, false);
 		this.timeMacine = kit.GetInt(DataKey.TIME_MACINE, 0);
-		this.shipIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, 1);
-		this.spinnerIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, 1);
+		this.shipIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, Const.BASE_SHIP_UPGRADE_INDEX);
+		this.spinnerIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, Const.BASE_SPINNER_UPGRADE_INDEX);
 		this.hasShipIndex = kit.GetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, new List<int>());
 		this.hasSpinnerIndex = kit.GetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SPINNER_INDEX, new List<int>());
 		// The ship and spinner lists always end up holding index 1, matching the default shipIndex
 		// and spinnerIndex of 1.
 		if (this.hasShipIndex.Count == 0)
 		{
-			this.hasShipIndex.Add(1);
+			this.hasShipIndex.Add(Const.BASE_SHIP_UPGRADE_INDEX);
 		}
 		if (this.hasSpinnerIndex.Count == 0)
 		{
-			this.hasSpinnerIndex.Add(1);
+			this.hasSpinnerIndex.Add(Const.BASE_SPINNER_UPGRADE_INDEX);
 		}
 		// Must run after the counters are set, since the handlers increment monsterKillCount and
 		// meteorGetCount.

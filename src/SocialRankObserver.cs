@@ -12,7 +12,7 @@ public class SocialRankObserver : MonoBehaviour
     /// <summary>
     /// -1 means no rank is known yet. It is saved and restored under key 401.
     /// </summary>
-    public int mLastestRank = -1;
+    public int mLastestRank = Const.NULL_RANKING;
     public float mIntervalCheckingTimeFirst = 60.0f;
     public float mIntervalCheckingTime = 300.0f;
 
@@ -22,7 +22,7 @@ public class SocialRankObserver : MonoBehaviour
 
     public void Init(PSaveKit kit)
     {
-        mLastestRank = kit.GetInt(DataKey.SOCIAL_LASTEST_RANK, -1);
+        mLastestRank = kit.GetInt(DataKey.SOCIAL_LASTEST_RANK, Const.NULL_RANKING);
     }
 
     public void Save(PSaveKit kit)
@@ -83,7 +83,7 @@ public class SocialRankObserver : MonoBehaviour
             PRank low = GetLowRanker(player, allRanker);
 
             // 앱을 시작하고 처음 몇등 이었는지를 셋
-            if(mLastestRank == -1)
+            if(mLastestRank == Const.NULL_RANKING)
             {
                 mLastestRank = player.Rank;
             }
