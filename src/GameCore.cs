@@ -1089,10 +1089,9 @@ public class GameCore : MonoBehaviour
 				PlusJewel(rewardValue);
 				break;
 			case "gold":
-				int value = rewardValue;
 				// Gold rewards scale with the current monster's gold, so the same achievement pays
 				// more later in the game.
-				PlayerInfo.Ins.PlusGold(Monster.ins.monsterGold * value);
+				PlayerInfo.Ins.PlusGold(Monster.ins.monsterGold * rewardValue);
 				break;
 
 

@@ -430,17 +430,17 @@ public class GameManager : MonoBehaviour
     float GetPieceDrop_ConstantPiece(int index)
     {
         // 스테이지인덱스 구간구하기
-        int potion_key = 1;
+        int sectionKey = 1;
         foreach (KeyValuePair<int, InfoPieceDrop_Piece> pair in DicPieceDrop_Piece.dicData)
         {
             if (index <= pair.Value.stageLevel)
             {
-                potion_key = pair.Value.index;
+                sectionKey = pair.Value.index;
                 break;
             }
         }
 
-        return DicPieceDrop_Piece.Data(potion_key).constantPiece01;
+        return DicPieceDrop_Piece.Data(sectionKey).constantPiece01;
     }
 
 

@@ -318,12 +318,12 @@ public class TitleManager : MonoBehaviour
 
 
 			//기존 게임과 연동할 것이냐?
-			int playerLv = UserLevel.GetLevel(cloudData);
+			int cloudLv = UserLevel.GetLevel(cloudData);
 			int guestLv = UserLevel.GetLevel(guestData);
 			TimeSpan cloudData_playTime = PlayerInfo.GetTotalPlayTime(cloudData);
 			TimeSpan guestData_playTime = PlayerInfo.GetTotalPlayTime(guestData);
 			UiAskResolveDataConflict.Ins.SetGuest( guestLv, guestData_playTime);
-			UiAskResolveDataConflict.Ins.SetCloud( playerLv, cloudData_playTime);
+			UiAskResolveDataConflict.Ins.SetCloud( cloudLv, cloudData_playTime);
 			UiAskResolveDataConflict.Ins.BringIn(LoadFromCloud_ResolveConflicts);
 			
 		}
