@@ -292,9 +292,9 @@ public class ScrollItemUpgrade : MonoBehaviour
         }
         else
         {
-            // cnt is how many levels the chosen upgrade amount can buy right now, and it also sets
-            // the price shown. For example, at Lv5 with cnt 3 the button reads "Lv5 -> Lv8".
-            int cnt = GameCore.ins.UpgradeAbleCount_SpinAtk(UiMenu.ins.upgradeCount);
+            // ableCount is how many levels the chosen upgrade amount can buy right now, and it also
+            // sets the price shown. For example, at Lv5 with ableCount 3 the button reads "Lv5 -> Lv8".
+            int ableCount = GameCore.ins.UpgradeAbleCount_SpinAtk(UiMenu.ins.upgradeCount);
 
             if (GameCore.ins.isNextLevelChangeWeapon)
             {
@@ -302,10 +302,10 @@ public class ScrollItemUpgrade : MonoBehaviour
             }
             else
             {
-                lbNormalUpgrade.text = $"Lv{Ship.ins.spinAtkIncrease} -> Lv{Ship.ins.spinAtkIncrease + cnt}";
+                lbNormalUpgrade.text = $"Lv{Ship.ins.spinAtkIncrease} -> Lv{Ship.ins.spinAtkIncrease + ableCount}";
             }
 
-            mUpgradeCost = GameCore.ins.Cost_SpinAtk(cnt);
+            mUpgradeCost = GameCore.ins.Cost_SpinAtk(ableCount);
             lbNormalGold.text = $"gold {mUpgradeCost.ToGameDisplay()}";
 
         }
@@ -321,12 +321,12 @@ public class ScrollItemUpgrade : MonoBehaviour
         }
         else
         {
-            int cnt = GameCore.ins.UpgradeAbleCount_SpinSpeed(UiMenu.ins.upgradeCount);
+            int ableCount = GameCore.ins.UpgradeAbleCount_SpinSpeed(UiMenu.ins.upgradeCount);
 
-            int nextIndex = PlayerInfo.Ins.spinSpeedIndex + cnt;
+            int nextIndex = PlayerInfo.Ins.spinSpeedIndex + ableCount;
             lbNormalUpgrade.text = $"{DicSpinSpeed.Data(nextIndex).spinSpeed} / min";
 
-            mUpgradeCost = GameCore.ins.Cost_SpinSpeed(cnt);
+            mUpgradeCost = GameCore.ins.Cost_SpinSpeed(ableCount);
             lbNormalGold.text = $"gold {mUpgradeCost.ToGameDisplay()}";
         }
         DisplayUpgradeState();
@@ -341,7 +341,7 @@ public class ScrollItemUpgrade : MonoBehaviour
         }
         else
         {
-            int cnt = GameCore.ins.UpgradeAbleCount_Trooper(infoBase.index, UiMenu.ins.upgradeCount);
+            int ableCount = GameCore.ins.UpgradeAbleCount_Trooper(infoBase.index, UiMenu.ins.upgradeCount);
 
             // 구매버튼
             if (PlayerInfo.Ins.HasTrooper(infoBase.index) == false)
@@ -353,7 +353,7 @@ public class ScrollItemUpgrade : MonoBehaviour
             {
                 int curTroperLevel = PlayerInfo.Ins.GetTrooperLevel(infoBase.index);
 
-                var nextLvDamage = GameCore.ins.CalDamageTrooper(infoBase.index, curTroperLevel + cnt);
+                var nextLvDamage = GameCore.ins.CalDamageTrooper(infoBase.index, curTroperLevel + ableCount);
                 var prvLvDamage = GameCore.ins.CalDamageTrooper(infoBase.index);
 
                 // The button shows the DPS gain, not the new total. For example, going from 120 to
@@ -364,7 +364,7 @@ public class ScrollItemUpgrade : MonoBehaviour
 
             // The cost is stored so that DisplayUpgradeState can compare it with gold; the blind
             // check reads this field, not a fresh cost.
-            mUpgradeCost = GameCore.ins.Cost_Trooper_UpgradeOrBuy(infoBase.index, cnt);
+            mUpgradeCost = GameCore.ins.Cost_Trooper_UpgradeOrBuy(infoBase.index, ableCount);
             lbNormalGold.text = $"gold {mUpgradeCost.ToGameDisplay()}";
         }
 
@@ -383,7 +383,7 @@ public class ScrollItemUpgrade : MonoBehaviour
             return;
         }
 
-        int cnt = GameLevel.CalcUpgradeAble(
+        int ableCount = GameLevel.CalcUpgradeAble(
             level,
             skillInfo.maxLevel,
             UiMenu.ins.upgradeCount);
@@ -395,8 +395,8 @@ public class ScrollItemUpgrade : MonoBehaviour
         }
         else
         {
-            lbNormalUpgrade.text = GameDesc.SkillBtnDesc(skillInfo, level + cnt);
-            mUpgradeCost = GameCost.Skill_Upgrade_Expect(skillInfo, level, cnt);
+            lbNormalUpgrade.text = GameDesc.SkillBtnDesc(skillInfo, level + ableCount);
+            mUpgradeCost = GameCost.Skill_Upgrade_Expect(skillInfo, level, ableCount);
         }
         lbNormalGold.text = string.Format(GameDesc.CostType(skillInfo.costType) + " {0}", mUpgradeCost.ToGameDisplay());
         DisplayUpgradeState();
@@ -650,7 +650,7 @@ public class ScrollItemUpgrade : MonoBehaviour
     private void UpdateTrooperIcon()
     {
         var data = DicTrooperSkill.Data(infoBase.index);
-        int cnt = data.skillSetAll.Count;
+        int skillSetCount = data.skillSetAll.Count;
 
         int trooperIndex = infoBase.index;
         int trooperLevel = 0;
@@ -661,7 +661,7 @@ public class ScrollItemUpgrade : MonoBehaviour
 
         // The row must have at least as many icons in trooperIoncs as the trooper has skill sets,
         // or indexing runs out of range.
-        for (int i = 0; i < cnt; i++)
+        for (int i = 0; i < skillSetCount; i++)
         {
             TrooperSkillSet skillSet = data.skillSetAll[i];
             var stIcon = trooperIoncs[i];
@@ -675,17 +675,17 @@ public class ScrollItemUpgrade : MonoBehaviour
     /// </summary>
     private void UpdateTrooperIcon(TrooperSkillSet skillSet, UISprite stIcon, int trooperLevel)
     {
-        var left_spriteName = DicTrooperSkillDetail.dicDataByType[skillSet.skillType].iconName;
+        var iconName = DicTrooperSkillDetail.dicDataByType[skillSet.skillType].iconName;
 
         // open 
         if (trooperLevel >= skillSet.openLevel)
         {
 
-            stIcon.spriteName = left_spriteName + "03s";
+            stIcon.spriteName = iconName + "03s";
         }
         else
         {
-            stIcon.spriteName = left_spriteName + "02";
+            stIcon.spriteName = iconName + "02";
         }
     }
 
