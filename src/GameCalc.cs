@@ -115,16 +115,16 @@ public class GameCalc
     {
         // Every 10 monster orders give one star, and each reset adds 4 more. For example, index
         // 157 with 2 resets gives 15 + 8 = 23.
-        int starCount1 = index / 10;
-        int inboundCount = (int)(PlayerInfo.Ins.inboundCount * 4);
-        int starCount2 = starCount1 + inboundCount;
+        int stageStars = index / 10;
+        int inboundStars = (int)(PlayerInfo.Ins.inboundCount * 4);
+        int totalStars = stageStars + inboundStars;
 
         // The percentage bonus is cut down to a whole number after adding. For example, 23 with
         // inboundUp 50 gives 23 + 11 = 34.
         if (StarManager.ins.inboundUp > 0)
-            starCount2 += (int)(starCount2 * (StarManager.ins.inboundUp / 100.0f));
+            totalStars += (int)(totalStars * (StarManager.ins.inboundUp / 100.0f));
 
-        return starCount2;
+        return totalStars;
     }
 
     // 별의 특정 레벨에 따른 효과값

@@ -21,9 +21,9 @@ public class GameFlag : MonoBehaviour
     {
         if (mIns == null)
         {
-            var obj = new GameObject("GameFlag");
-            obj.transform.SetParent(PCore.ins.tn);
-            mIns = obj.AddComponent<GameFlag>();
+            var go = new GameObject("GameFlag");
+            go.transform.SetParent(PCore.ins.tn);
+            mIns = go.AddComponent<GameFlag>();
         }
         return mIns;
     }
