@@ -26,7 +26,7 @@ public class GameCore : MonoBehaviour
 	// 우주선 공격. 우주선 스킬
 	public void MonsterHit(DamageInfo dmgInfo)
 	{
-		DamagedType type = (DamagedType)Monster.ins.Damaged(ref dmgInfo);
+		DamagedType type = Monster.ins.Damaged(ref dmgInfo);
 
 		ProcessCriticalDamageEffect(dmgInfo);
 		ProcessDmamgeScroll(dmgInfo);
@@ -37,7 +37,7 @@ public class GameCore : MonoBehaviour
 	// 메인 총알 발사하여 때리기
 	public void HitMissile(Missile missile, DamageInfo dmgInfo)
 	{
-		DamagedType type = (DamagedType)Monster.ins.Damaged(ref dmgInfo);
+		DamagedType type = Monster.ins.Damaged(ref dmgInfo);
 
 		ProcessCriticalDamageEffect(dmgInfo);
 		ProcessDmamgeScroll(dmgInfo);
@@ -1015,7 +1015,7 @@ public class GameCore : MonoBehaviour
 	// 트루퍼 지원 공격에 대한 트루퍼 공속을 계산한다 직적접인 dps시간이 아니다
 	public static float CalTrooperAttackSpeed()
 	{
-		float n = 1.0f;
+		float n = GameSetting.TROOPER_BASE_ATTACK_SPEED;
 		float persent = DicShipUpgrade.Data(PlayerInfo.Ins.shipIndex).trooperAtkSpd;
 		float rate = persent * 0.01f;
 
@@ -1031,13 +1031,13 @@ public class GameCore : MonoBehaviour
 
 		// Skill multiplier on ship damage, then star bonus in percent; 1000 with bombingAtkUp 20
 		// gives 1200.
-		BigInt dmg = Ship.ins.Dmg * (BigInt)GmCalc.Skill_SkilBomb_Dmg(skill, level);
+		BigInt dmg = Ship.ins.Dmg * GmCalc.Skill_SkilBomb_Dmg(skill, level);
 		
 		// 스타
 		if (StarManager.ins.bombingAtkUp > 0)
 		{
 			// 보너스 데미지
-			dmg += (dmg * (BigInt)StarManager.ins.bombingAtkUp / (BigInt)100);
+			dmg += (dmg * StarManager.ins.bombingAtkUp / 100);
 		}
 
 		return dmg;
@@ -1089,10 +1089,9 @@ public class GameCore : MonoBehaviour
 				PlusJewel(rewardValue);
 				break;
 			case "gold":
-				int value = rewardValue;
 				// Gold rewards scale with the current monster's gold, so the same achievement pays
 				// more later in the game.
-				PlayerInfo.Ins.PlusGold(Monster.ins.monsterGold * value);
+				PlayerInfo.Ins.PlusGold(Monster.ins.monsterGold * rewardValue);
 				break;
 
 

@@ -16,10 +16,10 @@ public class GameDesc
 	{
 		switch (info.index)
 		{
-			case 1: return SkillBtnDesc_Bomb(info, level);
-			case 2: return SkillBtnDesc_Homing(info, level);
-			case 3: return SkillBtnDesc_HeroCopy(info, level);
-			case 4: return SkillBtnDesc_AutoGold(info, level);
+			case Const.INDEX_SKILL_BOMB: return SkillBtnDesc_Bomb(info, level);
+			case Const.INDEX_SKILL_HOMING: return SkillBtnDesc_Homing(info, level);
+			case Const.INDEX_SKILL_HERO_COPY: return SkillBtnDesc_HeroCopy(info, level);
+			case Const.INDEX_SKILL_AUTO_GOLD: return SkillBtnDesc_AutoGold(info, level);
 		}
 		return Msg.Error_Unknown;
 	}
@@ -56,10 +56,10 @@ public class GameDesc
 	{
 		switch (info.index)
 		{
-			case 1: return SkillDesc_Bomb(info);
-			case 2: return SkillDesc_Homing(info);
-			case 3: return SkillDesc_HeroCopy(info);
-			case 4: return SkillDesc_AutoGold(info);
+			case Const.INDEX_SKILL_BOMB: return SkillDesc_Bomb(info);
+			case Const.INDEX_SKILL_HOMING: return SkillDesc_Homing(info);
+			case Const.INDEX_SKILL_HERO_COPY: return SkillDesc_HeroCopy(info);
+			case Const.INDEX_SKILL_AUTO_GOLD: return SkillDesc_AutoGold(info);
 		}
 		return Msg.Error_Unknown;
     }
@@ -132,7 +132,7 @@ public class GameDesc
         int level = GameLevel.StarLevel(index);
         int nextLevelEffect = GmCalc.StarEffect(info, level + 1);
         int effect = GmCalc.StarEffect(info, level);
-        return string.Format("+ {0}{1}", nextLevelEffect - effect, EffectTypeToSymbol(info.effectType));
+        return string.Format(FixMsg.PLUS_X_X, nextLevelEffect - effect, EffectTypeToSymbol(info.effectType));
     }
 
     /// <summary>
@@ -144,26 +144,26 @@ public class GameDesc
         string s = DicLng.Data(info.descCode);
         switch (info.subCategory)
         {
-            case "gold":            
+            case Const.CATEGORY_GOLD:            
                 // A gold offer's amount scales with the current monster's gold, so the displayed
                 // value changes as the player progresses.
-                s = string.Format(s, (Monster.ins.monsterGold * (BigInt)info.reward).ToGameDisplay());
+                s = string.Format(s, (Monster.ins.monsterGold * info.reward).ToGameDisplay());
                 break;
-            case "jewel":            
+            case Const.CATEGORY_JEWEL:            
                 s = string.Format(s, info.reward);
                 break;
-            case "auto_special":
+            case Const.CATEGORY_AUTO_SPECIAL:
                 s = string.Format(s, GmCalc.Skill_AutoJewl_ActiveTime());
                 break;
-            case "break":            
+            case Const.CATEGORY_BREAK:            
                 s = string.Format(s, info.reward);
                 break;
-            case "buy":
-            case "reset_skill":
+            case Const.CATEGORY_BUY:
+            case Const.CATEGORY_RESET_SKILL:
                 break;
-            case "auto_ad":
+            case Const.CATEGORY_AUTO_AD:
                 // The "auto_ad" text always receives the fixed value 60, not a table value.
-                s = string.Format(s, 60); 
+                s = string.Format(s, GameSetting.ADS_AUTOSPIN_TIME); 
                 break;                
             default:break;
         }
@@ -178,8 +178,8 @@ public class GameDesc
     {
         switch(costType)
         {
-            case 1: return "gold";
-            case 2: return "jewl";
+            case Const.COST_TYPE_GOLD: return FixMsg.CostGold;
+            case Const.COST_TYPE_JEWL: return FixMsg.CostJewl;
         }
         return Msg.Error_Unknown;
     }
@@ -190,10 +190,10 @@ public class GameDesc
     {
         switch (effectType)
         {
-            case "ratio":
-                return "%";
-            case "sec":
-                return "sec";
+            case Const.EFFECT_TYPE_RATIO:
+                return FixMsg.PERSENT;
+            case Const.EFFECT_TYPE_SEC:
+                return FixMsg.SECOND;
         }
         return string.Empty;
     }
@@ -211,7 +211,7 @@ public class GameDesc
     /// </summary>
     public static string AskAutoSpecialUsing()
     {
-        InfoShop info = DicShop.Data(3);
+        InfoShop info = DicShop.Data(Const.INDEX_SHOP_AUTO_SPIN);
         float time = GmCalc.Skill_AutoJewl_ActiveTime();
         // The shop cost is truncated to an int for display.
         int cost = (int)GameCost.Shop(info);

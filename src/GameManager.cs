@@ -56,7 +56,7 @@ public class GameManager : MonoBehaviour
         // Follows StarManager per the ordering note above.
         TrooperPassive.ins.Init(PlayerInfo.Ins.troopers);
         Ship.ins.Init(SaveManager.ins.data, PlayerInfo.Ins.shipIndex, PlayerInfo.Ins.spinnerIndex);
-        SideWinder.ins.Init((int)PlayerInfo.Ins.inboundCount);
+        SideWinder.ins.Init(PlayerInfo.Ins.inboundCount);
 
         AutoSpin70.ins.Init(SaveManager.ins.data);
         UiBlaster.ins.Init();
@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour
     void InitMonster()
     {
         // 핑퐁 튜토리얼을 완료했으면 핑퐁모드 허용
-        if (GameFlag.ins.HasSavedFlag("tutorial_pingpong"))
+        if (GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_PINGPONG))
             Monster.ins.allowedFightPingpong = true;
         else
             Monster.ins.allowedFightPingpong = false;
@@ -430,17 +430,17 @@ public class GameManager : MonoBehaviour
     float GetPieceDrop_ConstantPiece(int index)
     {
         // 스테이지인덱스 구간구하기
-        int potion_key = 1;
+        int sectionKey = 1;
         foreach (KeyValuePair<int, InfoPieceDrop_Piece> pair in DicPieceDrop_Piece.dicData)
         {
             if (index <= pair.Value.stageLevel)
             {
-                potion_key = pair.Value.index;
+                sectionKey = pair.Value.index;
                 break;
             }
         }
 
-        return DicPieceDrop_Piece.Data(potion_key).constantPiece01;
+        return DicPieceDrop_Piece.Data(sectionKey).constantPiece01;
     }
 
 
@@ -599,7 +599,7 @@ public class GameManager : MonoBehaviour
     void InitMeteor()
     {
         // 튜토리얼을 하면
-        if (GameFlag.ins.HasSavedFlag("tutorial_meteor"))
+        if (GameFlag.ins.HasSavedFlag(Const.FLAG_TUTORIAL_METEOR))
         {
             Meteor.ins.lockByTutorial = false;
             Meteor.ins.StartTimer();

@@ -174,14 +174,14 @@ public class GmCalc  {
     /// </summary>
     public static float Skill_AutoJewl_ActiveTime() {
         // Duration comes from the reward field of shop row 3.
-        int duration = DicShop.Data(3).reward;
+        int duration = DicShop.Data(Const.INDEX_SHOP_AUTO_SPIN).reward;
         return Skill_Auto_ActiveTime(duration);
     }
     /// <summary>
     /// 다음도달 스테이지를 가져온다
     /// </summary>
     public static int nextInboundStage { get{
-            int count = (int)PlayerInfo.Ins.inboundCount;
+            int count = PlayerInfo.Ins.inboundCount;
             // Example: inboundCount 2 gives (3)*20+10 = 70; the result is capped at stage 100.
             int next = (count + 1) * 20 + 10; //공식 (Info.inboundCount + 1)* 20 + 10
     	    int result = Mathf.Min( 100, next); //100단계꺼머같은 값은 무시하고 100단계까지만 되도록 합니다
@@ -195,9 +195,9 @@ public class GmCalc  {
     public static int GetAbleStar(int clearStage){
         // One star per ten cleared stages, plus inboundCount times that same amount; stage 57 with
         // 2 inbounds gives 5+10 = 15 before the star percent bonus.
-        int valueAbleGold = clearStage / 10;
+        int stageStars = clearStage / 10;
         int inboundAddValue = (int)(PlayerInfo.Ins.inboundCount * ((SInt)(clearStage/10)));
-        int result = valueAbleGold + inboundAddValue;
+        int result = stageStars + inboundAddValue;
         if (StarManager.ins.inboundUp > 0) {
             result += (int)(result * (StarManager.ins.inboundUp / 100f));
         }
@@ -231,7 +231,7 @@ public class GmCalc  {
     public static BigInt GoldUpByStar(BigInt gold){
         if(StarManager.ins.goldUp > 0){
             // Integer percent: 250 gold with goldUp 10 gives 275; fractions are dropped.
-            gold += gold * (BigInt)StarManager.ins.goldUp / (BigInt)100;
+            gold += gold * StarManager.ins.goldUp / 100;
         }
         return gold;
     }

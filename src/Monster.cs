@@ -79,15 +79,15 @@ public class Monster : MonoBehaviour {
 	 */
 	DamagedType ProcessCritical(ref DamageInfo dmgInfo) {
 		if (dmgInfo.canCritical) {
-			int chance = 6;
+			int chance = GameSetting.CriticalBaseChance;
 			// Base critical chance is 6 percent, raised by the homing skill while it is active.
 			if(Homming.ins.isActive) { chance += Homming.ins.skillChance; }
 			if (PUtil.IsChance100(chance)) {
-				int percent = 13;
+				int percent = GameSetting.CriticalBaseEffect;
 				if(TrooperPassive.ins.criticalAtkUpPersent > 0) { percent += (int) TrooperPassive.ins.criticalAtkUpPersent; }
 				// Critical damage is integer BigInt math: base 13 percent plus passive bonus, e.g.
 				// dmg 1000 with 13 percent gives 1000 + 130 = 1130.
-				dmgInfo.dmg = dmgInfo.dmg + dmgInfo.dmg * (BigInt)percent / (BigInt)100;
+				dmgInfo.dmg = dmgInfo.dmg + dmgInfo.dmg * percent / 100;
 				dmgInfo.changedCriticalDamage = true;
 				return DamagedType.CriticalHit;
 			}
@@ -126,28 +126,28 @@ public class Monster : MonoBehaviour {
 			// stick-breaking skill is active.
 			if (canDefenceTrooperAttack && !BreakPingPongStick.ins.isActive) {
 				PSoundManager.ins.PlayEffect_Mix(trooperDefender.clipDefense);
-				this.trooperDefender.PlayAnimDefense("IDLE");
+				this.trooperDefender.PlayAnimDefense(Const.MONSTER_ANIM_IDLE);
 				return DamagedType.Defence;
 			}
 		}
 
 		DamagedType damagedType = ProcessCritical(ref dmgInfo);
 		hp -= dmgInfo.dmg;
-		if (hp <= (BigInt)0) {
+		if (hp <= 0) {
 			// Clamped at zero so the gauge never shows negative health.
-			hp = (BigInt)0;
+			hp = 0;
 		}
 		// Ratio uses the double mirrors because BigInt cannot be divided to a fraction here.
 		hpPersent = (float)(fHp / fMaxHp);
 		UiMonsterGauge.ins.Gauge(hp.ToGameDisplay(), hpPersent);
-		if (hp <= (BigInt)0) {
+		if (hp <= 0) {
 			// mDead is set before onDead runs so further hits in the same frame are refused; it is
 			// cleared only at the end of ChangeMonsterBody.
 			mDead = true;
 			PUtil.Toss(onDead);
 		} else {
 			if (dmgInfo.canHitAnim) {
-				spinePlayer.PlayLoop("hit", "IDLE");
+				spinePlayer.PlayLoop(Const.MONSTER_ANIM_HIT, Const.MONSTER_ANIM_IDLE);
 				shakeBody.PlayShake();
 			}
 		}
@@ -196,7 +196,7 @@ public class Monster : MonoBehaviour {
 		GameObject oldMonster = mMonsterHolder;
 
 		if (mMonsterHolder != null) {
-			spinePlayer.PlayStop("hit", (float)0.2);
+			spinePlayer.PlayStop(Const.MONSTER_ANIM_HIT, 0.2f);
 			PSoundManager.ins.PlayOneShot(clipDeath);
 			DeathPtc.ins.Play(mHitPos);
 
@@ -280,12 +280,12 @@ public class Monster : MonoBehaviour {
 			int down = (int)(TrooperPassive.ins.monsterHpDownPersent * 100.0f);
 			// Passive reduction is in percent with two decimals kept: 12.5 percent gives down
 			// 1250, so hp 10000 loses 1250.
-			hp -= hp * (BigInt)down / (BigInt)10000;
+			hp -= hp * down / 10000;
 		}
 
 		if (IsPingpongMonster(mMonsterPrefabName)) {
 			// Pingpong monsters get a quarter of the stage hp but pay five times the gold.
-			maxHp = PUtil.BigIntMulti(hp, 0.25f);
+			maxHp = PUtil.BigIntMulti(hp, GameSetting.PING_PONG_HP_REDUCE);
 			this.hp = maxHp;
 		} else {
 			maxHp = hp;
@@ -357,7 +357,7 @@ public class Monster : MonoBehaviour {
 	public BigInt monsterGold {
 		get {
 			if (IsPingpongMonster(mMonsterPrefabName)) {
-				return PUtil.BigIntMulti(GmCalc.MonsterDeadGold(currentMonsterIndex), 5);
+				return PUtil.BigIntMulti(GmCalc.MonsterDeadGold(currentMonsterIndex), GameSetting.PING_PONG_GOLD_MULTI);
 			}
 			return GmCalc.MonsterDeadGold(currentMonsterIndex);
 		}
@@ -370,10 +370,10 @@ public class Monster : MonoBehaviour {
 	public void Init (PSaveKit saveKit) {
 		InitAnimBlasterDamage();
 
-		monsterIndexForNomal = saveKit.GetInt((int)DataKey.MonsterIndex, 1);
-		monsterIndexForBossFail = saveKit.GetInt((int)DataKey.MonsterIndexBossFail, 1);
-		bossFail = saveKit.GetBool((int)DataKey.MonsterBossFail, false);
-		lastestIndex = saveKit.GetInt((int)DataKey.MonsterLastestIndex, 1);
+		monsterIndexForNomal = saveKit.GetInt(DataKey.MonsterIndex, 1);
+		monsterIndexForBossFail = saveKit.GetInt(DataKey.MonsterIndexBossFail, 1);
+		bossFail = saveKit.GetBool(DataKey.MonsterBossFail, false);
+		lastestIndex = saveKit.GetInt(DataKey.MonsterLastestIndex, 1);
 
 		// Guards against zero or negative saved indices; stages start at 1.
 		if (monsterIndexForNomal <= 0) {
@@ -401,15 +401,15 @@ public class Monster : MonoBehaviour {
 	public void Save(PSaveKit saveKit, bool inbound) {
 		if (inbound) {
 			// An inbound save writes starting values, discarding current progress.
-			saveKit.SetInt((int)DataKey.MonsterIndex, 1);
-			saveKit.SetInt((int)DataKey.MonsterIndexBossFail, 1);
-			saveKit.SetBool((int)DataKey.MonsterBossFail, false);
-			saveKit.SetInt((int)DataKey.MonsterLastestIndex, 1);
+			saveKit.SetInt(DataKey.MonsterIndex, 1);
+			saveKit.SetInt(DataKey.MonsterIndexBossFail, 1);
+			saveKit.SetBool(DataKey.MonsterBossFail, false);
+			saveKit.SetInt(DataKey.MonsterLastestIndex, 1);
 		} else {
-			saveKit.SetInt((int)DataKey.MonsterIndex, monsterIndexForNomal);
-			saveKit.SetInt((int)DataKey.MonsterIndexBossFail, monsterIndexForBossFail);
-			saveKit.SetBool((int)DataKey.MonsterBossFail, bossFail);
-			saveKit.SetInt((int)DataKey.MonsterLastestIndex, lastestIndex);
+			saveKit.SetInt(DataKey.MonsterIndex, monsterIndexForNomal);
+			saveKit.SetInt(DataKey.MonsterIndexBossFail, monsterIndexForBossFail);
+			saveKit.SetBool(DataKey.MonsterBossFail, bossFail);
+			saveKit.SetInt(DataKey.MonsterLastestIndex, lastestIndex);
 		}
 	}
 
@@ -501,7 +501,7 @@ public class Monster : MonoBehaviour {
 		HitPosUi = PUtil.GamePosToUiPos (mHitPos);
 		InitTrooperDefender ();
 
-		spinePlayer.PlayLoop("IDLE");
+		spinePlayer.PlayLoop(Const.MONSTER_ANIM_IDLE);
 
 		// SetInfo must follow CalMonsterPrefabName because name and hp depend on the chosen
 		// prefab.

@@ -23,9 +23,9 @@ public class PlayerInfo : MonoBehaviour
 	{
 		if (PlayerInfo.Ins == null)
 		{
-			GameObject gameObject = new GameObject("PlayerInfo");
-			gameObject.transform.SetParent(PCore.ins.tn);
-			PlayerInfo.Ins = gameObject.AddComponent<PlayerInfo>();
+			GameObject go = new GameObject("PlayerInfo");
+			go.transform.SetParent(PCore.ins.tn);
+			PlayerInfo.Ins = go.AddComponent<PlayerInfo>();
 		}
 		return PlayerInfo.Ins;
 	}
@@ -48,7 +48,7 @@ public class PlayerInfo : MonoBehaviour
 	public void SetStar(SInt v)
 	{
 		this.mStar = v;
-		PUtil.Toss(this.onChangedStar, new object[0]);
+		PUtil.Toss(this.onChangedStar);
 	}
 
 	[Header("업그레이드")]
@@ -75,7 +75,7 @@ public class PlayerInfo : MonoBehaviour
 				PUtil.Toss(this.ActionPlusStar, (int)(value - this.mStar));
 			}
 			this.mStar = value;
-			PUtil.Toss(this.onChangedStar, new object[0]);
+			PUtil.Toss(this.onChangedStar);
 		}
 	}
 
@@ -98,19 +98,19 @@ public class PlayerInfo : MonoBehaviour
 	public void SetPiece(BigInt g)
 	{
 		this.mPiece = g;
-		PUtil.Toss(this.onChangedShipPiece, new object[0]);
+		PUtil.Toss(this.onChangedShipPiece);
 	}
 
 	public void SetGold(BigInt g)
 	{
 		this.mGold = g;
-		PUtil.Toss(this.onChangedGold, new object[0]);
+		PUtil.Toss(this.onChangedGold);
 	}
 
 	public void PlusPiece(BigInt g)
 	{
 		this.mPiece += g;
-		PUtil.Toss(this.onChangedShipPiece, new object[0]);
+		PUtil.Toss(this.onChangedShipPiece);
 	}
 
 	/// <summary>
@@ -119,23 +119,23 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	public void PlusGold(BigInt g)
 	{
-		if (g > (BigInt)0)
+		if (g > 0)
 		{
 			this.mGold += g;
 			PUtil.Toss(this.onPlusGold, g);
-			PUtil.Toss(this.onChangedGold, new object[0]);
+			PUtil.Toss(this.onChangedGold);
 		}
-		else if (g < (BigInt)0)
+		else if (g < 0)
 		{
 			this.mGold += g;
-			PUtil.Toss(this.onChangedGold, new object[0]);
+			PUtil.Toss(this.onChangedGold);
 		}
 	}
 
 	public void SetJewel(SInt v)
 	{
 		this.mJewl = v;
-		PUtil.Toss(this.onChangedJewl, new object[0]);
+		PUtil.Toss(this.onChangedJewl);
 	}
 
 	public SInt Jewel
@@ -153,7 +153,7 @@ public class PlayerInfo : MonoBehaviour
 				PUtil.Toss(this.ActionPlusJewel, (int)(value - this.mJewl));
 			}
 			this.mJewl = value;
-			PUtil.Toss(this.onChangedJewl, new object[0]);
+			PUtil.Toss(this.onChangedJewl);
 		}
 	}
 
@@ -166,7 +166,7 @@ public class PlayerInfo : MonoBehaviour
 		set
 		{
 			this.mSpinSpeedIndex = value;
-			PUtil.Toss(this.onChangedSpinSpeedIndex, new object[0]);
+			PUtil.Toss(this.onChangedSpinSpeedIndex);
 		}
 	}
 
@@ -180,7 +180,7 @@ public class PlayerInfo : MonoBehaviour
 		this.SetJewel(new SInt(kit.GetInt(DataKey.PlayerJewl, 0)));
 		this.SetStar(new SInt(kit.GetInt(DataKey.PlayerStar, 0)));
 		this.SetPiece(new BigInt(kit.GetString(DataKey.PlayerShipPiece, "0")));
-		this.inboundCount = (SInt)kit.GetInt(DataKey.InboundCount, 0);
+		this.inboundCount = kit.GetInt(DataKey.InboundCount, 0);
 		this.spinSpeedIndex = kit.GetInt(DataKey.SpinSpeedIndex, 1);
 		this.troopers = kit.GetObject<Dictionary<int, int>>(DataKey.Trooper, new Dictionary<int, int>());
 		this.skillUsedTime = kit.GetObject<Dictionary<int, DateTime>>(DataKey.SkillUsedTime, new Dictionary<int, DateTime>());
@@ -190,20 +190,20 @@ public class PlayerInfo : MonoBehaviour
 		this.monsterKillCount = new SInt(kit.GetInt(DataKey.PlayerMonsterKillCount, 0));
 		this.meteorGetCount = new SInt(kit.GetInt(DataKey.PlayerStarGetCount, 0));
 		this.finishedTutorial = kit.GetBool(DataKey.Tutorial_Finish, false);
-		this.timeMacine = (SInt)kit.GetInt(DataKey.TIME_MACINE, 0);
-		this.shipIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, 1);
-		this.spinnerIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, 1);
+		this.timeMacine = kit.GetInt(DataKey.TIME_MACINE, 0);
+		this.shipIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, Const.BASE_SHIP_UPGRADE_INDEX);
+		this.spinnerIndex = kit.GetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, Const.BASE_SPINNER_UPGRADE_INDEX);
 		this.hasShipIndex = kit.GetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, new List<int>());
 		this.hasSpinnerIndex = kit.GetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SPINNER_INDEX, new List<int>());
 		// The ship and spinner lists always end up holding index 1, matching the default shipIndex
 		// and spinnerIndex of 1.
 		if (this.hasShipIndex.Count == 0)
 		{
-			this.hasShipIndex.Add(1);
+			this.hasShipIndex.Add(Const.BASE_SHIP_UPGRADE_INDEX);
 		}
 		if (this.hasSpinnerIndex.Count == 0)
 		{
-			this.hasSpinnerIndex.Add(1);
+			this.hasSpinnerIndex.Add(Const.BASE_SPINNER_UPGRADE_INDEX);
 		}
 		// Must run after the counters are set, since the handlers increment monsterKillCount and
 		// meteorGetCount.
@@ -233,13 +233,13 @@ public class PlayerInfo : MonoBehaviour
 			kit.SetObject<Dictionary<int, int>>(DataKey.SkillLevel, this.skillLevel);
 		}
 		kit.SetString(DataKey.PlayerShipPiece, this.piece.ToString());
-		kit.SetInt(DataKey.PlayerJewl, (int)this.Jewel);
-		kit.SetInt(DataKey.PlayerStar, (int)this.Star);
-		kit.SetInt(DataKey.InboundCount, (int)this.inboundCount);
-		kit.SetInt(DataKey.PlayerMonsterKillCount, (int)this.monsterKillCount);
-		kit.SetInt(DataKey.PlayerStarGetCount, (int)this.meteorGetCount);
+		kit.SetInt(DataKey.PlayerJewl, this.Jewel);
+		kit.SetInt(DataKey.PlayerStar, this.Star);
+		kit.SetInt(DataKey.InboundCount, this.inboundCount);
+		kit.SetInt(DataKey.PlayerMonsterKillCount, this.monsterKillCount);
+		kit.SetInt(DataKey.PlayerStarGetCount, this.meteorGetCount);
 		kit.SetBool(DataKey.Tutorial_Finish, this.finishedTutorial);
-		kit.SetInt(DataKey.TIME_MACINE, (int)this.timeMacine);
+		kit.SetInt(DataKey.TIME_MACINE, this.timeMacine);
 		kit.SetInt(DataKey.SHIP_UPGRADE_SHIP_INDEX, this.shipIndex);
 		kit.SetInt(DataKey.SHIP_UPGRADE_SPINNER_INDEX, this.spinnerIndex);
 		kit.SetObject<List<int>>(DataKey.SHIP_UPGRADE_HAS_SHIP_INDEX, this.hasShipIndex);
@@ -254,8 +254,8 @@ public class PlayerInfo : MonoBehaviour
 		if (!this.activeEvent)
 		{
 			this.activeEvent = true;
-			Monster.ins.onDead = (Action)Delegate.Combine(Monster.ins.onDead, new Action(this.OnDeadMonster));
-			Meteor.ins.onTouchedMeteor = (Action)Delegate.Combine(Meteor.ins.onTouchedMeteor, new Action(this.OnTouchedMeteor));
+			Monster.ins.onDead += this.OnDeadMonster;
+			Meteor.ins.onTouchedMeteor += this.OnTouchedMeteor;
 		}
 	}
 
@@ -267,11 +267,11 @@ public class PlayerInfo : MonoBehaviour
 			// The null checks let teardown run after Monster or Meteor is already gone.
 			if (Monster.ins != null)
 			{
-				Monster.ins.onDead = (Action)Delegate.Remove(Monster.ins.onDead, new Action(this.OnDeadMonster));
+				Monster.ins.onDead -= this.OnDeadMonster;
 			}
 			if (Meteor.ins != null)
 			{
-				Meteor.ins.onTouchedMeteor = (Action)Delegate.Remove(Meteor.ins.onTouchedMeteor, new Action(this.OnTouchedMeteor));
+				Meteor.ins.onTouchedMeteor -= this.OnTouchedMeteor;
 			}
 		}
 	}
@@ -295,7 +295,7 @@ public class PlayerInfo : MonoBehaviour
 		set
 		{
 			this.mMonsterKillCount = value;
-			PUtil.Toss(this.onChangedMonsterKill, new object[0]);
+			PUtil.Toss(this.onChangedMonsterKill);
 		}
 	}
 
@@ -308,7 +308,7 @@ public class PlayerInfo : MonoBehaviour
 		set
 		{
 			this.mStarGetCount = value;
-			PUtil.Toss(this.onChangedStarGetCount, new object[0]);
+			PUtil.Toss(this.onChangedStarGetCount);
 		}
 	}
 
@@ -321,7 +321,7 @@ public class PlayerInfo : MonoBehaviour
 		set
 		{
 			this.mInboundCount = value;
-			PUtil.Toss(this.onChangedInboundCount, new object[0]);
+			PUtil.Toss(this.onChangedInboundCount);
 		}
 	}
 
@@ -331,32 +331,32 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	public bool AllSkillMaster()
 	{
-		int num = 0;
-		int num2 = 0;
-		foreach (KeyValuePair<int, InfoSkill> keyValuePair in DicSkill.dicData)
+		int fighterSkillCount = 0;
+		int masteredCount = 0;
+		foreach (KeyValuePair<int, InfoSkill> pair in DicSkill.dicData)
 		{
-			if (keyValuePair.Value.Category.Equals("fighter"))
+			if (pair.Value.Category.Equals(Const.CATEGORY_FIGHTER))
 			{
-				num++;
-				int maxLevel = keyValuePair.Value.maxLevel;
-				int num3 = GameLevel.SkillLevel(keyValuePair.Value.index);
-				if (num3 >= maxLevel)
+				fighterSkillCount++;
+				int maxLevel = pair.Value.maxLevel;
+				int level = GameLevel.SkillLevel(pair.Value.index);
+				if (level >= maxLevel)
 				{
-					num2++;
+					masteredCount++;
 				}
 			}
 		}
-		return num2 >= num;
+		return masteredCount >= fighterSkillCount;
 	}
 
 	private List<int> GetAllSkill()
 	{
 		List<int> list = new List<int>();
-		foreach (KeyValuePair<int, InfoSkill> keyValuePair in DicSkill.dicData)
+		foreach (KeyValuePair<int, InfoSkill> pair in DicSkill.dicData)
 		{
-			if (keyValuePair.Value.Category.Equals("fighter"))
+			if (pair.Value.Category.Equals(Const.CATEGORY_FIGHTER))
 			{
-				list.Add(keyValuePair.Value.index);
+				list.Add(pair.Value.index);
 			}
 		}
 		return list;
@@ -369,15 +369,15 @@ public class PlayerInfo : MonoBehaviour
 	public bool HasSkillAll()
 	{
 		List<int> allSkill = this.GetAllSkill();
-		int num = 0;
-		foreach (KeyValuePair<int, int> keyValuePair in this.skillLevel)
+		int ownedCount = 0;
+		foreach (KeyValuePair<int, int> pair in this.skillLevel)
 		{
-			if (keyValuePair.Value > 0)
+			if (pair.Value > 0)
 			{
-				num++;
+				ownedCount++;
 			}
 		}
-		return num == allSkill.Count;
+		return ownedCount == allSkill.Count;
 	}
 
 	/// <summary>
@@ -388,13 +388,13 @@ public class PlayerInfo : MonoBehaviour
 	{
 		this.skillUsedTime.Add(index, PRealDate.Time);
 		this.skillLevel.Add(index, 1);
-		PUtil.Toss(this.onBuySkill, new object[0]);
+		PUtil.Toss(this.onBuySkill);
 	}
 
 	public void UpgradeSkill(int index, int level)
 	{
 		this.skillLevel[index] = level;
-		PUtil.Toss(this.onUpgradeSkill, new object[0]);
+		PUtil.Toss(this.onUpgradeSkill);
 	}
 
 	public bool HasTrooper(int index)
@@ -413,7 +413,7 @@ public class PlayerInfo : MonoBehaviour
 	public void SetTrooperLevel(int index, int lv)
 	{
 		this.troopers[index] = lv;
-		PUtil.Toss(this.onUpgradeTrooper, new object[0]);
+		PUtil.Toss(this.onUpgradeTrooper);
 	}
 
 	/// <summary>
@@ -421,8 +421,8 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	public void AddTrooper(int index)
 	{
-		this.troopers.Add(index, 1);
-		PUtil.Toss(this.onBuyTrooer, new object[0]);
+		this.troopers.Add(index, GameSetting.BASE_TROOPER_LV);
+		PUtil.Toss(this.onBuyTrooer);
 	}
 
 	/// <summary>
@@ -430,15 +430,15 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	public int GetTrooperCountOfLevel(int level)
 	{
-		int num = 0;
-		foreach (KeyValuePair<int, int> keyValuePair in this.troopers)
+		int count = 0;
+		foreach (KeyValuePair<int, int> pair in this.troopers)
 		{
-			if (keyValuePair.Value >= level)
+			if (pair.Value >= level)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>

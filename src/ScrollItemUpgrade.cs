@@ -29,7 +29,7 @@ public class ScrollItemUpgrade : MonoBehaviour
     /// This holds the star cost or the inbound stage, used by the int-based checks, while
     /// mUpgradeCost holds the gold cost.
     /// </summary>
-    private int mSomeoneCost;
+    private int mIntCost;
 
     public UISprite[] trooperIoncs;
 
@@ -143,7 +143,7 @@ public class ScrollItemUpgrade : MonoBehaviour
 
     private void UpdateDisplay_WeaponAtk()
     {
-        SetIcon("fighter_icon");
+        SetIcon(Const.ICON_FIGHTER);
 
         if (GameCore.ins.isMaxLevelSpinAtk)
         {
@@ -162,7 +162,7 @@ public class ScrollItemUpgrade : MonoBehaviour
 
     private void UpdateDisplay_WeaponSpeed()
     {
-        SetIcon("spin_icon");
+        SetIcon(Const.ICON_SPINNER);
 
         int spinSpeedLev = GameLevel.SpinnerSpeedLevel();
         var spinSpeed = DicSpinSpeed.Data(PlayerInfo.Ins.spinSpeedIndex);
@@ -292,9 +292,9 @@ public class ScrollItemUpgrade : MonoBehaviour
         }
         else
         {
-            // cnt is how many levels the chosen upgrade amount can buy right now, and it also sets
-            // the price shown. For example, at Lv5 with cnt 3 the button reads "Lv5 -> Lv8".
-            int cnt = GameCore.ins.UpgradeAbleCount_SpinAtk(UiMenu.ins.upgradeCount);
+            // ableCount is how many levels the chosen upgrade amount can buy right now, and it also
+            // sets the price shown. For example, at Lv5 with ableCount 3 the button reads "Lv5 -> Lv8".
+            int ableCount = GameCore.ins.UpgradeAbleCount_SpinAtk(UiMenu.ins.upgradeCount);
 
             if (GameCore.ins.isNextLevelChangeWeapon)
             {
@@ -302,10 +302,10 @@ public class ScrollItemUpgrade : MonoBehaviour
             }
             else
             {
-                lbNormalUpgrade.text = $"Lv{Ship.ins.spinAtkIncrease} -> Lv{Ship.ins.spinAtkIncrease + cnt}";
+                lbNormalUpgrade.text = $"Lv{Ship.ins.spinAtkIncrease} -> Lv{Ship.ins.spinAtkIncrease + ableCount}";
             }
 
-            mUpgradeCost = GameCore.ins.Cost_SpinAtk(cnt);
+            mUpgradeCost = GameCore.ins.Cost_SpinAtk(ableCount);
             lbNormalGold.text = $"gold {mUpgradeCost.ToGameDisplay()}";
 
         }
@@ -321,12 +321,12 @@ public class ScrollItemUpgrade : MonoBehaviour
         }
         else
         {
-            int cnt = GameCore.ins.UpgradeAbleCount_SpinSpeed(UiMenu.ins.upgradeCount);
+            int ableCount = GameCore.ins.UpgradeAbleCount_SpinSpeed(UiMenu.ins.upgradeCount);
 
-            int nextIndex = PlayerInfo.Ins.spinSpeedIndex + cnt;
+            int nextIndex = PlayerInfo.Ins.spinSpeedIndex + ableCount;
             lbNormalUpgrade.text = $"{DicSpinSpeed.Data(nextIndex).spinSpeed} / min";
 
-            mUpgradeCost = GameCore.ins.Cost_SpinSpeed(cnt);
+            mUpgradeCost = GameCore.ins.Cost_SpinSpeed(ableCount);
             lbNormalGold.text = $"gold {mUpgradeCost.ToGameDisplay()}";
         }
         DisplayUpgradeState();
@@ -341,7 +341,7 @@ public class ScrollItemUpgrade : MonoBehaviour
         }
         else
         {
-            int cnt = GameCore.ins.UpgradeAbleCount_Trooper(infoBase.index, UiMenu.ins.upgradeCount);
+            int ableCount = GameCore.ins.UpgradeAbleCount_Trooper(infoBase.index, UiMenu.ins.upgradeCount);
 
             // 구매버튼
             if (PlayerInfo.Ins.HasTrooper(infoBase.index) == false)
@@ -353,7 +353,7 @@ public class ScrollItemUpgrade : MonoBehaviour
             {
                 int curTroperLevel = PlayerInfo.Ins.GetTrooperLevel(infoBase.index);
 
-                var nextLvDamage = GameCore.ins.CalDamageTrooper(infoBase.index, curTroperLevel + cnt);
+                var nextLvDamage = GameCore.ins.CalDamageTrooper(infoBase.index, curTroperLevel + ableCount);
                 var prvLvDamage = GameCore.ins.CalDamageTrooper(infoBase.index);
 
                 // The button shows the DPS gain, not the new total. For example, going from 120 to
@@ -364,7 +364,7 @@ public class ScrollItemUpgrade : MonoBehaviour
 
             // The cost is stored so that DisplayUpgradeState can compare it with gold; the blind
             // check reads this field, not a fresh cost.
-            mUpgradeCost = GameCore.ins.Cost_Trooper_UpgradeOrBuy(infoBase.index, cnt);
+            mUpgradeCost = GameCore.ins.Cost_Trooper_UpgradeOrBuy(infoBase.index, ableCount);
             lbNormalGold.text = $"gold {mUpgradeCost.ToGameDisplay()}";
         }
 
@@ -383,7 +383,7 @@ public class ScrollItemUpgrade : MonoBehaviour
             return;
         }
 
-        int cnt = GameLevel.CalcUpgradeAble(
+        int ableCount = GameLevel.CalcUpgradeAble(
             level,
             skillInfo.maxLevel,
             UiMenu.ins.upgradeCount);
@@ -395,8 +395,8 @@ public class ScrollItemUpgrade : MonoBehaviour
         }
         else
         {
-            lbNormalUpgrade.text = GameDesc.SkillBtnDesc(skillInfo, level + cnt);
-            mUpgradeCost = GameCost.Skill_Upgrade_Expect(skillInfo, level, cnt);
+            lbNormalUpgrade.text = GameDesc.SkillBtnDesc(skillInfo, level + ableCount);
+            mUpgradeCost = GameCost.Skill_Upgrade_Expect(skillInfo, level, ableCount);
         }
         lbNormalGold.text = string.Format(GameDesc.CostType(skillInfo.costType) + " {0}", mUpgradeCost.ToGameDisplay());
         DisplayUpgradeState();
@@ -412,7 +412,7 @@ public class ScrollItemUpgrade : MonoBehaviour
         {
             // The stage is stored only when inbound is not yet possible; the blind for inbound
             // reads GmCheck.canInbound and not this value.
-            mSomeoneCost = GmCalc.nextInboundStage;
+            mIntCost = GmCalc.nextInboundStage;
             lbOneLine.text = string.Format(Msg.DESC_BTN_INBOUND, GmCalc.nextInboundStage);
         }
 
@@ -424,14 +424,14 @@ public class ScrollItemUpgrade : MonoBehaviour
         if (StarManager.ins.HasSkill(infoBase.index) == false)
         {
             lbNormalUpgrade.text = Msg.BUY;
-            mSomeoneCost = GameCost.Star_BuyCost(infoBase.index);
-            lbNormalGold.text = string.Format(Msg.X_STAR, mSomeoneCost);
+            mIntCost = GameCost.Star_BuyCost(infoBase.index);
+            lbNormalGold.text = string.Format(Msg.X_STAR, mIntCost);
         }
         else
         {
             lbNormalUpgrade.text = GameDesc.StarBtnDesc(infoBase.index);
-            mSomeoneCost = GameCost.Star_UpgradeCost(infoBase.index);
-            lbNormalGold.text = string.Format(Msg.X_STAR, mSomeoneCost);
+            mIntCost = GameCost.Star_UpgradeCost(infoBase.index);
+            lbNormalGold.text = string.Format(Msg.X_STAR, mIntCost);
         }
 
         DisplayUpgradeState();
@@ -631,7 +631,7 @@ public class ScrollItemUpgrade : MonoBehaviour
     private void DisplayUpgradeState_Star()
     {
         // Stars are cut down to int before the comparison with the cached star cost.
-        if ((int)PlayerInfo.Ins.Star >= mSomeoneCost)
+        if ((int)PlayerInfo.Ins.Star >= mIntCost)
         {
             if (goBlind.activeSelf)
             {
@@ -650,7 +650,7 @@ public class ScrollItemUpgrade : MonoBehaviour
     private void UpdateTrooperIcon()
     {
         var data = DicTrooperSkill.Data(infoBase.index);
-        int cnt = data.skillSetAll.Count;
+        int skillSetCount = data.skillSetAll.Count;
 
         int trooperIndex = infoBase.index;
         int trooperLevel = 0;
@@ -661,11 +661,11 @@ public class ScrollItemUpgrade : MonoBehaviour
 
         // The row must have at least as many icons in trooperIoncs as the trooper has skill sets,
         // or indexing runs out of range.
-        for (int i = 0; i < cnt; i++)
+        for (int i = 0; i < skillSetCount; i++)
         {
             TrooperSkillSet skillSet = data.skillSetAll[i];
-            var st = trooperIoncs[i];
-            UpdateTrooperIcon(skillSet, st, trooperLevel);
+            var stIcon = trooperIoncs[i];
+            UpdateTrooperIcon(skillSet, stIcon, trooperLevel);
         }
     }
 
@@ -675,17 +675,17 @@ public class ScrollItemUpgrade : MonoBehaviour
     /// </summary>
     private void UpdateTrooperIcon(TrooperSkillSet skillSet, UISprite stIcon, int trooperLevel)
     {
-        var left_spriteName = DicTrooperSkillDetail.dicDataByType[skillSet.skillType].iconName;
+        var iconName = DicTrooperSkillDetail.dicDataByType[skillSet.skillType].iconName;
 
         // open 
         if (trooperLevel >= skillSet.openLevel)
         {
 
-            stIcon.spriteName = left_spriteName + "03s";
+            stIcon.spriteName = iconName + "03s";
         }
         else
         {
-            stIcon.spriteName = left_spriteName + "02";
+            stIcon.spriteName = iconName + "02";
         }
     }
 
@@ -703,16 +703,16 @@ public class ScrollItemUpgrade : MonoBehaviour
         {
             // When the ad is not ready, this returns an empty string and UpdateRemain_Shop fills
             // the label with the countdown.
-            case "ad":
+            case Const.CATEGORY_AD:
                 if (AdTimer.ins.IsReady(info.index))
                 {
                     PRemainTime.InActive(lbOneLine.gameObject);
                     ret = Msg.SEE_AD;
                 }
                 break;
-            case "exchange":
-            case "skill":
-                if(info.subCategory == "auto_ad")
+            case Const.CATEGORY_EXCHANGE:
+            case Const.CATEGORY_SKILL:
+                if(info.subCategory == Const.CATEGORY_AUTO_AD)
                 {
                     ret = Msg.SEE_AD;
                 }
@@ -721,10 +721,10 @@ public class ScrollItemUpgrade : MonoBehaviour
                     ret = string.Format(Msg.JEWEL_X, info.cost);
                 }
                 break;
-            case "cash":
+            case Const.CATEGORY_CASH:
                 ret = PUnityInApp.ins.GetLocalizedPurchasePriceString(info.productId);
                 break;
-            case "pingpong":
+            case Const.CATEGORY_PINGPONG:
                 ret = string.Format(Msg.JEWEL_X, info.cost);
                 break;
         }

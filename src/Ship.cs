@@ -87,9 +87,9 @@ public class Ship : MonoBehaviour
 			{
 				// Fever multiplies damage by 2 plus the trooper bonus, in hundredths: a 0.5 bonus
 				// gives 250, so 1000 becomes 2500.
-				float num = 2f + TrooperPassive.ins.fighterAtkWhenFeverPersent;
-				int num2 = (int)(num * 100f);
-				return this.mDmg * (BigInt)num2 / (BigInt)100;
+				float feverMultiplier = 2f + TrooperPassive.ins.fighterAtkWhenFeverPersent;
+				int multiplierPercent = (int)(feverMultiplier * 100f);
+				return this.mDmg * multiplierPercent / 100;
 			}
 			return this.mDmg;
 		}
@@ -108,7 +108,7 @@ public class Ship : MonoBehaviour
 		set
 		{
 			this.mSpinAtkIndex = value;
-			PUtil.Toss(this.onChangedIndex, new object[0]);
+			PUtil.Toss(this.onChangedIndex);
 		}
 	}
 
@@ -150,7 +150,7 @@ public class Ship : MonoBehaviour
 		this._missilePool02.Load(this.resMissile02, 50, 10);
 		this.spinAtkIndex = saveKit.GetInt(DataKey.SpinAtkIndex, 1);
 		this.spinAtkIncrease = saveKit.GetInt(DataKey.SpinAtkIncrease, 0);
-		this.spinObject.onOneSpin = (Action)Delegate.Combine(this.spinObject.onOneSpin, new Action(this.OnOneSpin));
+		this.spinObject.onOneSpin += this.OnOneSpin;
 		this.spinObject.Init(PlayerInfo.Ins.spinSpeedIndex);
 		this.SetBlade(shipIndex, spinnerIndex);
 		this.SetShip(shipIndex);
@@ -168,8 +168,8 @@ public class Ship : MonoBehaviour
 		}
 		InfoShipUpgrade infoShipUpgrade = DicShipUpgrade.Data(index);
 		string path = "Fighters/Fighter" + infoShipUpgrade.index.ToString("00");
-		GameObject gameObject = PUtil.InstanceGameObject(path, base.transform);
-		gameObject.name = "Body";
+		GameObject body = PUtil.InstanceGameObject(path, base.transform);
+		body.name = "Body";
 		this.tnBody = base.transform.Find("Body");
 		this.mShootPoint = base.transform.Find("Body").Find("shootPoint");
 	}
@@ -177,7 +177,7 @@ public class Ship : MonoBehaviour
 	public void CalcDamage()
 	{
 		this.Dmg = GmCalc.CalDamage_ShipAtk();
-		PUtil.Toss(this.onChangedDamage, new object[0]);
+		PUtil.Toss(this.onChangedDamage);
 	}
 
 	public void CalcSpinSpeed()
@@ -189,7 +189,7 @@ public class Ship : MonoBehaviour
 	{
 		get
 		{
-			return this.Dmg * (BigInt)this.spinObject.shootPerSec;
+			return this.Dmg * this.spinObject.shootPerSec;
 		}
 	}
 
@@ -244,18 +244,18 @@ public class Ship : MonoBehaviour
 
 	private void ChangeBladeBody(int index)
 	{
-		string text = index.ToString();
+		string bodyName = index.ToString();
 		// Skips the rebuild when the same spinner body is requested again.
-		if (text.Equals(this.mOldBodyName))
+		if (bodyName.Equals(this.mOldBodyName))
 		{
 			return;
 		}
 		this.spinObject.DestroyBody();
-		this.mOldBodyName = text;
-		GameObject gameObject = PUtil.InstanceGameObject("SpinObject/" + text, this.spinObject.transform);
-		gameObject.name = "Body";
-		this.spinObject.Body = gameObject.transform;
-		this.spinObject.SetSpinAudio(gameObject.GetComponent<JustDataAudioClip>().clip);
+		this.mOldBodyName = bodyName;
+		GameObject body = PUtil.InstanceGameObject("SpinObject/" + bodyName, this.spinObject.transform);
+		body.name = "Body";
+		this.spinObject.Body = body.transform;
+		this.spinObject.SetSpinAudio(body.GetComponent<JustDataAudioClip>().clip);
 		this.FindBlades();
 	}
 
@@ -265,7 +265,7 @@ public class Ship : MonoBehaviour
 		InfoSpinAtk infoSpinAtk = DicSpinAtk.Data(this.spinAtkIndex);
 		// Rainbow sets the first color and starts cycling; other colors stop any running cycle
 		// first.
-		if (infoSpinAtk.weaponColor.Equals("rainbow"))
+		if (infoSpinAtk.weaponColor.Equals(Const.COLOR_RAINBOW))
 		{
 			this.BladeColor(this.mMissileColor);
 			this.StartRainbowColor();
@@ -292,19 +292,19 @@ public class Ship : MonoBehaviour
 	{
 		switch (color)
 		{
-		case "white":
+		case Const.COLOR_WHITE:
 			return this.colorTable[0];
-		case "blue":
+		case Const.COLOR_BLUE:
 			return this.colorTable[1];
-		case "green":
+		case Const.COLOR_GREEN:
 			return this.colorTable[2];
-		case "yellow":
+		case Const.COLOR_YELLOW:
 			return this.colorTable[3];
-		case "red":
+		case Const.COLOR_RED:
 			return this.colorTable[4];
-		case "purple":
+		case Const.COLOR_PURPLE:
 			return this.colorTable[5];
-		case "rainbow":
+		case Const.COLOR_RAINBOW:
 			return this.colorTable[0];
 		default:
 			return this.colorTable[0];

@@ -307,7 +307,7 @@ public class TitleManager : MonoBehaviour
 			// just before.
 			PSaveKit cloudData = SaveManager.ins.data;
 			PSaveKit guestData = new PSaveKit();
-			guestData.LoadFromPlayerPrefs("guestwoemdo2dfa");
+			guestData.LoadFromPlayerPrefs(LoginHelper.SAVE_KEY);
 			
 			//게스트 데이터는 없고, 클라우드것만 있다면?
 			if(guestData.IsEmptyData)
@@ -318,12 +318,12 @@ public class TitleManager : MonoBehaviour
 
 
 			//기존 게임과 연동할 것이냐?
-			int playerLv = UserLevel.GetLevel(cloudData);
+			int cloudLv = UserLevel.GetLevel(cloudData);
 			int guestLv = UserLevel.GetLevel(guestData);
 			TimeSpan cloudData_playTime = PlayerInfo.GetTotalPlayTime(cloudData);
 			TimeSpan guestData_playTime = PlayerInfo.GetTotalPlayTime(guestData);
 			UiAskResolveDataConflict.Ins.SetGuest( guestLv, guestData_playTime);
-			UiAskResolveDataConflict.Ins.SetCloud( playerLv, cloudData_playTime);
+			UiAskResolveDataConflict.Ins.SetCloud( cloudLv, cloudData_playTime);
 			UiAskResolveDataConflict.Ins.BringIn(LoadFromCloud_ResolveConflicts);
 			
 		}
@@ -343,7 +343,7 @@ public class TitleManager : MonoBehaviour
 		if(mode == LoginMode.GUEST)
 		{
 			PSaveKit guestData = new PSaveKit();
-			guestData.LoadFromPlayerPrefs("guestwoemdo2dfa");
+			guestData.LoadFromPlayerPrefs(LoginHelper.SAVE_KEY);
 
 			// The guest save is made current and saved again, replacing the cloud copy.
 			SaveManager.ins.SetData(guestData);

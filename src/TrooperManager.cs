@@ -57,7 +57,7 @@ public class TrooperManager : MonoBehaviour
 		CalTrooperTotalDamage();
 
 		// Trooper 1 is the one the attack speed skill watches.
-		if(index == 1)
+		if(index == Const.BASE_TROOPER_INDEX)
 			TrooperSkillAtkSpdUp.ins.SetTargetTrooper(tr);
 
 		PUtil.Toss(onBuy);
@@ -84,7 +84,7 @@ public class TrooperManager : MonoBehaviour
 		// Child objects tagged "Pos" must be named by their integer index. A non-numeric name or a
 		// repeated index throws.
 		foreach(var tn in tns)
-			if(tn.tag.Equals("Pos"))
+			if(tn.tag.Equals(Const.TAG_POS))
 				mTrooperPosition.Add(int.Parse(tn.name), tn);
 	}
 
