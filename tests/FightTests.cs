@@ -404,14 +404,17 @@ public class FightTests
     [Fact]
     public void APingPongMonsterParriesTrooperShotsUntilThePaddleBreaks()
     {
-        SavedGuestGame(kit => kit.SetObject(DataKey.Trooper, new System.Collections.Generic.Dictionary<int, int> { [1] = 1 }));
-        // As the ping-pong tutorial does: the next monster is the ping-pong kind.
-        Monster.ins.allowedFightPingpong = true;
-        Monster.ins.nextMonsterIsPingpong = true;
+        // The ping-pong tutorial is the step left: until it is done no ping-pong monster is drawn, then it forces the next one.
+        SavedGuestGame(kit =>
+        {
+            kit.SetObject(DataKey.Trooper, new System.Collections.Generic.Dictionary<int, int> { [1] = 1 });
+            kit.SetObject(DataKey.Falg_Saved, Play.Steps.Where(step => step != Const.FLAG_TUTORIAL_PINGPONG).ToList());
+        });
         Assert.True(Play.Until(() => Stage == 2 && !Monster.ins.isChanging, 60), "first monster falls to the trooper");
         Assert.True(Monster.ins.IsPingpongMonster());
         Assert.Equal("3", Monster.ins.maxHp.ToString());       // a quarter of stage 2's 12
         Assert.Equal((GmCalc.MonsterDeadGold(2) * 5).ToString(), Monster.ins.monsterGold.ToString());
+        Play.ClosePage();
 
         Play.Wait(6);
         Assert.Equal(3.0, Hp, 3);                                // every trooper shot parried
